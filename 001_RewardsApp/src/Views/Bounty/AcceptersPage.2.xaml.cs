@@ -1,0 +1,107 @@
+using System.Collections.ObjectModel;
+using RewardsApp.Converters;
+using RewardsApp.Resources;
+using Syncfusion.ListView.XForms;
+using Syncfusion.XForms.Border;
+using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.Graphics;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace RewardsApp.Views.Bounty
+{
+    public partial class AcceptersPage : ContentPage
+    {
+        /// <summary>
+        /// Resources are built before any setter reads them; style values come from the app's
+        /// resource dictionary at load time.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var resourceDictionary = new ResourceDictionary();
+            Resources = resourceDictionary;
+            resourceDictionary.Add("TimeStringConverter", new TimeStringConverter());
+            resourceDictionary.Add("AcceptStatusToIsRejectedConverter", new AcceptStatusToIsRejectedConverter());
+            resourceDictionary.Add("AcceptStatusToIsAbandonedConverter", new AcceptStatusToIsAbandonedConverter());
+            resourceDictionary.Add("ObjectToBooleanConverter", new ObjectToBooleanConverter());
+            resourceDictionary.Add("TradeStatusConverter", new TradeStatusConverter());
+            resourceDictionary.Add("BooleanNegateConverter", new BooleanNegateConverter());
+            resourceDictionary.Add("Transparent", Color.Transparent);
+
+            var style = new Style(typeof(Label));
+            style.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
+            style.Setters.Add(new Setter { Property = Label.HorizontalTextAlignmentProperty, Value = TextAlignment.Start });
+            style.Setters.Add(new Setter { Property = Label.LineHeightProperty, Value = Device.RuntimePlatform == Device.Android ? 1.25 : -1.0 });
+            style.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new DynamicResource("Gray-900") });
+            resourceDictionary.Add("LabelStyle", style);
+
+            var style_1 = new Style(typeof(SfButton));
+            style_1.Setters.Add(new Setter { Property = SfButton.TextColorProperty, Value = new DynamicResource("Gray-White") });
+            style_1.Setters.Add(new Setter { Property = SfButton.FontFamilyProperty, Value = Application.Current.Resources["Montserrat-SemiBold"] });
+            style_1.Setters.Add(new Setter { Property = SfButton.FontSizeProperty, Value = 15.0 });
+            style_1.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 40.0 });
+            style_1.Setters.Add(new Setter { Property = SfBorder.CornerRadiusProperty, Value = new Thickness(4.0) });
+            style_1.Setters.Add(new Setter { Property = SfButton.BorderWidthProperty, Value = 0.0 });
+            style_1.Setters.Add(new Setter { Property = SfButton.VerticalTextAlignmentProperty, Value = TextAlignment.Center });
+
+            var gradientBrush = new SfLinearGradientBrush();
+            gradientBrush.SetValue(SfLinearGradientBrush.StartPointProperty, new Point(0, 0));
+            gradientBrush.SetValue(SfLinearGradientBrush.EndPointProperty, new Point(1, 1));
+            var gradientStops = (Collection<SfGradientStop>)gradientBrush.GetValue(SfGradientBrush.GradientStopsProperty);
+
+            var gradientStopStart = new SfGradientStop();
+            gradientStopStart.SetValue(SfGradientStop.OffsetProperty, 0.0);
+            ((IDynamicResourceHandler)gradientStopStart).SetDynamicResource(SfGradientStop.ColorProperty, "Blue");
+            gradientStops.Add(gradientStopStart);
+
+            var gradientStopEnd = new SfGradientStop();
+            gradientStopEnd.SetValue(SfGradientStop.OffsetProperty, 1.0);
+            ((IDynamicResourceHandler)gradientStopEnd).SetDynamicResource(SfGradientStop.ColorProperty, "Green");
+            gradientStops.Add(gradientStopEnd);
+
+            style_1.Setters.Add(new Setter { Property = SfButton.BackgroundGradientProperty, Value = gradientBrush });
+            resourceDictionary.Add("SfGradientButtonStyle", style_1);
+
+            BackgroundColor = (Color)Application.Current.Resources["Gray-White"];
+            SetBinding(Page.TitleProperty, new Binding("[Accepters]", source: Translator.Instance));
+
+            var sfListView = new SfListView();
+            INameScope nameScope = NameScope.GetNameScope(this) ?? new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("ListView", sfListView);
+            if (sfListView.StyleId == null)
+                sfListView.StyleId = "ListView";
+            ListView = sfListView;
+
+            var controlTemplate = new ControlTemplate();
+            var controlTemplateLoader = new dt
+            {
+                parentValues = new object[] { controlTemplate, this },
+                root = this
+            };
+            ((IDataTemplate)controlTemplate).LoadTemplate = controlTemplateLoader.LoadDataTemplate;
+            SetValue(TemplatedPage.ControlTemplateProperty, controlTemplate);
+
+            sfListView.SetValue(SfListView.OrientationProperty, Syncfusion.ListView.XForms.Orientation.Vertical);
+            sfListView.SetValue(SfListView.AutoFitModeProperty, Syncfusion.ListView.XForms.AutoFitMode.DynamicHeight);
+            sfListView.SetValue(SfListView.FocusBorderThicknessProperty, new Thickness(0.0));
+            sfListView.SetBinding(SfListView.ItemsSourceProperty, new Binding("BountyAccepters"));
+            sfListView.SetValue(SfListView.ItemSpacingProperty, new Thickness(0.0, 0.0, 0.0, 5.0));
+            sfListView.SetValue(SfListView.SelectionModeProperty, Syncfusion.ListView.XForms.SelectionMode.Multiple);
+            sfListView.SetValue(View.VerticalOptionsProperty, LayoutOptions.Fill);
+            sfListView.SetBinding(SfListView.IsBusyProperty, new Binding("IsBusy"));
+            sfListView.SetValue(SfListView.ListViewCachingStrategyProperty, Syncfusion.ListView.XForms.ListViewCachingStrategy.RecycleTemplate);
+
+            var dataTemplate = new DataTemplate();
+            var dataTemplateLoader = new du
+            {
+                parentValues = new object[] { dataTemplate, sfListView, this },
+                root = this
+            };
+            ((IDataTemplate)dataTemplate).LoadTemplate = dataTemplateLoader.LoadDataTemplate;
+            sfListView.SetValue(SfListView.ItemTemplateProperty, dataTemplate);
+
+            SetValue(ContentPage.ContentProperty, sfListView);
+        }
+    }
+}

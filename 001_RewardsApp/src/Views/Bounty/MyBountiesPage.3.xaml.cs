@@ -1,0 +1,21 @@
+using RewardsApp.Models;
+using RewardsApp.RAPI;
+using Syncfusion.ListView.XForms;
+using Syncfusion.XForms.TabView;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
+
+namespace RewardsApp.Views.Bounty
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [Preserve(AllMembers = true)]
+    public partial class MyBountiesPage : ContentPage
+    {
+        /// <summary>
+        /// Static, so every instance of this page shares one resolver, fetched once from
+        /// DependencyResolver.Instance.
+        /// </summary>
+        static readonly IDependencyResolver resolver = DependencyResolver.Instance;
+    }
+}

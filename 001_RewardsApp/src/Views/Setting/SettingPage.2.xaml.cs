@@ -1,0 +1,28 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Application = Xamarin.Forms.Application;
+
+namespace RewardsApp.Views.Setting
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
+    
+    public partial class SettingPage : ContentPage
+    {
+        /// <summary>
+        /// Static, so every SettingPage instance shares one resolver, fetched once when the type is
+        /// first used.
+        /// </summary>
+        private static readonly IDependencyResolver resolver =  DependencyResolver.Instance;
+
+        public SettingPage()
+        {
+            
+            // Builds the controls declared in the page markup; named elements are null until this
+            // runs.
+            InitializeComponent();
+        }
+    }
+}
