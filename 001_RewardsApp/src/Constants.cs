@@ -128,13 +128,14 @@ namespace RewardsApp
 
         /// <summary>
         /// The trailing slash matters. Relative request paths are appended to this address, and
-        /// dropping the slash would change how they resolve.
+        /// dropping the slash would change how they resolve. The setting REWARDS_BASE_URI points
+        /// the app at another backend.
         /// </summary>
         public static string BaseUri
         {
             get
             {
-                return "https://www.rewards.example/";
+                return System.Environment.GetEnvironmentVariable("REWARDS_BASE_URI") ?? "https://www.rewards.example/";
             }
         }
     }

@@ -9,7 +9,7 @@ using RewardsApp.Service.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using RewardsAPI = RewardsApp.Service.RewardsAPI;
+using RewardsApp.Service;
 
 namespace RewardsApp.ViewModels.Account
 {

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
 using Microsoft.Rest;
-using RewardsApp.Helpers;
 using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.Service;

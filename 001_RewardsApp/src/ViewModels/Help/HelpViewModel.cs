@@ -1,4 +1,3 @@
-using RewardsApp.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 

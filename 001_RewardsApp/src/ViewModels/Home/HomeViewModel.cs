@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Microsoft.Rest;
 using Newtonsoft.Json;
-using RewardsApp.Helpers;
 using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.Service;
@@ -222,7 +221,7 @@ namespace RewardsApp.ViewModels.Home
 
                         // The server delete comes first; the local item is removed only after it
                         // succeeds, so a failed call leaves the list unchanged.
-                        _ = await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = new List<Guid?> { id } })
+                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = new List<Guid?> { id } })
                                          .ConfigureAwait(false);
                         var message = Notifications.Single(x => (x.Id ?? default) == id);
                         Notifications.Remove(message);
@@ -257,7 +256,7 @@ namespace RewardsApp.ViewModels.Home
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        _ = await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = Notifications.Select(x => x.Id).ToList() }).ConfigureAwait(false);
+                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = Notifications.Select(x => x.Id).ToList() }).ConfigureAwait(false);
                         Notifications.Clear();
                         ShowNotificationEmptyContent = true;
                     }

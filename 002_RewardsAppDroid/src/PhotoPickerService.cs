@@ -1,0 +1,19 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace RewardsApp.Droid
+{
+    /// <summary>
+    /// Stand-in for the phone's gallery picker: the picked photo is the file that the setting
+    /// REWARDS_PHOTO names; without it the user picks nothing.
+    /// </summary>
+    public class PhotoPickerService : IPhotoPickerService
+    {
+        public Task<Stream> GetImageStreamAsync()
+        {
+            var path = Environment.GetEnvironmentVariable("REWARDS_PHOTO");
+            return Task.FromResult(string.IsNullOrEmpty(path) ? null : (Stream)File.OpenRead(path));
+        }
+    }
+}

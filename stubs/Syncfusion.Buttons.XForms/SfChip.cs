@@ -1,0 +1,21 @@
+// Stand-in for Syncfusion's Xamarin.Forms SfChip control (Syncfusion.Buttons.XForms), written for
+// the RewardsApp project; not Syncfusion's code.
+using Xamarin.Forms;
+
+namespace Syncfusion.XForms.Buttons
+{
+    /// <summary>
+    /// A small button-like badge; behaves as an <see cref="SfButton"/>.
+    /// </summary>
+    public class SfChip : SfButton
+    {
+        /// <summary>
+        /// Font size of the text (the button's).
+        /// </summary>
+        public new double FontSize
+        {
+            get => (double)GetValue(FontSizeProperty);
+            set => SetValue(FontSizeProperty, value);
+        }
+    }
+}
