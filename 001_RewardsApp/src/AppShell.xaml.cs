@@ -1,3 +1,8 @@
+using RewardsApp.Views.About;
+using RewardsApp.Views.Account;
+using RewardsApp.Views.Help;
+using RewardsApp.Views.Privacy;
+using RewardsApp.Views.Terms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
@@ -13,6 +18,16 @@ namespace RewardsApp
             InitializeComponent();
 
             // Pushed pages: each route is the name the code navigates to.
+            Routing.RegisterRoute(nameof(SignInPage), typeof(SignInPage));
+            Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+            Routing.RegisterRoute(nameof(RealNameAuthPage), typeof(RealNameAuthPage));
+            Routing.RegisterRoute(nameof(ChangeUserNamePage), typeof(ChangeUserNamePage));
+            Routing.RegisterRoute(nameof(ChangeEmailPage), typeof(ChangeEmailPage));
+            Routing.RegisterRoute(nameof(ChangePasswordPage), typeof(ChangePasswordPage));
+            Routing.RegisterRoute(nameof(AboutPage), typeof(AboutPage));
+            Routing.RegisterRoute(nameof(HelpPage), typeof(HelpPage));
+            Routing.RegisterRoute(nameof(Terms), typeof(Terms));
+            Routing.RegisterRoute(nameof(Privacy), typeof(Privacy));
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the phone's Xamarin.Forms platform (what Forms.Init and the Android renderers
 // provide), written for this project. Nothing is drawn: pages live in their logical tree, every
-// element is marked platform-enabled as it joins the application, alerts and action sheets are
-// printed as "ALERT title: message" and answered, and timers and main-thread calls run.
+// element is marked platform-enabled as it joins the application, focus moves as on a phone,
+// alerts and action sheets are printed as "ALERT title: message" and answered, and timers and
+// main-thread calls run.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,7 @@ namespace HeadlessForms
         private static readonly object padlock = new object();
         private static readonly List<string> alerts = new List<string>();
         private static bool initialized;
+        private static VisualElement focused;
 
         /// <summary>
         /// Chooses the answer of an alert with two buttons from its title and message; by default
@@ -87,15 +89,44 @@ namespace HeadlessForms
             Enable(application);
             application.DescendantAdded += (sender, e) => Enable(e.Element);
             application.SendStart();
+            if (application.MainPage is Shell shell)
+            {
+                shell.Navigated += (sender, e) => ShowCurrentContent(shell);
+                ShowCurrentContent(shell);
+            }
             application.MainPage?.SendAppearing();
+        }
+
+        /// <summary>
+        /// Creates the page of the Shell's current tab, as its renderer does when the tab shows.
+        /// </summary>
+        private static void ShowCurrentContent(Shell shell)
+        {
+            (shell.CurrentItem?.CurrentItem?.CurrentItem as IShellContentController)?.GetOrCreateContent();
         }
 
         private static void Enable(Element element)
         {
-            if (element is IVisualElementController visual)
+            if (element is VisualElement visual && !visual.IsPlatformEnabled)
+            {
                 visual.IsPlatformEnabled = true;
+                visual.FocusChangeRequested += ChangeFocus;
+            }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Enable(child);
+        }
+
+        /// <summary>
+        /// Gives or takes the focus as the keyboard would: one element holds it at a time.
+        /// </summary>
+        private static void ChangeFocus(object sender, VisualElement.FocusRequestArgs e)
+        {
+            var visual = (VisualElement)sender;
+            if (e.Focus && focused != null && focused != visual)
+                focused.Unfocus();
+            focused = e.Focus ? visual : null;
+            ((IVisualElementController)visual).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.Focus);
+            e.Result = true;
         }
 
         private static void Show(string title, string message)

@@ -1,5 +1,10 @@
 using System.Linq;
 using RewardsApp.Droid;
+using RewardsApp.Views.About;
+using RewardsApp.Views.Account;
+using RewardsApp.Views.Help;
+using RewardsApp.Views.Privacy;
+using RewardsApp.Views.Terms;
 using Xamarin.Forms;
 using Xunit;
 
@@ -20,7 +25,9 @@ namespace RewardsApp.Tests
 
             var shell = Assert.IsType<AppShell>(app.MainPage);
             Assert.Same(shell, Shell.Current);
-            Assert.Equal(new string[0], shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
+            Assert.Equal(new[] { "SettingPage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
+            foreach (var page in new[] { typeof(SignInPage), typeof(ForgotPasswordPage), typeof(RealNameAuthPage), typeof(ChangeUserNamePage), typeof(ChangeEmailPage), typeof(ChangePasswordPage), typeof(AboutPage), typeof(HelpPage), typeof(Terms), typeof(Privacy) })
+                Assert.IsType(page, Routing.GetOrCreateContent(page.Name));
         }
     }
 }

@@ -52,6 +52,7 @@ namespace RewardsApp.ViewModels.Setting
             TermsCommand = new Command(async () => { await this.NavigateToSubPage("Terms"); });
             PolicyCommand = new Command(async () => { await this.NavigateToSubPage("Privacy"); });
             HelpCommand = new Command(async () => { await this.NavigateToSubPage("HelpPage"); });
+            ViewMyBountiesCommand = new Command(async () => { await Shell.Current.GoToAsync("//MyBountiesPage"); });
 
             ToggleLanguageCommand = new Command(() =>
             {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RewardsApp.Views.About;
-using RewardsApp.Services;
 using RewardsApp.Resources;
 using RewardsApp.ViewModels.About;
 

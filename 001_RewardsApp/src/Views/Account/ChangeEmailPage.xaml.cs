@@ -13,7 +13,6 @@ using Plugin.Fingerprint.Abstractions;
 using RewardsApp.Models;
 using RewardsApp.ViewModels.Account;
 
-using static RewardsApp.Services.UtilityService;
 
 namespace RewardsApp.Views.Account
 {
@@ -50,18 +49,18 @@ namespace RewardsApp.Views.Account
 			switch (await ChangeEmailViewModel.CheckAuthTicket())
 			{
 				case AuthResult.NoAuth:
-					await DisplayAlert(Resources.Language.CheckAuthNoAuthTitle, Resources.Language.CheckAuthNoAuthDesc, Resources.Language.GotIt);
+					await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNoAuthTitle, RewardsApp.Resources.Language.CheckAuthNoAuthDesc, RewardsApp.Resources.Language.GotIt);
 
 					await Shell.Current.GoToAsync("..");
 					break;
 				case AuthResult.RefreshFailed:
-					await DisplayAlert(Resources.Language.CheckAuthRefreshFailedTitle, Resources.Language.CheckAuthRefreshFailedDesc, Resources.Language.GotIt);
+					await DisplayAlert(RewardsApp.Resources.Language.CheckAuthRefreshFailedTitle, RewardsApp.Resources.Language.CheckAuthRefreshFailedDesc, RewardsApp.Resources.Language.GotIt);
 
 					await Shell.Current.GoToAsync("..");
 					break;
 				// On a network error the page stays open, because the session may still be valid.
 				case AuthResult.NetworkError:
-					await DisplayAlert(Resources.Language.CheckAuthNetworkErrorTitle, Resources.Language.CheckAuthNetworkErrorDesc, Resources.Language.GotIt);
+					await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNetworkErrorTitle, RewardsApp.Resources.Language.CheckAuthNetworkErrorDesc, RewardsApp.Resources.Language.GotIt);
 					break;
 			}
 		}
@@ -83,13 +82,13 @@ namespace RewardsApp.Views.Account
 
 					if (string.IsNullOrEmpty(errorMessage))
 					{
-						await DisplayAlert(Resources.Language.OperationSucceeded, Resources.Language.ChangeEmailSucceeded, Resources.Language.GotIt);
+						await DisplayAlert(RewardsApp.Resources.Language.OperationSucceeded, RewardsApp.Resources.Language.ChangeEmailSucceeded, RewardsApp.Resources.Language.GotIt);
 
 						await Shell.Current.GoToAsync("..");
 					}
 					else
 					{
-						await DisplayAlert(Resources.Language.OperationFailed, errorMessage, Resources.Language.GotIt);
+						await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, errorMessage, RewardsApp.Resources.Language.GotIt);
 					}
 				}
 				else if (string.Equals(e.PropertyName, nameof(ChangeEmailViewModel.Token)))
@@ -98,7 +97,7 @@ namespace RewardsApp.Views.Account
 					// was sent.
 					if (!string.IsNullOrEmpty(ChangeEmailViewModel.Token))
 					{
-						await DisplayAlert(Resources.Language.OperationSucceeded, Resources.Language.VerificationSentNotifyContent, Resources.Language.GotIt);
+						await DisplayAlert(RewardsApp.Resources.Language.OperationSucceeded, RewardsApp.Resources.Language.VerificationSentNotifyContent, RewardsApp.Resources.Language.GotIt);
 					}
 				}
 			});
@@ -115,10 +114,10 @@ namespace RewardsApp.Views.Account
 				// If this device support biometric capability
 				if (await CrossFingerprint.Current.IsAvailableAsync(true))
 				{
-					var authRequest = new AuthenticationRequestConfiguration(Resources.Language.BiometricAuthTitle, Resources.Language.BiometricAuthDesc)
+					var authRequest = new AuthenticationRequestConfiguration(RewardsApp.Resources.Language.BiometricAuthTitle, RewardsApp.Resources.Language.BiometricAuthDesc)
 					{
 						AllowAlternativeAuthentication = true,
-						FallbackTitle = Resources.Language.BiometricAuthFallbackTitle
+						FallbackTitle = RewardsApp.Resources.Language.BiometricAuthFallbackTitle
 					};
 
 					// A fresh CancellationToken never cancels, so the prompt stays open until the
@@ -131,17 +130,17 @@ namespace RewardsApp.Views.Account
 					}
 					else
 					{
-						await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.BiometricAuthCancelledDesc, Resources.Language.GotIt);
+						await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.BiometricAuthCancelledDesc, RewardsApp.Resources.Language.GotIt);
 					}
 				}
 				else
 				{
-					await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.BiometricAuthFailedDesc, Resources.Language.GotIt);
+					await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.BiometricAuthFailedDesc, RewardsApp.Resources.Language.GotIt);
 				}
 			}
 			else
 			{
-				await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.ChangeEmailDisabled, Resources.Language.GotIt);
+				await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.ChangeEmailDisabled, RewardsApp.Resources.Language.GotIt);
 			}
 		}
 
@@ -153,7 +152,7 @@ namespace RewardsApp.Views.Account
 			}
 			else
 			{
-				await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.ChangeEmailCodeDisabled, Resources.Language.GotIt);
+				await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.ChangeEmailCodeDisabled, RewardsApp.Resources.Language.GotIt);
 			}
 		}
 	}

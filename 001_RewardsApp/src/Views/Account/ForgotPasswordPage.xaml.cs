@@ -1,4 +1,3 @@
-using RewardsApp.Dependencies;
 using RewardsApp.ViewModels.Account;
 using Syncfusion.XForms.Buttons;
 using System;

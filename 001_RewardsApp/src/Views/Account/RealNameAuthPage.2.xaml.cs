@@ -6,11 +6,7 @@ using RewardsApp.Controls;
 using RewardsApp.Converters;
 using RewardsApp.Resources;
 using Microsoft.AspNetCore.SignalR.Client;
-using RewardsApp.Services;
 using Newtonsoft.Json;
-using RewardsApp.Views.Accounts.EasyPay.ViewModels;
-using Easypay.Rest.Client.Client;
-using RewardsApp.Core.Services.Utilities;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
@@ -20,6 +16,10 @@ namespace RewardsApp.Views.Account
 {
     public partial class RealNameAuthPage : ContentPage
     {
+        private BorderlessEntry realNameEntry;
+        private BorderlessEntry ssnEntry;
+        private SfListView UploadedImages;
+
         /// <summary>
         /// Builds the page in code. Local StaticResource checks page resources first, then
         /// application resources; the application lookup throws for a key missing from both.
@@ -74,8 +74,7 @@ namespace RewardsApp.Views.Account
             SetDynamicResource(BackgroundColorProperty, "Gray-100");
 
             var pageTemplate = new ControlTemplate();
-            var pageTemplateLoader = new gn { parentValues = new object[] { pageTemplate, this }, root = this };
-            ((IDataTemplate)pageTemplate).LoadTemplate = pageTemplateLoader.LoadDataTemplate;
+            ((IDataTemplate)pageTemplate).LoadTemplate = LoadIntroTemplate;
             ControlTemplate = pageTemplate;
 
             var scrollView = new ScrollView();
@@ -88,7 +87,7 @@ namespace RewardsApp.Views.Account
 
             var realNameLabel = new Label
             {
-                FontFamily = (string)StaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)StaticResource("Montserrat-Medium"),
                 Margin = new Thickness(0, 0, 0, 4),
                 HeightRequest = 18,
                 FontSize = 12
@@ -104,7 +103,7 @@ namespace RewardsApp.Views.Account
             realNameEntry.SetBinding(Entry.TextProperty, new Binding("RealName"));
             realNameEntry.SetBinding(Entry.PlaceholderProperty, new Binding("[RealNamePlaceholder]", source: Translator.Instance));
             realNameEntry.PlaceholderColor = (Color)StaticResource("Gray-700");
-            realNameEntry.FontFamily = (string)StaticResource("Montserrat-Medium");
+            realNameEntry.FontFamily = (OnPlatform<string>)StaticResource("Montserrat-Medium");
             realNameEntry.FontSize = 14;
             realNameEntry.Style = (Style)StaticResource("EntryTextBoxStyle");
             realNameBorder.Content = realNameEntry;
@@ -112,7 +111,7 @@ namespace RewardsApp.Views.Account
 
             var ssnLabel = new Label
             {
-                FontFamily = (string)StaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)StaticResource("Montserrat-Medium"),
                 Margin = new Thickness(0, 24, 0, 4),
                 HeightRequest = 18,
                 FontSize = 12
@@ -128,7 +127,7 @@ namespace RewardsApp.Views.Account
             ssnEntry.SetBinding(Entry.TextProperty, new Binding("SSN"));
             ssnEntry.SetBinding(Entry.PlaceholderProperty, new Binding("[SsnPlaceholder]", source: Translator.Instance));
             ssnEntry.PlaceholderColor = (Color)StaticResource("Gray-700");
-            ssnEntry.FontFamily = (string)StaticResource("Montserrat-Medium");
+            ssnEntry.FontFamily = (OnPlatform<string>)StaticResource("Montserrat-Medium");
             ssnEntry.FontSize = 14;
             ssnEntry.Style = (Style)StaticResource("EntryTextBoxStyle");
             ssnBorder.Content = ssnEntry;
@@ -136,7 +135,7 @@ namespace RewardsApp.Views.Account
 
             var uploadPromptLabel = new Label
             {
-                FontFamily = (string)StaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)StaticResource("Montserrat-Medium"),
                 Margin = new Thickness(0, 24, 0, 4),
                 HeightRequest = 18,
                 FontSize = 12
@@ -162,7 +161,7 @@ namespace RewardsApp.Views.Account
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.Center,
-                FontFamily = (string)StaticResource("FontIcons")
+                FontFamily = (OnPlatform<string>)StaticResource("FontIcons")
             };
             addImageLabel.FontSize = Device.GetNamedSize(NamedSize.Large, addImageLabel);
             var addImageTap = new TapGestureRecognizer();
@@ -201,8 +200,7 @@ namespace RewardsApp.Views.Account
             };
             UploadedImages.SetBinding(SfListView.ItemsSourceProperty, new Binding("Images"));
             var imageTemplate = new DataTemplate();
-            var imageTemplateLoader = new go { parentValues = new object[] { imageTemplate, UploadedImages, layout, scrollView, this }, root = this };
-            ((IDataTemplate)imageTemplate).LoadTemplate = imageTemplateLoader.LoadDataTemplate;
+            ((IDataTemplate)imageTemplate).LoadTemplate = LoadUploadedImageTemplate;
             UploadedImages.ItemTemplate = imageTemplate;
             layout.Children.Add(UploadedImages);
 

@@ -31,9 +31,8 @@ namespace RewardsApp.Views.Account
             };
             introLabel.SetBinding(Label.TextProperty, new Binding("[RealNameAuditIntro]", source: Translator.Instance));
             introLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
-            // The font is read once at build time and does not follow later resource changes. The
-            // cast throws if the resource is not a string.
-            introLabel.FontFamily = (string)FindStaticResource("Montserrat-SemiBold");
+            // The font is read once at build time and does not follow later resource changes.
+            introLabel.FontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-SemiBold");
             introLabel.FontSize = 16d;
             layout.Children.Add(introLabel);
 

@@ -1,16 +1,7 @@
 namespace RewardsApp.Views.Account
 {
-    using System.Composition.Hosting;
-    using RewardsApp.AppServices.ViewServices;
-    using RewardsApp.ViewModels;
-    using RewardsApp.ViewModels.Account;
     using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
-    using Xamarin.Essentials;
-    using static RewardsApp.AppServices.ViewServices.SnackbarService;
 
-    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SignInPage : ContentPage
     {
         /// <summary>

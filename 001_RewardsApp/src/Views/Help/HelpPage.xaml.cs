@@ -1,7 +1,5 @@
 using RewardsApp.ViewModels.Help;
 
-using Syncfusion.SfListView.XForms;
-
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -6,9 +6,6 @@ using Application = Xamarin.Forms.Application;
 
 namespace RewardsApp.Views.Setting
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
-    
     public partial class SettingPage : ContentPage
     {
         /// <summary>
@@ -16,13 +13,5 @@ namespace RewardsApp.Views.Setting
         /// first used.
         /// </summary>
         private static readonly IDependencyResolver resolver =  DependencyResolver.Instance;
-
-        public SettingPage()
-        {
-            
-            // Builds the controls declared in the page markup; named elements are null until this
-            // runs.
-            InitializeComponent();
-        }
     }
 }

@@ -2,6 +2,7 @@ using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using RewardsApp.Models;
 using RewardsApp.Resources;
+using RewardsApp.Views.Account;
 using RewardsApp.ViewModels.Setting;
 using System;
 using System.Threading;
