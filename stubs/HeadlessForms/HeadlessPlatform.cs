@@ -37,6 +37,11 @@ namespace HeadlessForms
         public static Func<IList<string>, string> ActionSheetAnswer { get; set; } = buttons => buttons.FirstOrDefault();
 
         /// <summary>
+        /// How long the user reads an alert before pressing its button.
+        /// </summary>
+        private const int ReadingTime = 100;
+
+        /// <summary>
         /// Every alert shown so far, as printed.
         /// </summary>
         public static IList<string> Alerts
@@ -67,14 +72,16 @@ namespace HeadlessForms
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, (page, args) =>
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, async (page, args) =>
             {
                 Show(args.Title, args.Message);
+                await Task.Delay(ReadingTime);
                 args.SetResult(args.Accept != null && AlertAnswer(args.Title, args.Message));
             });
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, (page, args) =>
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, async (page, args) =>
             {
                 Show(args.Title, string.Join(", ", args.Buttons));
+                await Task.Delay(ReadingTime);
                 args.SetResult(ActionSheetAnswer(args.Buttons.ToList()));
             });
         }
@@ -91,7 +98,11 @@ namespace HeadlessForms
             application.SendStart();
             if (application.MainPage is Shell shell)
             {
-                shell.Navigated += (sender, e) => ShowCurrentContent(shell);
+                shell.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(Shell.CurrentState))
+                        ShowCurrentContent(shell);
+                };
                 ShowCurrentContent(shell);
             }
             application.MainPage?.SendAppearing();

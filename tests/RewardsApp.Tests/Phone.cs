@@ -64,9 +64,13 @@ namespace RewardsApp.Tests
 
         public static Page Current => Shell.Current.CurrentPage;
 
-        public static async Task GoTo(string route)
+        /// <summary>
+        /// Opens a root tab, as tapping it in the tab bar does, and waits for its page.
+        /// </summary>
+        public static async Task<T> Tab<T>() where T : Page
         {
-            await Shell.Current.GoToAsync(route);
+            await Shell.Current.GoToAsync("//" + typeof(T).Name);
+            return await OnPage<T>();
         }
 
         /// <summary>
@@ -136,6 +140,7 @@ namespace RewardsApp.Tests
         public static async Task Press(Element root, string text)
         {
             await Task.Delay(850);
+            await Until(() => Visible(root).OfType<View>().Any(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && Text(v) == text), "button " + text);
             Tap(Button(root, text));
         }
 
@@ -178,6 +183,7 @@ namespace RewardsApp.Tests
         public static async Task Tap(Element root, string text)
         {
             await Task.Delay(850);
+            await Until(() => Visible(root).OfType<View>().Any(v => Text(v) == text), "something reading " + text);
             Tap(ByText(root, text));
         }
 
@@ -220,6 +226,22 @@ namespace RewardsApp.Tests
         public static string NewAddress() => $"m{System.Threading.Interlocked.Increment(ref accounts)}x{Guid.NewGuid():N}".Substring(0, 12) + "@rewards.test";
 
         public const string Password = "Secret-1";
+
+        /// <summary>
+        /// A photo in the gallery: a JPEG file that the photo picker stand-in hands over.
+        /// </summary>
+        public static string Photo(int width = 64, int height = 48)
+        {
+            var path = Path.Combine(Path.GetTempPath(), $"rewards-photo-{width}x{height}.jpg");
+            using (var bitmap = new SkiaSharp.SKBitmap(width, height))
+            {
+                bitmap.Erase(SkiaSharp.SKColors.Orange);
+                using var data = SkiaSharp.SKImage.FromBitmap(bitmap).Encode(SkiaSharp.SKEncodedImageFormat.Jpeg, 90);
+                File.WriteAllBytes(path, data.ToArray());
+            }
+            Environment.SetEnvironmentVariable("REWARDS_PHOTO", path);
+            return path;
+        }
 
         /// <summary>
         /// Registers a new member through the app's client: code sent, mailed, registered.

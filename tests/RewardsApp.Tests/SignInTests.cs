@@ -19,7 +19,7 @@ namespace RewardsApp.Tests
         {
             Preferences.Remove("AuthTicket");
             Phone.Start();
-            await Phone.Tap(await Phone.OnPage<SettingPage>(), Language.Login);
+            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.Login);
             return await Phone.OnPage<SignInPage>();
         }
 
@@ -135,7 +135,7 @@ namespace RewardsApp.Tests
             Preferences.Set("AuthTicket", Newtonsoft.Json.JsonConvert.SerializeObject(ticket));
             Phone.Start();
             await Phone.Until(() => Phone.Ticket == null, "dropped ticket");
-            await Phone.Until(() => Phone.ByText(Phone.Current, Language.Login) != null, "signed-out row");
+            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.Login);
         }
     }
 }

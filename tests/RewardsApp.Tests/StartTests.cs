@@ -25,7 +25,7 @@ namespace RewardsApp.Tests
 
             var shell = Assert.IsType<AppShell>(app.MainPage);
             Assert.Same(shell, Shell.Current);
-            Assert.Equal(new[] { "SettingPage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
+            Assert.Equal(new[] { "HomePage", "SettingPage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
             foreach (var page in new[] { typeof(SignInPage), typeof(ForgotPasswordPage), typeof(RealNameAuthPage), typeof(ChangeUserNamePage), typeof(ChangeEmailPage), typeof(ChangePasswordPage), typeof(AboutPage), typeof(HelpPage), typeof(Terms), typeof(Privacy) })
                 Assert.IsType(page, Routing.GetOrCreateContent(page.Name));
         }

@@ -19,7 +19,7 @@ namespace RewardsApp.ViewModels.Home
     [Preserve(AllMembers = true)]
     public class HomeViewModel : BaseViewModel, ISharedViewModel
     {
-        public ObservableCollection<BountyInfo> MostRecentBounties { get; } = new ObservableCollection<BountyInfo>();
+        public ObservableCollection<BountyInfo> MostRecentBounties { get; set; } = new ObservableCollection<BountyInfo>();
         public ObservableCollection<Notification> Notifications { get; } = new ObservableCollection<Notification>();
 
         public List<Area> Locations { get; } = SharedResources.Locations;
@@ -36,6 +36,26 @@ namespace RewardsApp.ViewModels.Home
         {
             get => showNotificationEmptyContent;
             set => SetProperty(ref showNotificationEmptyContent, value);
+        }
+
+        BountyInfo selectedBounty;
+        /// <summary>
+        /// The recent bounty the carousel shows.
+        /// </summary>
+        public BountyInfo SelectedBounty
+        {
+            get => selectedBounty;
+            set => SetProperty(ref selectedBounty, value);
+        }
+
+        int bountyReadCount;
+        /// <summary>
+        /// How many recent bounties were opened for the first time on this device.
+        /// </summary>
+        public int BountyReadCount
+        {
+            get => bountyReadCount;
+            set => SetProperty(ref bountyReadCount, value);
         }
 
         int totalAvailable;

@@ -4,23 +4,15 @@ using Xamarin.Forms.Xaml;
 
 using RewardsApp.Views;
 using RewardsApp.ViewModels.Home;
-using RewardsApp.Services;
 
 using Xamarin.Essentials;
 using Syncfusion.SfPullToRefresh.XForms;
 
 namespace RewardsApp.Views.Home
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public partial class HomePage : ContentPage
     {
         private static readonly IDependencyResolver resolver = DependencyResolver.Instance;
-
-        public HomePage()
-        {
-            InitializeComponent();
-        }
 
         private async void btn_Clicked(object s, EventArgs args)
         {

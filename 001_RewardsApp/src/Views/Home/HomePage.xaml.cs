@@ -4,11 +4,9 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
-using RewardsApp.Infrastructure;
 using RewardsApp.Models;
 using RewardsApp.ViewModels.Home;
 using RewardsApp.ViewModels.Search;
-using RewardsApp.Views.Stac;
 using Syncfusion.XForms.Cards;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -135,35 +133,35 @@ namespace RewardsApp.Views.Home
                     try
                     {
                         // employee side
-                        this.connection.On<Notification>("RealNameAuditRejected",
+                        this.connection.On<Models.Notification>("RealNameAuditRejected",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("RealNameAuditPassed",
+                        this.connection.On<Models.Notification>("RealNameAuditPassed",
                             data => { ViewModel.UnRead += 1; });
 
                         // employer side
-                        this.connection.On<Notification>("TradeStatusChanged",
+                        this.connection.On<Models.Notification>("TradeStatusChanged",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("TradeStarted",
+                        this.connection.On<Models.Notification>("TradeStarted",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyAccepted",
+                        this.connection.On<Models.Notification>("BountyAccepted",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyAcceptionCanceled",
+                        this.connection.On<Models.Notification>("BountyAcceptionCanceled",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyAcceptionRejected",
+                        this.connection.On<Models.Notification>("BountyAcceptionRejected",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("ReportAccepted",
+                        this.connection.On<Models.Notification>("ReportAccepted",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("ReportRejected",
+                        this.connection.On<Models.Notification>("ReportRejected",
                             data => { ViewModel.UnRead += 1; });
 
                         // both
-                        this.connection.On<Notification>("BountyStarted",
+                        this.connection.On<Models.Notification>("BountyStarted",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyExpired",
+                        this.connection.On<Models.Notification>("BountyExpired",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyAuditPass",
+                        this.connection.On<Models.Notification>("BountyAuditPass",
                             data => { ViewModel.UnRead += 1; });
-                        this.connection.On<Notification>("BountyAuditFail",
+                        this.connection.On<Models.Notification>("BountyAuditFail",
                             data => { ViewModel.UnRead += 1; });
 
                         // This loads the stored notifications only when the command allows it. The
@@ -361,7 +359,7 @@ namespace RewardsApp.Views.Home
         {
             this.clickHandler.SetClickAction((s, args) =>
             {
-                var id = ViewModel.SelectedBounty.BountyId.ToString();
+                var id = ViewModel.SelectedBounty.Id.ToString();
                 // A bounty with no stored key reads as true, meaning not yet opened. The key is
                 // set to false on the first open, so each bounty raises BountyReadCount only once
                 // per device.
@@ -374,9 +372,9 @@ namespace RewardsApp.Views.Home
                     ViewModel.MostRecentBounties = ViewModel.MostRecentBounties;
                 }
 
-                // The carousel scrolls to the tapped card only when the sender is a CardView,
+                // The carousel scrolls to the tapped card only when the sender is a card view,
                 // using that card's binding context.
-                if (s is CardView view)
+                if (s is SfCardView view)
                 {
                     recentCarousel.ScrollTo(view.BindingContext);
                 }

@@ -1,0 +1,164 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+using RewardsApp.Resources;
+using RewardsApp.Views.About;
+using RewardsApp.Views.Account;
+using RewardsApp.Views.Help;
+using RewardsApp.Views.Home;
+using RewardsApp.Views.Privacy;
+using RewardsApp.Views.Setting;
+using RewardsApp.Views.Terms;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace RewardsApp.Tests
+{
+    /// <summary>
+    /// The settings tab: language, log out, delete the account, clear the cache, the links.
+    /// </summary>
+    public class SettingTests
+    {
+        private static async Task<(string Address, SettingPage Settings)> SignedIn()
+        {
+            var address = await Phone.Member();
+            await Phone.SignIn(address);
+            Phone.Start();
+            return (address, await Phone.Tab<SettingPage>());
+        }
+
+        [Fact]
+        public async Task LanguageSwitchesAtOnceAndStaysAfterARestart()
+        {
+            Phone.Start();
+            var settings = await Phone.Tab<SettingPage>();
+            try
+            {
+                await Phone.Tap(settings, Language.GeneralChangeLanguage);
+
+                Assert.Equal("zh-CN", Preferences.Get("CurrentLang", null));
+                Assert.Equal(Language.ResourceManager.GetString("Settings", new CultureInfo("zh-CN")), settings.Title);
+                Phone.Start();
+                Assert.Equal(Language.ResourceManager.GetString("Home", new CultureInfo("zh-CN")), (await Phone.OnPage<HomePage>()).Title);
+            }
+            finally
+            {
+                Preferences.Set("CurrentLang", "en-US");
+                Translator.Instance.SetCulture(new CultureInfo("en-US"));
+            }
+        }
+
+        [Fact]
+        public async Task LogOutDropsTheTicketAndGoesHomeAlsoWhenTheServerRefuses()
+        {
+            var (_, settings) = await SignedIn();
+            await Phone.Tap(settings, Language.Logout);
+
+            await Phone.OnPage<HomePage>();
+            Assert.Null(Phone.Ticket);
+            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.Login);
+
+            await Phone.SignIn(await Phone.Member());
+            var ticket = Phone.Ticket;
+            ticket.RefreshToken = "unknown";
+            Preferences.Set("AuthTicket", Newtonsoft.Json.JsonConvert.SerializeObject(ticket));
+            Phone.Start();
+            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.Logout);
+            await Phone.Alert(Language.LogoutServerError);
+            await Phone.OnPage<HomePage>();
+            Assert.Null(Phone.Ticket);
+        }
+
+        [Fact]
+        public async Task DeleteAccountNeedsTheFingerprintAndEndsTheAccount()
+        {
+            var (address, settings) = await SignedIn();
+            Environment.SetEnvironmentVariable("REWARDS_FINGERPRINT", "absent");
+            await Phone.Tap(settings, Language.AccountDelete);
+            await Phone.Alert(Language.BiometricAuthFailedDesc);
+
+            Environment.SetEnvironmentVariable("REWARDS_FINGERPRINT", "accept");
+            await Phone.Tap(settings, Language.AccountDelete);
+            await Phone.OnPage<HomePage>();
+            Assert.Null(Phone.Ticket);
+
+            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.Login);
+            var page = await Phone.OnPage<SignInPage>();
+            await Phone.Type(page, Language.EmailAddressPlaceholder, address);
+            await Phone.Type(page, Language.Password, Phone.Password);
+            await Phone.Press(page, Language.Login);
+            await Phone.Alert(Language.Login404);
+        }
+
+        [Fact]
+        public async Task ClearCacheRemovesTheCachedPictureFoldersOnly()
+        {
+            var appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            var pictures = Directory.CreateDirectory(Path.Combine(appData, Guid.NewGuid().ToString()));
+            File.WriteAllText(Path.Combine(pictures.FullName, "a.JPEG"), "picture");
+            var other = Directory.CreateDirectory(Path.Combine(appData, Guid.NewGuid().ToString()));
+            File.WriteAllText(Path.Combine(other.FullName, "notes.txt"), "kept");
+            try
+            {
+                Phone.Start();
+                await Phone.Tap(await Phone.Tab<SettingPage>(), Language.GeneralClearCache);
+
+                await Phone.Alert(Language.CacheClearingResult);
+                Assert.False(pictures.Exists && Directory.Exists(pictures.FullName));
+                Assert.True(Directory.Exists(other.FullName));
+            }
+            finally
+            {
+                other.Delete(true);
+            }
+        }
+
+        [Fact]
+        public async Task EachLinkOpensItsPage()
+        {
+            var (_, settings) = await SignedIn();
+            var links = new (string Row, Type Page)[]
+            {
+                (Language.AccountChangeName, typeof(ChangeUserNamePage)),
+                (Language.AccountChangeEmail, typeof(ChangeEmailPage)),
+                (Language.AccountChangePassword, typeof(ChangePasswordPage)),
+                (Language.RealNameAudit, typeof(RealNameAuthPage)),
+                (Language.NoticeAboutUs, typeof(AboutPage)),
+                (Language.NoticeTerms, typeof(Terms)),
+                (Language.NoticePrivacy, typeof(Privacy)),
+                (Language.NoticeHelp, typeof(HelpPage)),
+            };
+            foreach (var (row, page) in links)
+            {
+                await Phone.Tap(settings, row);
+                await Phone.Until(() => page.IsInstanceOfType(Phone.Current), row);
+                await Shell.Current.GoToAsync("..");
+                await Phone.OnPage<SettingPage>();
+            }
+        }
+
+        [Fact]
+        public async Task AboutHelpTermsAndPrivacyShowTheirTexts()
+        {
+            Phone.Start();
+            var settings = await Phone.Tab<SettingPage>();
+            var texts = new (string Row, string Text)[]
+            {
+                (Language.NoticeAboutUs, Language.AboutUs_D),
+                (Language.NoticeHelp, Language.HelpOnApply),
+                (Language.NoticeTerms, Language.TermsContent.Replace("|", Environment.NewLine)),
+                (Language.NoticePrivacy, Language.PrivacyContent.Replace("|", Environment.NewLine)),
+            };
+            foreach (var (row, text) in texts)
+            {
+                await Phone.Tap(settings, row);
+                await Phone.Until(() => Phone.Current != settings, row);
+                Assert.NotNull(Phone.ByText(Phone.Current, text));
+                await Shell.Current.GoToAsync("..");
+                await Phone.OnPage<SettingPage>();
+            }
+        }
+    }
+}
