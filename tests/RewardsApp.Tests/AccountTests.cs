@@ -27,10 +27,18 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ChangeEmailSendsACodeToTheNewAddressAndChangesItBehindTheFingerprint()
         {
+            var taken = await Phone.Member();
             var (_, settings) = await SignedIn();
             await Phone.Tap(settings, Language.AccountChangeEmail);
             var page = await Phone.OnPage<ChangeEmailPage>();
             var address = Phone.NewAddress();
+
+            await Phone.Type(page, Language.EmailAddressPlaceholder, taken);
+            await Phone.Press(page, Language.VerificationCodeSend);
+            await Phone.Alert(Language.ChangeEmailCode409);
+            await Shell.Current.GoToAsync("..");
+            await Phone.Tap(await Phone.OnPage<SettingPage>(), Language.AccountChangeEmail);
+            page = await Phone.OnPage<ChangeEmailPage>();
 
             await Phone.Type(page, Language.EmailAddressPlaceholder, address);
             await Phone.Press(page, Language.VerificationCodeSend);
