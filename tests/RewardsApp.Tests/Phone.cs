@@ -16,6 +16,7 @@ using RewardsApp.Models;
 using RewardsApp.Service;
 using RewardsApp.Service.Models;
 using RewardsApp.ViewModels.Account;
+using RewardsApp.ViewModels.Bounty;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -279,6 +280,58 @@ namespace RewardsApp.Tests
         /// The stored session, or null when signed out.
         /// </summary>
         public static AuthTicket Ticket => Preferences.ContainsKey("AuthTicket") ? JsonConvert.DeserializeObject<AuthTicket>(Preferences.Get("AuthTicket", string.Empty)) : null;
+
+        /// <summary>
+        /// The app's client, signed with the stored ticket or the given token.
+        /// </summary>
+        public static RewardsAPI Api(string token = null)
+        {
+            return new RewardsAPI(new Microsoft.Rest.TokenCredentials(token ?? Ticket.Token)) { BaseUri = new Uri(Constants.BaseUri) };
+        }
+
+        /// <summary>
+        /// The access token of the employee account the server made at start.
+        /// </summary>
+        public static async Task<string> StaffToken()
+        {
+            using var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) };
+            return (await service.AuthenticateAsync(new AuthBindingModel { Account = Staff, Password = StaffPassword })).Token;
+        }
+
+        /// <summary>
+        /// Publishes a bounty for the signed-in member through the publish page's view model, and
+        /// returns its id.
+        /// </summary>
+        public static async Task<Guid> Publish(string title, string category = "tasks", bool managed = false, bool targetMany = false, double amount = 20)
+        {
+            var publish = DependencyResolver.Instance.GetInstance<PublishViewModel>();
+            await publish.CheckAuthTicket();
+            publish.Title = title;
+            publish.Amount = amount;
+            publish.Description = "About " + title;
+            publish.Category = category;
+            publish.Managed = managed;
+            publish.TargetMany = targetMany;
+            var result = new TaskCompletionSource<string>();
+            publish.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(publish.ErrorMessage))
+                    result.TrySetResult(publish.ErrorMessage);
+            };
+            publish.PublishCommand.Execute(null);
+            Assert.Equal(string.Empty, await result.Task);
+            using var service = Api();
+            return (await service.GetMyBountiesAsync()).PublishedBounties.Single(b => b.Title == title).Id.Value;
+        }
+
+        /// <summary>
+        /// The employee passes or rejects a bounty's audit through the app's client.
+        /// </summary>
+        public static async Task Audit(Guid bountyId, bool pass = true)
+        {
+            using var service = Api(await StaffToken());
+            await service.AuditBountyAsync(new BountyAuditBindingModel { BountyId = bountyId.ToString(), Pass = pass });
+        }
 
         private class Tee : TextWriter
         {
