@@ -16,9 +16,7 @@ namespace RewardsApp.Droid
             HeadlessPlatform.Init();
             DependencyService.Register<IPhotoPickerService, PhotoPickerService>();
 
-            var app = new App();
-            HeadlessPlatform.Start(app);
-            return app;
+            return (App)HeadlessPlatform.Start(() => new App());
         }
 
         /// <summary>

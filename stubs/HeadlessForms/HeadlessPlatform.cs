@@ -1,10 +1,14 @@
 // Stand-in for the phone's Xamarin.Forms platform (what Forms.Init and the Android renderers
 // provide), written for this project. Nothing is drawn: pages live in their logical tree, every
 // element is marked platform-enabled as it joins the application, focus moves as on a phone,
-// alerts and action sheets are printed as "ALERT title: message" and answered, and timers and
-// main-thread calls run.
+// carousels show their items, alerts and action sheets are printed as "ALERT title: message" and
+// answered, and timers and main-thread calls run. The main thread is played by a lock: the work
+// of the user interface runs one piece at a time, and the awaiting code of its handlers goes on
+// there in order.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -22,6 +26,9 @@ namespace HeadlessForms
     {
         private static readonly object padlock = new object();
         private static readonly List<string> alerts = new List<string>();
+        private static readonly object mainThread = new object();
+        private static readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
+        private static readonly SynchronizationContext mainContext = new MainThreadContext();
         private static bool initialized;
         private static VisualElement focused;
 
@@ -68,6 +75,7 @@ namespace HeadlessForms
             if (initialized)
                 return;
             initialized = true;
+            new Thread(RunPosted) { IsBackground = true, Name = "main thread queue" }.Start();
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
@@ -87,10 +95,67 @@ namespace HeadlessForms
         }
 
         /// <summary>
-        /// Does the part of loading an application that a phone's activity does: every element
-        /// joined to it is platform-enabled, then it starts and its main page appears.
+        /// Runs an action on the main thread: one piece of work at a time, with the main thread's
+        /// synchronization context, so that a handler's awaiting code goes on there.
         /// </summary>
-        public static void Start(Application application)
+        public static void OnMainThread(Action action)
+        {
+            lock (mainThread)
+            {
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(mainContext);
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs the work posted to the main thread in order; an exception is printed, as a
+        /// phone's crash log would show it.
+        /// </summary>
+        private static void RunPosted()
+        {
+            foreach (var action in posted.GetConsumingEnumerable())
+            {
+                try
+                {
+                    OnMainThread(action);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("UNHANDLED " + e);
+                }
+            }
+        }
+
+        private class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => posted.Add(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state) => OnMainThread(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>
+        /// Does the part of loading an application that a phone's activity does, on the main
+        /// thread: the application is created, every element joined to it is platform-enabled,
+        /// then it starts and its main page appears.
+        /// </summary>
+        public static Application Start(Func<Application> create)
+        {
+            Application application = null;
+            OnMainThread(() => Start(application = create()));
+            return application;
+        }
+
+        private static void Start(Application application)
         {
             Application.Current = application;
             Enable(application);
@@ -122,9 +187,79 @@ namespace HeadlessForms
             {
                 visual.IsPlatformEnabled = true;
                 visual.FocusChangeRequested += ChangeFocus;
+                if (visual is CarouselView carousel)
+                    ShowItems(carousel);
             }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Enable(child);
+        }
+
+        /// <summary>
+        /// Shows a carousel's items as its renderer does: one view per item from the item
+        /// template, rebuilt as the items change; the position and the current item follow each
+        /// other, and a scroll request moves the position.
+        /// </summary>
+        private static void ShowItems(CarouselView carousel)
+        {
+            var items = new List<object>();
+            var views = new List<View>();
+            INotifyCollectionChanged followed = null;
+
+            void Rebuild()
+            {
+                foreach (var view in views)
+                    carousel.RemoveLogicalChild(view);
+                views.Clear();
+                items = carousel.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+                foreach (var item in items)
+                {
+                    var template = carousel.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, carousel) : carousel.ItemTemplate;
+                    if (template?.CreateContent() is View view)
+                    {
+                        view.BindingContext = item;
+                        views.Add(view);
+                        carousel.AddLogicalChild(view);
+                    }
+                }
+                if (items.Count > 0 && !items.Contains(carousel.CurrentItem))
+                    carousel.CurrentItem = items[Math.Min(carousel.Position, items.Count - 1)];
+            }
+
+            void Follow()
+            {
+                if (followed != null)
+                    followed.CollectionChanged -= OnItemsChanged;
+                followed = carousel.ItemsSource as INotifyCollectionChanged;
+                if (followed != null)
+                    followed.CollectionChanged += OnItemsChanged;
+                Rebuild();
+            }
+
+            void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => Device.BeginInvokeOnMainThread(Rebuild);
+
+            carousel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == ItemsView.ItemsSourceProperty.PropertyName || e.PropertyName == ItemsView.ItemTemplateProperty.PropertyName)
+                    Follow();
+            };
+            carousel.PositionChanged += (sender, e) =>
+            {
+                if (e.CurrentPosition >= 0 && e.CurrentPosition < items.Count)
+                    carousel.CurrentItem = items[e.CurrentPosition];
+            };
+            carousel.CurrentItemChanged += (sender, e) =>
+            {
+                var index = items.IndexOf(e.CurrentItem);
+                if (index >= 0)
+                    carousel.Position = index;
+            };
+            carousel.ScrollToRequested += (sender, e) =>
+            {
+                var index = e.Mode == ScrollToMode.Element ? items.IndexOf(e.Item) : e.Index;
+                if (index >= 0 && index < items.Count)
+                    carousel.Position = index;
+            };
+            Follow();
         }
 
         /// <summary>
@@ -168,7 +303,7 @@ namespace HeadlessForms
 
             protected override void EnableTimer()
             {
-                timer = new Timer(_ => SendSignals(), null, 16, 16);
+                timer = new Timer(_ => posted.Add(() => SendSignals()), null, 16, 16);
             }
 
             protected override void DisableTimer()
@@ -183,16 +318,23 @@ namespace HeadlessForms
             private static readonly HttpClient http = new HttpClient();
             private static readonly HashSet<Timer> timers = new HashSet<Timer>();
 
-            public bool IsInvokeRequired => false;
+            public bool IsInvokeRequired => !Monitor.IsEntered(mainThread);
 
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
             public string RuntimePlatform => Device.Android;
 
             /// <summary>
-            /// The caller's thread plays the main thread.
+            /// On the main thread the action runs at once; from another thread it is queued to
+            /// the main thread, and the caller goes on.
             /// </summary>
-            public void BeginInvokeOnMainThread(Action action) => action();
+            public void BeginInvokeOnMainThread(Action action)
+            {
+                if (Monitor.IsEntered(mainThread))
+                    action();
+                else
+                    posted.Add(action);
+            }
 
             public Ticker CreateTicker() => new HeadlessTicker();
 
@@ -228,13 +370,13 @@ namespace HeadlessForms
             public void OpenUriAction(Uri uri) => Console.WriteLine($"OPEN {uri}");
 
             /// <summary>
-            /// The timer is kept until its callback returns false, and waits a whole interval
-            /// after each run.
+            /// The timer's callback runs on the main thread; the timer is kept until the callback
+            /// returns false, and waits a whole interval after each run.
             /// </summary>
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
                 Timer timer = null;
-                timer = new Timer(_ =>
+                timer = new Timer(_ => posted.Add(() =>
                 {
                     if (callback())
                     {
@@ -246,7 +388,7 @@ namespace HeadlessForms
                             timers.Remove(timer);
                         timer.Dispose();
                     }
-                });
+                }));
                 lock (timers)
                     timers.Add(timer);
                 timer.Change(interval, Timeout.InfiniteTimeSpan);

@@ -11,13 +11,14 @@ namespace RewardsServer
     public class RewardsHub : Hub
     {
         /// <summary>
-        /// Adds this connection to each named group.
+        /// Adds this connection to each named group, and prints "JOIN group" once it has joined.
         /// </summary>
         public async Task RegisterGroups(List<string> groups)
         {
             foreach (var group in groups ?? new List<string>())
             {
                 await Groups.AddToGroupAsync(Context.ConnectionId, group);
+                Console.WriteLine($"JOIN {group}");
             }
         }
     }

@@ -20,14 +20,14 @@ namespace RewardsServer
             ["free/Paid/publisher"] = new[] { "Finished" },
             ["free/Paid/accepter"] = new[] { "Finished" },
             ["managed/Created/publisher"] = new[] { "FaultedPublisher" },
-            ["managed/Created/accepter"] = new[] { "Fullfilled", "FaultedPublisher" },
+            ["managed/Created/accepter"] = new[] { "Fullfilled", "FaultedAccepter" },
             ["managed/Fullfilled/publisher"] = new[] { "PaidToPlatform", "FaultedPublisher" },
-            ["managed/Fullfilled/accepter"] = new[] { "FaultedPublisher" },
+            ["managed/Fullfilled/accepter"] = new[] { "FaultedAccepter" },
             ["managed/PaidToPlatform/publisher"] = new[] { "FaultedPublisher" },
-            ["managed/PaidToPlatform/accepter"] = new[] { "FaultedPublisher" },
+            ["managed/PaidToPlatform/accepter"] = new[] { "FaultedAccepter" },
             ["managed/PaidToPlatform/employee"] = new[] { "PaidToAccepter", "FaultedEmployee" },
             ["managed/PaidToAccepter/publisher"] = new[] { "Finished" },
-            ["managed/PaidToAccepter/accepter"] = new[] { "Finished", "FaultedPublisher" },
+            ["managed/PaidToAccepter/accepter"] = new[] { "Finished", "FaultedAccepter" },
         };
 
         public static void Map(WebApplication app)

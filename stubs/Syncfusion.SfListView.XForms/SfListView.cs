@@ -67,15 +67,13 @@ namespace Syncfusion.ListView.XForms
         /// Bindable property of <see cref="LoadMoreCommandParameter"/>.
         /// </summary>
         public static readonly BindableProperty LoadMoreCommandParameterProperty =
-            BindableProperty.Create(nameof(LoadMoreCommandParameter), typeof(object), typeof(SfListView), null,
-                propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).UpdateLoadMoreVisibility());
+            BindableProperty.Create(nameof(LoadMoreCommandParameter), typeof(object), typeof(SfListView), null);
 
         /// <summary>
         /// Bindable property of <see cref="LoadMoreCommand"/>.
         /// </summary>
         public static readonly BindableProperty LoadMoreCommandProperty =
-            BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(SfListView), null,
-                propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).OnLoadMoreCommandChanged((ICommand)oldValue, (ICommand)newValue));
+            BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(SfListView), null, propertyChanged: Rebuild);
 
         /// <summary>
         /// Bindable property of <see cref="Orientation"/>.
@@ -135,7 +133,9 @@ namespace Syncfusion.ListView.XForms
         public SfListView()
         {
             DataSource = new DataSourceType();
-            DataSource.Changed += (sender, e) => RebuildRows();
+            // The items may change on any thread; the rows change on the main thread, as the
+            // list's own renderer does.
+            DataSource.Changed += (sender, e) => Device.BeginInvokeOnMainThread(RebuildRows);
             rows = new StackLayout { Spacing = 0 };
             Content = new ScrollView { Content = rows };
         }
@@ -214,7 +214,8 @@ namespace Syncfusion.ListView.XForms
         }
 
         /// <summary>
-        /// Command run by tapping the load-more view; the view shows only while it can execute.
+        /// Command run by tapping the load-more view (the end of the list the user scrolls to),
+        /// when it can execute then.
         /// </summary>
         public ICommand LoadMoreCommand
         {
@@ -493,34 +494,7 @@ namespace Syncfusion.ListView.XForms
                 }
             };
             view.GestureRecognizers.Add(tap);
-            view.IsVisible = LoadMoreCommand?.CanExecute(LoadMoreCommandParameter) == true;
             return view;
-        }
-
-        private void OnLoadMoreCommandChanged(ICommand oldCommand, ICommand newCommand)
-        {
-            if (oldCommand != null)
-            {
-                oldCommand.CanExecuteChanged -= OnLoadMoreCanExecuteChanged;
-            }
-            if (newCommand != null)
-            {
-                newCommand.CanExecuteChanged += OnLoadMoreCanExecuteChanged;
-            }
-            RebuildRows();
-        }
-
-        private void OnLoadMoreCanExecuteChanged(object sender, EventArgs e)
-        {
-            UpdateLoadMoreVisibility();
-        }
-
-        private void UpdateLoadMoreVisibility()
-        {
-            if (loadMoreView != null)
-            {
-                loadMoreView.IsVisible = LoadMoreCommand?.CanExecute(LoadMoreCommandParameter) == true;
-            }
         }
     }
 }

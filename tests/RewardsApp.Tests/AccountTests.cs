@@ -36,7 +36,7 @@ namespace RewardsApp.Tests
             await Phone.Type(page, Language.EmailAddressPlaceholder, taken);
             await Phone.Press(page, Language.VerificationCodeSend);
             await Phone.Alert(Language.ChangeEmailCode409);
-            await Shell.Current.GoToAsync("..");
+            await Phone.GoTo("..");
             await Phone.Tap(await Phone.OnPage<SettingPage>(), Language.AccountChangeEmail);
             page = await Phone.OnPage<ChangeEmailPage>();
 

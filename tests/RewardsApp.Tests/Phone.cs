@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using HeadlessForms;
 using Newtonsoft.Json;
@@ -48,7 +49,7 @@ namespace RewardsApp.Tests
             var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
             listener.Stop();
             Console.SetOut(new Tee(Console.Out, console));
-            server::RewardsServer.RewardsServerHost.Build(new[] { "--urls", url, "--REWARDS_EMPLOYEE=Staff," + Staff + "," + StaffPassword }).StartAsync().Wait();
+            server::RewardsServer.RewardsServerHost.Build(new[] { "--urls", url, "--REWARDS_EMPLOYEE=Staff," + Staff + "," + StaffPassword, "--Logging:LogLevel:Default=Warning" }).StartAsync().Wait();
             Environment.SetEnvironmentVariable("REWARDS_BASE_URI", url + "/");
         }
 
@@ -66,11 +67,37 @@ namespace RewardsApp.Tests
         public static Page Current => Shell.Current.CurrentPage;
 
         /// <summary>
+        /// Does something to the user interface on the phone's main thread, as a finger does.
+        /// </summary>
+        public static void OnMain(Action action)
+        {
+            HeadlessPlatform.OnMainThread(action);
+        }
+
+        /// <summary>
+        /// Starts something on the phone's main thread and waits until it is done.
+        /// </summary>
+        public static Task OnMain(Func<Task> action)
+        {
+            Task task = null;
+            HeadlessPlatform.OnMainThread(() => task = action());
+            return task;
+        }
+
+        /// <summary>
+        /// Goes to a route, as the app's own navigation does.
+        /// </summary>
+        public static Task GoTo(string route)
+        {
+            return OnMain(() => Shell.Current.GoToAsync(route));
+        }
+
+        /// <summary>
         /// Opens a root tab, as tapping it in the tab bar does, and waits for its page.
         /// </summary>
         public static async Task<T> Tab<T>() where T : Page
         {
-            await Shell.Current.GoToAsync("//" + typeof(T).Name);
+            await GoTo("//" + typeof(T).Name);
             return await OnPage<T>();
         }
 
@@ -87,7 +114,14 @@ namespace RewardsApp.Tests
         {
             for (var i = 0; i < seconds * 20; i++)
             {
-                if (condition())
+                var met = false;
+                OnMain(() =>
+                {
+                    // A condition that waits on the server must not hold the main thread's queue.
+                    SynchronizationContext.SetSynchronizationContext(null);
+                    met = condition();
+                });
+                if (met)
                     return;
                 await Task.Delay(50);
             }
@@ -126,23 +160,15 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// The visible button that reads so.
-        /// </summary>
-        public static View Button(Element root, string text)
-        {
-            return Visible(root).OfType<View>().FirstOrDefault(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && Text(v) == text)
-                ?? throw new InvalidOperationException("no button reads " + text);
-        }
-
-        /// <summary>
         /// Presses the button that reads so, after the 800 ms the pages' click handlers wait
         /// between taps.
         /// </summary>
         public static async Task Press(Element root, string text)
         {
             await Task.Delay(850);
-            await Until(() => Visible(root).OfType<View>().Any(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && Text(v) == text), "button " + text);
-            Tap(Button(root, text));
+            View button = null;
+            await Until(() => (button = Visible(root).OfType<View>().FirstOrDefault(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && Text(v) == text)) != null, "button " + text);
+            Tap(button);
         }
 
         private static string Text(View view)
@@ -162,20 +188,23 @@ namespace RewardsApp.Tests
         /// </summary>
         public static void Tap(Element element)
         {
-            if (element is Button button)
+            OnMain(() =>
             {
-                button.SendClicked();
-                return;
-            }
-            for (var e = element; e != null; e = e.Parent)
-            {
-                if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().LastOrDefault() is TapGestureRecognizer tap)
+                if (element is Button button)
                 {
-                    tap.SendTapped(view);
+                    button.SendClicked();
                     return;
                 }
-            }
-            throw new InvalidOperationException("nothing to tap at " + element);
+                for (var e = element; e != null; e = e.Parent)
+                {
+                    if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().LastOrDefault() is TapGestureRecognizer tap)
+                    {
+                        tap.SendTapped(view);
+                        return;
+                    }
+                }
+                throw new InvalidOperationException("nothing to tap at " + element);
+            });
         }
 
         /// <summary>
@@ -184,8 +213,9 @@ namespace RewardsApp.Tests
         public static async Task Tap(Element root, string text)
         {
             await Task.Delay(850);
-            await Until(() => Visible(root).OfType<View>().Any(v => Text(v) == text), "something reading " + text);
-            Tap(ByText(root, text));
+            View view = null;
+            await Until(() => (view = Visible(root).OfType<View>().FirstOrDefault(v => Text(v) == text)) != null, "something reading " + text);
+            Tap(view);
         }
 
         /// <summary>
@@ -194,10 +224,13 @@ namespace RewardsApp.Tests
         public static async Task Type(Element root, string placeholder, string text)
         {
             InputView field = null;
-            await Until(() => (field = Visible(root).OfType<InputView>().FirstOrDefault(v => v is Entry entry ? entry.Placeholder == placeholder : ((Editor)v).Placeholder == placeholder)) != null, "field " + placeholder);
-            field.Focus();
-            field.Text = text;
-            field.Unfocus();
+            await Until(() => (field = Visible(root).OfType<InputView>().FirstOrDefault(v => v.Placeholder == placeholder)) != null, "field " + placeholder);
+            OnMain(() =>
+            {
+                field.Focus();
+                field.Text = text;
+                field.Unfocus();
+            });
         }
 
         private static string Printed
@@ -219,6 +252,18 @@ namespace RewardsApp.Tests
             await Until(() => (mails = Regex.Matches(Printed, $"MAIL {Regex.Escape(address)}: (\\d+)")).Count > count, "mail to " + address);
             read[address] = count + 1;
             return mails[count].Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Waits until a page has joined this hub group once more than when last waited for, as
+        /// the server printed it, so pushes to the group reach the page from then on.
+        /// </summary>
+        public static async Task Joined(string group)
+        {
+            var key = "JOIN " + group;
+            read.TryGetValue(key, out var count);
+            await Until(() => Regex.Matches(Printed, $"^{Regex.Escape(key)}\\r?$", RegexOptions.Multiline).Count > count, "a page joining " + group);
+            read[key] = count + 1;
         }
 
         /// <summary>
@@ -299,10 +344,10 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Publishes a bounty for the signed-in member through the publish page's view model, and
-        /// returns its id.
+        /// Publishes a bounty for the signed-in member through the publish page's view model, with
+        /// a picture file and a place when given, and returns its id.
         /// </summary>
-        public static async Task<Guid> Publish(string title, string category = "tasks", bool managed = false, bool targetMany = false, double amount = 20)
+        public static async Task<Guid> Publish(string title, string category = "tasks", bool managed = false, bool targetMany = false, double amount = 20, string photo = null, params object[] location)
         {
             var publish = DependencyResolver.Instance.GetInstance<PublishViewModel>();
             await publish.CheckAuthTicket();
@@ -312,6 +357,9 @@ namespace RewardsApp.Tests
             publish.Category = category;
             publish.Managed = managed;
             publish.TargetMany = targetMany;
+            publish.Location = location.Length > 0 ? location.ToList() : null;
+            if (photo != null)
+                publish.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(photo)) });
             var result = new TaskCompletionSource<string>();
             publish.PropertyChanged += (sender, e) =>
             {

@@ -134,9 +134,11 @@ namespace RewardsApp.Tests
             {
                 await Phone.Tap(settings, row);
                 await Phone.Until(() => page.IsInstanceOfType(Phone.Current), row);
-                await Shell.Current.GoToAsync("..");
+                await Phone.GoTo("..");
                 await Phone.OnPage<SettingPage>();
             }
+            await Phone.Tap(settings, Language.MyBounties);
+            await Phone.OnPage<RewardsApp.Views.Bounty.MyBountiesPage>();
         }
 
         [Fact]
@@ -156,7 +158,7 @@ namespace RewardsApp.Tests
                 await Phone.Tap(settings, row);
                 await Phone.Until(() => Phone.Current != settings, row);
                 Assert.NotNull(Phone.ByText(Phone.Current, text));
-                await Shell.Current.GoToAsync("..");
+                await Phone.GoTo("..");
                 await Phone.OnPage<SettingPage>();
             }
         }

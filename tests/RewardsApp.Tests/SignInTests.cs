@@ -37,7 +37,7 @@ namespace RewardsApp.Tests
             await Phone.Type(page, Language.CAPTCHA, await Phone.MailedCode(address));
             await Phone.Type(page, Language.Password, Phone.Password);
             await Phone.Type(page, Language.ConfirmPassword, Phone.Password);
-            ((CheckBox)page.FindByName("ReadTermsCheckBox")).IsChecked = true;
+            Phone.OnMain(() => ((CheckBox)page.FindByName("ReadTermsCheckBox")).IsChecked = true);
             await Phone.Press(page, Language.Signup);
 
             await Phone.Alert(Language.SignupRedirectLogin);
@@ -56,7 +56,7 @@ namespace RewardsApp.Tests
             await Phone.Alert(Language.SignupNameOccupied);
 
             await Phone.Type(page, Language.NickName, "free" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            ((CheckBox)page.FindByName("ReadTermsCheckBox")).IsChecked = true;
+            Phone.OnMain(() => ((CheckBox)page.FindByName("ReadTermsCheckBox")).IsChecked = true);
             await Phone.Press(page, Language.Signup);
             await Phone.Alert(Language.SignupCannotExecute);
         }

@@ -2,9 +2,14 @@ using System.Linq;
 using RewardsApp.Droid;
 using RewardsApp.Views.About;
 using RewardsApp.Views.Account;
+using RewardsApp.Views.Bounty;
+using RewardsApp.Views.Employee;
 using RewardsApp.Views.Help;
+using RewardsApp.Views.Notification;
 using RewardsApp.Views.Privacy;
+using RewardsApp.Views.Search;
 using RewardsApp.Views.Terms;
+using RewardsApp.Views.Trade;
 using Xamarin.Forms;
 using Xunit;
 
@@ -25,8 +30,9 @@ namespace RewardsApp.Tests
 
             var shell = Assert.IsType<AppShell>(app.MainPage);
             Assert.Same(shell, Shell.Current);
-            Assert.Equal(new[] { "HomePage", "SettingPage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
-            foreach (var page in new[] { typeof(SignInPage), typeof(ForgotPasswordPage), typeof(RealNameAuthPage), typeof(ChangeUserNamePage), typeof(ChangeEmailPage), typeof(ChangePasswordPage), typeof(AboutPage), typeof(HelpPage), typeof(Terms), typeof(Privacy) })
+            Assert.Equal(new[] { "HomePage", "MyBountiesPage", "SettingPage", "EmployeePage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
+            foreach (var page in new[] { typeof(SignInPage), typeof(ForgotPasswordPage), typeof(RealNameAuthPage), typeof(ChangeUserNamePage), typeof(ChangeEmailPage), typeof(ChangePasswordPage), typeof(AboutPage), typeof(HelpPage), typeof(Terms), typeof(Privacy), typeof(PublishPage), typeof(SearchPage),
+                typeof(DetailPage), typeof(AcceptersPage), typeof(CommentsPage), typeof(ReportPage), typeof(TradePage), typeof(PrivateChatPage), typeof(NotificationPage), typeof(RealNameAuditDetailPage) })
                 Assert.IsType(page, Routing.GetOrCreateContent(page.Name));
         }
     }

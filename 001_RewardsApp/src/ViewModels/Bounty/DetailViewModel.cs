@@ -33,6 +33,35 @@ namespace RewardsApp.ViewModels.Bounty
 
         public BountyPublisher BountyPublisher { get => bountyPublisher; set => SetProperty(ref bountyPublisher, value); }
 
+        /// <summary>
+        /// Read from the loaded bounty: ended once its end moment has passed, else closed, taken
+        /// (a taker waits or trades), running or not yet started.
+        /// </summary>
+        public BountyExecuteState ExecuteState
+        {
+            get
+            {
+                var now = DateTimeOffset.Now;
+                if (DateTimeOffset.TryParse(BountyInfo?.ExpireMoment, out var expire) && expire <= now)
+                    return BountyExecuteState.BountyExpired;
+                switch (BountyInfo?.Status)
+                {
+                    case "completed":
+                        return BountyExecuteState.BountyCompleted;
+                    case "accepted":
+                    case "trading":
+                        return BountyExecuteState.BountyAccepted;
+                }
+                return DateTimeOffset.TryParse(BountyInfo?.StartMoment, out var start) && start > now ? BountyExecuteState.BountyUnStarted : BountyExecuteState.BountyStarted;
+            }
+        }
+
+        /// <summary>
+        /// A bounty stays "created" until it passes its review; the bounty carries no other trace
+        /// of the review.
+        /// </summary>
+        public BountyAuditState AuditState => BountyInfo?.Status == "created" ? BountyAuditState.AuditUnAuthorized : BountyAuditState.AuditPassed;
+
         public string NewComment { get => newComment; set => SetProperty(ref newComment, value); }
 
         public string ReportContent { get => reportContent; set => SetProperty(ref reportContent, value); }
@@ -179,10 +208,10 @@ namespace RewardsApp.ViewModels.Bounty
                                 // The width-to-height ratio goes with each picture for layout. For
                                 // example, 1200x800 gives 1.5.
                                 var scale = bitmap.Width / (double)bitmap.Height;
-                                // Items are (ImageSource, double) tuples stored as object. The
-                                // stream factory reopens the encoded data each time the image is
-                                // read.
-                                BountyImages.Add((ImageSource.FromStream(() => imageData.AsStream()), scale));
+                                // Items carry ImageSource and Ratio, the names the item template
+                                // binds to. The stream factory reopens the encoded data each time
+                                // the image is read.
+                                BountyImages.Add(new { ImageSource = ImageSource.FromStream(() => imageData.AsStream()), Ratio = scale });
                             });
                         }
                     }
@@ -210,7 +239,7 @@ namespace RewardsApp.ViewModels.Bounty
                                 var bitmap = SKBitmap.Decode(Convert.FromBase64String(base64.Substring(prefixLength, substringLength)));
                                 var imageData = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 100);
                                 var scale = bitmap.Width / (double)bitmap.Height;
-                                BountyImages.Add((ImageSource.FromStream(() => imageData.AsStream()), scale));
+                                BountyImages.Add(new { ImageSource = ImageSource.FromStream(() => imageData.AsStream()), Ratio = scale });
 
                                 // FileMode.Create overwrites a file with the same name, so each
                                 // picture name keeps one cached file.
@@ -563,6 +592,8 @@ namespace RewardsApp.ViewModels.Bounty
                         Reported = detailData.Bounty.Reported ?? default,
                         CreateTime = detailData.Bounty.CreateTime,
                     };
+                    OnPropertyChanged(nameof(ExecuteState));
+                    OnPropertyChanged(nameof(AuditState));
 
                     BountyPublisher = new BountyPublisher()
                     {

@@ -25,6 +25,7 @@ namespace RewardsApp.ViewModels.Bounty
                     Amount = Convert.ToDecimal(x.Amount.GetValueOrDefault()),
                     Title = x.Title,
                     Status = x.Status,
+                    AuditPass = x.AuditPass,
                     PublishTime = x.PublishTime
             }).ForEach(PublishedBounties.Add), () => result?.PublishedBounties != null && result.PublishedBounties.Count() > PublishedBounties.Count);
             // Same paging as the published list, eight accepted offers at a time, skipping Ids
@@ -67,7 +68,7 @@ namespace RewardsApp.ViewModels.Bounty
                             {
                                 // Only the first page of eight is added here;
                                 // LoadMorePublishedCommand fetches the rest from the stored
-                                // result. AuditPass is copied here but not in the load-more path.
+                                // result.
                                 result.PublishedBounties.Take(8).Select(x => new PublishedBounty
                                 {
                                         Id = x.Id.GetValueOrDefault(),

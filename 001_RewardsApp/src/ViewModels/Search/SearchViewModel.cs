@@ -203,9 +203,7 @@ namespace RewardsApp.ViewModels.Search
                 catch (Exception)
                 {
                     ErrorMessage = Resources.Language.SearchErrorAlert;
-                    // This sets the backing field directly, so no change notification is raised
-                    // for ShowEmptyContent.
-                    this.showEmptyContent = true;
+                    ShowEmptyContent = true;
 
                 }
                 finally
@@ -247,9 +245,7 @@ namespace RewardsApp.ViewModels.Search
                         }
                         else
                         {
-                            // This sets the backing field, so HasMore raises no change
-                            // notification here.
-                            hasMore = false;
+                            HasMore = false;
                             criteria.Page--;
                         }
                     }

@@ -382,7 +382,7 @@ namespace RewardsApp.ViewModels.Trade
                     // A cancelled trade shows its history instead of the fixed five-step plan: one
                     // completed step per log, in the order TradeLogs gives. For example, logs
                     // Created, Fullfilled, FaultedPublisher give three completed steps. Only the
-                    // six statuses below get a step; a log with any other target status maps to
+                    // seven statuses below get a step; a log with any other target status maps to
                     // null in the list. This runs before any role test, so every user, even one
                     // who is none of the parties, sees the same history.
                     TradeProgresses = logs.Select(log =>
@@ -412,6 +412,15 @@ namespace RewardsApp.ViewModels.Trade
                                 {
                                     Title = Language.TradeStatusManagedPaidToPlatformTitle,
                                     Description = Language.TradeStatusManagedPaidToPlatformDesc,
+                                    OperateMoment = log.LogTime,
+                                    StepStatus = StepStatus.Completed,
+                                };
+
+                            case "PaidToAccepter":
+                                return new TradeProgress()
+                                {
+                                    Title = Language.TradeStatusManagedPaidToAccepterTitle,
+                                    Description = Language.TradeStatusManagedPaidToAccepterDesc,
                                     OperateMoment = log.LogTime,
                                     StepStatus = StepStatus.Completed,
                                 };
@@ -803,7 +812,7 @@ namespace RewardsApp.ViewModels.Trade
                                 new AvailableAction()
                                 {
                                     Caption = Language.TradeStatusManagedActionCancel,
-                                    TargetTradeStaus = "FaultedPublisher"
+                                    TargetTradeStaus = "FaultedAccepter"
                                 }
                             };
                             break;
@@ -856,7 +865,7 @@ namespace RewardsApp.ViewModels.Trade
                                 new AvailableAction()
                                 {
                                     Caption = Language.TradeStatusManagedActionCancel,
-                                    TargetTradeStaus = "FaultedPublisher"
+                                    TargetTradeStaus = "FaultedAccepter"
                                 }
                             };
                             break;
@@ -910,7 +919,7 @@ namespace RewardsApp.ViewModels.Trade
                                 new AvailableAction()
                                 {
                                     Caption = Language.TradeStatusManagedActionCancel,
-                                    TargetTradeStaus = "FaultedPublisher"
+                                    TargetTradeStaus = "FaultedAccepter"
                                 }
                             };
                             break;
@@ -971,7 +980,7 @@ namespace RewardsApp.ViewModels.Trade
                                 new AvailableAction()
                                 {
                                     Caption = Language.TradeStatusManagedActionCancel,
-                                    TargetTradeStaus = "FaultedPublisher"
+                                    TargetTradeStaus = "FaultedAccepter"
                                 }
                             };
                             break;

@@ -12,6 +12,8 @@ namespace RewardsApp.Views.Bounty
 {
     public partial class AcceptersPage : ContentPage
     {
+        private SfListView ListView;
+
         /// <summary>
         /// Resources are built before any setter reads them; style values come from the app's
         /// resource dictionary at load time.
@@ -73,13 +75,7 @@ namespace RewardsApp.Views.Bounty
                 sfListView.StyleId = "ListView";
             ListView = sfListView;
 
-            var controlTemplate = new ControlTemplate();
-            var controlTemplateLoader = new dt
-            {
-                parentValues = new object[] { controlTemplate, this },
-                root = this
-            };
-            ((IDataTemplate)controlTemplate).LoadTemplate = controlTemplateLoader.LoadDataTemplate;
+            var controlTemplate = CreateAcceptersTemplate();
             SetValue(TemplatedPage.ControlTemplateProperty, controlTemplate);
 
             sfListView.SetValue(SfListView.OrientationProperty, Syncfusion.ListView.XForms.Orientation.Vertical);
@@ -93,12 +89,7 @@ namespace RewardsApp.Views.Bounty
             sfListView.SetValue(SfListView.ListViewCachingStrategyProperty, Syncfusion.ListView.XForms.ListViewCachingStrategy.RecycleTemplate);
 
             var dataTemplate = new DataTemplate();
-            var dataTemplateLoader = new du
-            {
-                parentValues = new object[] { dataTemplate, sfListView, this },
-                root = this
-            };
-            ((IDataTemplate)dataTemplate).LoadTemplate = dataTemplateLoader.LoadDataTemplate;
+            ((IDataTemplate)dataTemplate).LoadTemplate = CreateAccepterView;
             sfListView.SetValue(SfListView.ItemTemplateProperty, dataTemplate);
 
             SetValue(ContentPage.ContentProperty, sfListView);

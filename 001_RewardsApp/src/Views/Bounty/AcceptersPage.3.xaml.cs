@@ -4,17 +4,13 @@ using RewardsApp.Resources;
 
 namespace RewardsApp.Views.Bounty
 {
-    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AcceptersPage : ContentPage
     {
         static readonly IDependencyResolver resolver = DependencyResolver.Instance;
 
-        public AcceptersPage()
+        private ControlTemplate CreateAcceptersTemplate()
         {
-            InitializeComponent();
-
-            ControlTemplate = new ControlTemplate(() =>
+            return new ControlTemplate(() =>
             {
                 var layout = new StackLayout { Spacing = 0 };
                 // Dynamic resources follow later changes to the app's shared colours.

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using RewardsApp.Models;
 using RewardsApp.Resources;
-using RewardsApp.Services;
-using RewardsApp.Services.RemoteCalls;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
@@ -17,83 +15,6 @@ namespace RewardsApp.Views.Bounty
     public partial class AcceptersPage : ContentPage
     {
         #region methods
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="AcceptersPage" /> class.
-        /// </summary>
-        public AcceptersPage()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
-        /// OPerates when a root button has been clicked.
-        /// </summary>
-        /// <param name="sender">Button.</param>
-        /// <param name="e">Event args.</param>
-        private void CheckTradeButtonClicked(object sender, EventArgs e)
-        {
-            // The trade id is the ToString of the button's binding context, which is the accepter
-            // row it sits in. A null context throws NullReferenceException before any call is
-            // made, and a sender that isn't a BindableObject fails the cast.
-            var valuesToSend = new Dictionary<string, string>
-            {
-                { "tradeId", ((BindableObject)sender).BindingContext.ToString() },
-            };
-
-            CustomIdentityServerClient.Instance.ViewTrade(valuesToSend);
-        }
-
-        /// <summary>
-        /// OPerates when a root button has been clicked.
-        /// </summary>
-        /// <param name="sender">Button.</param>
-        /// <param name="e">Event args.</param>
-        private void StartTradeButtonClicked(object sender, EventArgs e)
-        {
-            // Same id rule as CheckTradeButtonClicked: the row context's ToString is sent as
-            // tradeId.
-            var valuesToSend = new Dictionary<string, string>
-            {
-                { "tradeId", ((BindableObject)sender).BindingContext.ToString() },
-            };
-
-            CustomIdentityServerClient.Instance.StartTrade(valuesToSend);
-        }
-
-        /// <summary>
-        /// OPerates when a root button has been clicked.
-        /// </summary>
-        /// <param name="sender">Button.</param>
-        /// <param name="e">Event args.</param>
-        private void RejectAcceptionButtonClicked(object sender, EventArgs e)
-        {
-            // Same id rule as CheckTradeButtonClicked: the row context's ToString is sent as
-            // tradeId.
-            var valuesToSend = new Dictionary<string, string>
-            {
-                { "tradeId", ((BindableObject)sender).BindingContext.ToString() },
-            };
-
-            CustomIdentityServerClient.Instance.RejectAccepter(valuesToSend);
-        }
-
-        /// <summary>
-        /// OPerates when a root button has been clicked.
-        /// </summary>
-        /// <param name="sender">Button.</param>
-        /// <param name="e">Event args.</param>
-        private void CancelAcceptionButtonClicked(object sender, EventArgs e)
-        {
-            // Same id rule as CheckTradeButtonClicked: the row context's ToString is sent as
-            // tradeId.
-            var valuesToSend = new Dictionary<string, string>
-            {
-                { "tradeId", ((BindableObject)sender).BindingContext.ToString() },
-            };
-
-            CustomIdentityServerClient.Instance.RejectAccepter(valuesToSend);
-        }
 
         /// <summary>
         /// Creates the view that shows one accepter in the list.

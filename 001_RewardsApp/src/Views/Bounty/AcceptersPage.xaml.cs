@@ -109,12 +109,9 @@ namespace RewardsApp.Views.Bounty
                 BountyId = AcceptersViewModel.BountyInfo.Id?.ToString()
             };
 
-            // When the command cannot run, for example while a load is still in progress, the
-            // refresh is skipped silently.
-            if(AcceptersViewModel.GetBountyDetailCommand.CanExecute(cmdArgs))
-            {
-                AcceptersViewModel.GetBountyDetailCommand.Execute(cmdArgs);
-            }
+            // Not held back while the shared view model is busy: the push that follows this
+            // page's own action arrives before that action has ended, as on DetailPage.
+            AcceptersViewModel.GetBountyDetailCommand.Execute(cmdArgs);
         }
 
         protected async override void OnDisappearing()

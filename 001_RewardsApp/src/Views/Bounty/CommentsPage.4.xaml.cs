@@ -1,7 +1,5 @@
 using RewardsApp.Controls;
-using RewardsApp.Helpers;
 using RewardsApp.Resources;
-using RewardsApp.Services;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
@@ -10,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Bounty
 {
-    [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CommentsPage : ContentPage
     {
         /// <summary>
@@ -63,7 +59,7 @@ namespace RewardsApp.Views.Bounty
 
                 var titleLabel = new Label
                 {
-                    FontFamily = (string)GetStaticResource("Montserrat-SemiBold"),
+                    FontFamily = (OnPlatform<string>)GetStaticResource("Montserrat-SemiBold"),
                     FontSize = 16,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.Center,
@@ -127,7 +123,7 @@ namespace RewardsApp.Views.Bounty
                 var sendLabel = new Label
                 {
                     Margin = new Thickness(0, 2, 2, 0),
-                    FontFamily = (string)GetStaticResource("FontIcons"),
+                    FontFamily = (OnPlatform<string>)GetStaticResource("FontIcons"),
                     FontSize = 18,
                     HorizontalOptions = LayoutOptions.Center,
                     Text = (string)GetStaticResource("Send"),

@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Bounty
 {
-	[Preserve(AllMembers = true)]
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class CommentsPage : ContentPage
 	{
 		private DataTemplate CreateGroupHeaderTemplate()
@@ -17,7 +15,7 @@ namespace RewardsApp.Views.Bounty
 				var label = new Label
 				{
 					Margin = new Thickness(0d, 8d, 0d, 8d),
-					FontFamily = (string)FindResource("Montserrat-Medium"),
+					FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
 					FontSize = 12d,
 					HorizontalTextAlignment = TextAlignment.Center,
 					LineHeight = 1.5

@@ -5,6 +5,8 @@ namespace RewardsApp.Views.Bounty {
 
         private sealed partial class eb {
 
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 var grid = new Grid {
                     HorizontalOptions = LayoutOptions.FillAndExpand,

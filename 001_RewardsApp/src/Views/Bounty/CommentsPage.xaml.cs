@@ -1,11 +1,10 @@
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.Http.Connections.Client;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
-using RewardsApp.Helpers;
 using RewardsApp.Models;
 using RewardsApp.ViewModels.Bounty;
-using RewardsApp.Views.PartialViews;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using System;
@@ -31,6 +30,9 @@ namespace RewardsApp.Views.Bounty
         public CommentsPage()
         {
             InitializeComponent();
+            ControlTemplate = CreateCommentsControlTemplate();
+            ListView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            ListView.ItemTemplate = new DataTemplate(new eb { parentValues = new object[] { ListView, this } }.LoadDataTemplate);
 
             CommentsViewModel = resolver.GetInstance<DetailViewModel>();
 
@@ -86,15 +88,15 @@ namespace RewardsApp.Views.Bounty
             switch (authResult)
             {
                 case AuthResult.NoAuth:
-                    await DisplayAlert(Resources.Language.CheckAuthNoAuthTitle, Resources.Language.CheckAuthNoAuthDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNoAuthTitle, RewardsApp.Resources.Language.CheckAuthNoAuthDesc, RewardsApp.Resources.Language.GotIt);
                     await Shell.Current.GoToAsync("..");
                     break;
                 case AuthResult.RefreshFailed:
-                    await DisplayAlert(Resources.Language.CheckAuthRefreshFailedTitle, Resources.Language.CheckAuthRefreshFailedDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthRefreshFailedTitle, RewardsApp.Resources.Language.CheckAuthRefreshFailedDesc, RewardsApp.Resources.Language.GotIt);
                     await Shell.Current.GoToAsync("..");
                     break;
                 case AuthResult.NetworkError:
-                    await DisplayAlert(Resources.Language.CheckAuthNetworkErrorTitle, Resources.Language.CheckAuthNetworkErrorDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNetworkErrorTitle, RewardsApp.Resources.Language.CheckAuthNetworkErrorDesc, RewardsApp.Resources.Language.GotIt);
                     break;
                 default:
                     var bountyId = CommentsViewModel.BountyInfo.Id?.ToString();
@@ -141,12 +143,12 @@ namespace RewardsApp.Views.Bounty
                     }
                     else
                     {
-                        await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.CommentContentError, Resources.Language.GotIt);
+                        await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.CommentContentError, RewardsApp.Resources.Language.GotIt);
                     }
                 }
                 else
                 {
-                    await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.ChatSignalrError, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.ChatSignalrError, RewardsApp.Resources.Language.GotIt);
                 }
             }).Click(sender, e);
         }

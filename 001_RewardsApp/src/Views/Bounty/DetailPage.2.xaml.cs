@@ -3,42 +3,13 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RewardsApp.Models;
 using RewardsApp.ViewModels.Bounty;
-using RewardsApp.ViewModels.Transaction;
-using RewardsApp.Services.UserAccount;
 using RewardsApp.Resources;
-using RewardsApp.Services.Bounty;
-using RewardsApp.Services.Comment;
 using System.ComponentModel;
-using RewardsApp.Services.UserWallet;
-using RewardsApp.Services.Notification;
 
 namespace RewardsApp.Views.Bounty
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [QueryProperty(nameof(BountyId), "id")]
-    [QueryProperty(nameof(Source), "src")]
     public partial class DetailPage : ContentPage
     {
-        /// <summary>
-        /// Services are resolved once, when the page is constructed, through the shared resolver.
-        /// Each page instance holds its own references.
-        /// </summary>
-        private static readonly IDependencyResolver resolver = DependencyResolver.Instance;
-
-        private readonly ICommentService _commentService = resolver.Resolve<ICommentService>();
-        private readonly IBountyService _bountyService = resolver.Resolve<IBountyService>();
-        private readonly BountyRegisterService _bountyRegisterService = resolver.Resolve<BountyRegisterService>();
-
-        private TaskNotificationCommandObject TaskNotificationCommand = resolver.Resolve<TaskNotificationCommandObject>();
-        UserWalletsApi userWalletsApi = resolver.Resolve<UserWalletsApi>();
-        public DetailViewModel DetailViewModel { get; set; }
-
-        public DetailPage()
-        {
-            InitializeComponent();
-
-        }
-
         protected override void OnPropertyChanged(string propertyName = null)
         {
 
@@ -73,9 +44,9 @@ namespace RewardsApp.Views.Bounty
                         else
                         {
                             // An empty error message after an operation is treated as success.
-                            // Only a page opened with src "audit" goes back on it; other sources
-                            // stay put.
-                            if (String.Equals(this.Source, "audit"))
+                            // Only a page opened with src "audit" goes back on it, and only while it
+                            // is the page shown; other sources stay put.
+                            if (String.Equals(this.Source, "audit") && Shell.Current.CurrentPage == this)
                             {
                                 await Shell.Current.GoToAsync("..");
                             }

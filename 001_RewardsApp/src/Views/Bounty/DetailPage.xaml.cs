@@ -1,3 +1,5 @@
+using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.DependencyInjection;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using RewardsApp.Models;
@@ -23,7 +25,7 @@ namespace RewardsApp.Views.Bounty
         /// Resolved once for the type, so every DetailPage instance obtains its view model from the
         /// same resolver.
         /// </summary>
-        private static readonly IDependencyResolver resolver = DependencyService.Get<IDependencyResolver>();
+        private static readonly IDependencyResolver resolver = DependencyResolver.Instance;
         public DetailViewModel DetailViewModel { get; }
         public string BountyId { get; set; }
         public string Source { get; set; }
@@ -37,6 +39,7 @@ namespace RewardsApp.Views.Bounty
         public DetailPage()
         {
             InitializeComponent();
+            ControlTemplate = new ControlTemplate(new ep { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
 
             DetailViewModel = resolver.GetInstance<DetailViewModel>();
             BindingContext = DetailViewModel;
@@ -46,6 +49,7 @@ namespace RewardsApp.Views.Bounty
             // The handler only recolours the state editors; the values themselves arrive through
             // the binding to the view model.
             DetailViewModel.PropertyChanged += UpdateUI;
+            DetailViewModel.PropertyChanged += DetailViewModelPropertyChange;
 
             // Dynamic binding with live summary updates lets the image list follow changes to its
             // source collection while the page is shown.

@@ -10,6 +10,10 @@ namespace RewardsApp.Views.Bounty {
 
         private sealed partial class ep {
 
+            internal object[] parentValues;
+
+            internal DetailPage root;
+
             internal object LoadDataTemplate() {
                 StackLayout layout = new StackLayout();
                 Xamarin.Forms.Internals.NameScope.SetNameScope(layout, new Xamarin.Forms.Internals.NameScope());

@@ -1,7 +1,6 @@
 using System;
 using RewardsApp.Controls;
 using RewardsApp.Converters;
-using RewardsApp.ModelViews.Bounty;
 using RewardsApp.Resources;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Border;
@@ -14,9 +13,13 @@ using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Bounty
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyBountiesPage : ContentPage
     {
+        private SfListView publishedList;
+        private SfListView acceptedList;
+        private SfTabItem publishedTab;
+        private SfTabItem acceptedTab;
+
         /// <summary>
         /// Builds the page in code; the page Resources must be assigned before any
         /// FindStaticResource call, since converters and SfButtonStyle are looked up from them.
@@ -109,7 +112,7 @@ namespace RewardsApp.Views.Bounty
             var tabItem = new SfTabItem
             {
                 StyleId = name,
-                TitleFontFamily = (string)FindStaticResource("Montserrat-Regular")
+                TitleFontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-Regular")
             };
             tabItem.SetBinding(SfTabItem.TitleProperty, new Binding(titleKey, source: translator));
             ((IDynamicResourceHandler)tabItem).SetDynamicResource(SfTabItem.SelectionColorProperty, "PrimaryColor");
@@ -163,7 +166,7 @@ namespace RewardsApp.Views.Bounty
             emptyContent.Children.Add(new Label
             {
                 HorizontalTextAlignment = TextAlignment.Center,
-                FontFamily = (string)FindStaticResource("FontAwesomeIcons"),
+                FontFamily = (OnPlatform<string>)FindStaticResource("FontAwesomeIcons"),
                 Text = (string)FindStaticResource("NoContent"),
                 FontSize = 50d,
                 TextColor = (Color)FindStaticResource("PrimaryColor")

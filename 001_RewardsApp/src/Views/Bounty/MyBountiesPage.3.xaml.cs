@@ -1,5 +1,4 @@
 using RewardsApp.Models;
-using RewardsApp.RAPI;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.TabView;
 using Xamarin.Forms;
@@ -8,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Bounty
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Preserve(AllMembers = true)]
     public partial class MyBountiesPage : ContentPage
     {
         /// <summary>

@@ -3,22 +3,25 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RewardsApp.Models.Commission;
 using Syncfusion.ListView.XForms;
-using RewardsApp.ViewModels.Bounty.Attendant;
 using Syncfusion.Licensing;
-using RewardsApp.Models.Bounty;
 using System.Runtime.CompilerServices;
 using RewardsApp.Models;
-using RewardsApp.Views.Attendant;
 using Syncfusion.SfPullToRefresh.XForms;
 
 namespace RewardsApp.Views.Bounty
 {
     public partial class MyBountiesPage : ContentPage
     {
-        private sealed partial class ex
+        private sealed partial class PublishedItemTemplate
         {
+            internal MyBountiesPage root;
+
+            /// <summary>
+            /// Resources are looked up on the page that shows the row.
+            /// </summary>
+            private object[] parentValues => new object[] { root };
+
             /// <summary>
             /// Builds one list row: a 5-wide colour bar on the left spanning all four rows, and
             /// four text lines beside it. The row is returned as a StackLayout so a thin divider
@@ -48,7 +51,7 @@ namespace RewardsApp.Views.Bounty
                 // while the amount stays visible.
                 Label label = new Label
                 {
-                    FontFamily = (string)FindResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     TextColor = (Color)FindResource("Gray-900"),
                     FontSize = 13,
                     FontAttributes = FontAttributes.Bold,
@@ -76,7 +79,7 @@ namespace RewardsApp.Views.Bounty
                 Label label2 = new Label
                 {
                     VerticalTextAlignment = TextAlignment.Center,
-                    FontFamily = (string)FindResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     FontSize = 10,
                     TextColor = (Color)FindResource("Gray-700"),
                     FormattedText = new FormattedString
@@ -100,7 +103,7 @@ namespace RewardsApp.Views.Bounty
                 Label label3 = new Label
                 {
                     VerticalTextAlignment = TextAlignment.Center,
-                    FontFamily = (string)FindResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     FontSize = 10,
                     TextColor = (Color)FindResource("Gray-700"),
                     FormattedText = new FormattedString
@@ -121,7 +124,7 @@ namespace RewardsApp.Views.Bounty
                 auditSpan.SetBinding(Span.TextProperty, new Binding("AuditPass", converter: (IValueConverter)FindResource("BountyAuditStatusConverter")));
                 Label label4 = new Label
                 {
-                    FontFamily = (string)FindResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     FontSize = 10,
                     TextColor = (Color)FindResource("Gray-700"),
                     FormattedText = new FormattedString

@@ -6,8 +6,10 @@ namespace RewardsApp.Views.Bounty
 {
     public partial class MyBountiesPage : ContentPage
     {
-        private sealed partial class BountyItemTemplate
+        private sealed partial class AcceptedItemTemplate
         {
+            internal MyBountiesPage root;
+
             /// <summary>
             /// Builds one bounty row: a three-row grid with an amount-coloured bar on the left and
             /// three caption lines on the right, followed by a divider. Called once per item, so
@@ -33,17 +35,16 @@ namespace RewardsApp.Views.Bounty
                     Margin = new Thickness(0),
                     Padding = new Thickness(0)
                 };
-                // The bar colour is derived from the item's Amount by the shared
-                // NumberToColorConverter, so the converter must be registered in application
-                // resources before this template loads.
-                frame.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Amount", converter: (IValueConverter)Application.Current.Resources["NumberToColorConverter"]));
+                // The bar colour is derived from the item's Amount by the page's
+                // NumberToColorConverter.
+                frame.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Amount", converter: (IValueConverter)root.Resources["NumberToColorConverter"]));
 
                 // Spanning all three rows lets the 5-unit bar run the full height of the entry.
                 Grid.SetRowSpan(frame, 3);
                 grid.Children.Add(frame, 0, 0);
 
                 Label label = new Label();
-                label.FontFamily = (string)Application.Current.Resources["Montserrat-Medium"];
+                label.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
                 label.TextColor = (Color)Application.Current.Resources["Gray-900"];
                 label.FontSize = 13;
                 label.FontAttributes = FontAttributes.Bold;
@@ -65,7 +66,7 @@ namespace RewardsApp.Views.Bounty
 
                 Label label2 = new Label();
                 label2.VerticalTextAlignment = TextAlignment.Center;
-                label2.FontFamily = (string)Application.Current.Resources["Montserrat-Medium"];
+                label2.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
                 label2.FontSize = 10;
                 // A dynamic resource, unlike the fixed Gray-900 on the title, follows later
                 // changes to the resource.
@@ -77,7 +78,7 @@ namespace RewardsApp.Views.Bounty
                 span2.SetBinding(Span.TextProperty, new Binding("[AcceptMoment]", source: Translator.Instance));
                 acceptString.Spans.Add(span2);
                 Span acceptTimeSpan = new Span();
-                acceptTimeSpan.SetBinding(Span.TextProperty, new Binding("AcceptTime", converter: (IValueConverter)Application.Current.Resources["TimeStringConverter"]));
+                acceptTimeSpan.SetBinding(Span.TextProperty, new Binding("AcceptTime", converter: (IValueConverter)root.Resources["TimeStringConverter"]));
                 acceptString.Spans.Add(acceptTimeSpan);
 
                 label2.FormattedText = acceptString;
@@ -86,7 +87,7 @@ namespace RewardsApp.Views.Bounty
 
                 Label label3 = new Label();
                 label3.VerticalTextAlignment = TextAlignment.Center;
-                label3.FontFamily = (string)Application.Current.Resources["Montserrat-Medium"];
+                label3.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
                 label3.FontSize = 10;
                 label3.SetDynamicResource(Label.TextColorProperty, "Gray-700");
                 FormattedString statusString = new FormattedString();
@@ -96,7 +97,7 @@ namespace RewardsApp.Views.Bounty
                 span3.SetBinding(Span.TextProperty, new Binding("[MyBountyStatus]", source: Translator.Instance));
                 statusString.Spans.Add(span3);
                 Span statusSpan = new Span();
-                statusSpan.SetBinding(Span.TextProperty, new Binding("Status", converter: (IValueConverter)Application.Current.Resources["BountyStatusConverter"]));
+                statusSpan.SetBinding(Span.TextProperty, new Binding("Status", converter: (IValueConverter)root.Resources["BountyStatusConverter"]));
                 statusString.Spans.Add(statusSpan);
                 label3.FormattedText = statusString;
 

@@ -1,6 +1,7 @@
 using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.ViewModels.Bounty;
+using RewardsApp.Views.Search;
 using Syncfusion.ListView.XForms;
 using System;
 using Xamarin.Forms;

@@ -22,11 +22,6 @@ namespace RewardsApp.Views.Bounty
     {
         public ViewModels.Bounty.PublishViewModel PublishViewModel { get; }
 
-        /// <summary>
-        /// This is resolved once for the type and shared by every instance of this page.
-        /// </summary>
-        private static readonly IDependencyResolver resolver = DependencyService.Get<IDependencyResolver>();
-
         public PublishPage()
         {
             InitializeComponent();
@@ -43,6 +38,7 @@ namespace RewardsApp.Views.Bounty
             PublishViewModel.PropertyChanged += UpdateUI;
             // Lets the image list re-shape as items are added to or cleared from Images.
             UploadedImages.DataSource.LiveDataUpdateMode = Syncfusion.DataSource.LiveDataUpdateMode.AllowDataShaping;
+            UploadedImages.ItemTemplate = CreateImageTemplate();
         }
 
         private void UpdateUI(object sender, PropertyChangedEventArgs e)
@@ -151,7 +147,7 @@ namespace RewardsApp.Views.Bounty
                         // Single throws if no province, or more than one, matches the selected
                         // name. The city column is rebuilt only when the province column actually
                         // changed.
-                        PublishViewModel.Areas[1] = new ObservableCollection<object>(from x in SharedResources.Locations where x.Province == selectedItem[0] as string select x).Single().Cities;
+                        PublishViewModel.Areas[1] = new ObservableCollection<object>((from x in SharedResources.Locations where x.Province == selectedItem[0] as string select x).Single().Cities);
                     }
                 }
             }

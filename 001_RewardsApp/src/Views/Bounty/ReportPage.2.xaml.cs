@@ -11,6 +11,10 @@ namespace RewardsApp.Views.Bounty
 {
     public partial class ReportPage : ContentPage
     {
+        private BorderlessEntry TitleEntry;
+        private BorderlessEditor DescriptionEntry;
+        private SfButton reportSubmitButton;
+
         /// <summary>
         /// Styles are added to Resources before the controls that read them, since Resources["..."]
         /// lookups throw on missing keys.
@@ -66,8 +70,7 @@ namespace RewardsApp.Views.Bounty
             SetDynamicResource(BackgroundColorProperty, "Gray-100");
 
             var pageTemplate = new ControlTemplate();
-            var templateLoader = new fp { parentValues = new object[] { pageTemplate, this }, root = this };
-            ((IDataTemplate)pageTemplate).LoadTemplate = templateLoader.LoadDataTemplate;
+            ((IDataTemplate)pageTemplate).LoadTemplate = CreateReportTemplateContent;
             ControlTemplate = pageTemplate;
 
             var formLayout = new StackLayout
@@ -79,7 +82,7 @@ namespace RewardsApp.Views.Bounty
 
             var titleLabel = new Label
             {
-                FontFamily = (string)FindStaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-Medium"),
                 Margin = new Thickness(0d, 0d, 0d, 4d),
                 HeightRequest = 18d,
                 FontSize = 12d
@@ -106,7 +109,7 @@ namespace RewardsApp.Views.Bounty
 
             var contentLabel = new Label
             {
-                FontFamily = (string)FindStaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-Medium"),
                 Margin = new Thickness(0d, 24d, 0d, 4d),
                 HeightRequest = 18d,
                 FontSize = 12d
@@ -118,7 +121,7 @@ namespace RewardsApp.Views.Bounty
             DescriptionEntry = new BorderlessEditor
             {
                 AutoSize = EditorAutoSizeOption.TextChanges,
-                FontFamily = (string)FindStaticResource("Montserrat-Medium"),
+                FontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-Medium"),
                 FontSize = 14d,
                 MaxLength = 512,
                 Keyboard = Keyboard.Text,

@@ -11,14 +11,6 @@ namespace RewardsApp.Views.Bounty
 		
 		static ReportPage() => ReportPage.resolver = DependencyResolver.Instance;
 		
-		private void __InitComponentRuntime()
-		{
-			Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(ReportPage));
-			TitleEntry = this.FindByName<BorderlessEntry>("TitleEntry");
-			DescriptionEntry = this.FindByName<BorderlessEditor>("DescriptionEntry");
-			reportSubmitButton = this.FindByName<SfButton>("reportSubmitButton");
-		}
-		
 		/// <summary>
 		/// Header layout: caption, 1-unit divider, then a ContentPresenter that shows the hosted
 		/// content. Children order sets the vertical order, and Spacing 0 keeps the divider flush
@@ -46,7 +38,7 @@ namespace RewardsApp.Views.Bounty
 			// than failing.
 			if (TryFindResource("Montserrat-Medium", out var fontFamily))
 			{
-				subjectLabel.FontFamily = (string)fontFamily;
+				subjectLabel.FontFamily = (OnPlatform<string>)fontFamily;
 			}
 			layout.Children.Add(subjectLabel);
 			

@@ -1,11 +1,6 @@
-using RewardsApp.Common;
 using RewardsApp.Controls;
-using RewardsApp.Controls.Dialogs;
-using RewardsApp.Controls.Helpers;
-using RewardsApp.Controls.Layouts;
 using RewardsApp.Converters;
 using RewardsApp.Resources;
-using RewardsApp.Services;
 using RewardsApp.ViewModels.Employee;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Border;
@@ -19,6 +14,15 @@ namespace RewardsApp.Views.Employee
 {
     public partial class EmployeePage : ContentPage
     {
+        private SfTabItem realNameAuditTab;
+        private SfTabItem auditTab;
+        private SfTabItem ordersTab;
+        private SfTabItem reportsTab;
+        private SfListView realNameAuditingList;
+        private SfListView auditingBountyList;
+        private SfListView ordersList;
+        private SfListView reportsList;
+
         /// <summary>
         /// Page resources must be set before anything calls GetStaticResource, which reads them
         /// first.
@@ -65,7 +69,7 @@ namespace RewardsApp.Views.Employee
             realNameAuditingList = new SfListView();
             ConfigureListView(realNameAuditingList, "AuditingRequests", AutoFitMode.Height);
             realNameAuditingList.ItemTapped += GotoRealNameAuditDetailPage;
-            realNameAuditingList.ItemTemplate = new DataTemplate(LoadRealNameAuditItemTemplate);
+            realNameAuditingList.ItemTemplate = CreateRealNameAuditingTemplate();
             realNameAuditTab.Content = new Grid { Padding = new Thickness(10), Children = { realNameAuditingList } };
             tabView.Items.Add(realNameAuditTab);
 
@@ -75,7 +79,7 @@ namespace RewardsApp.Views.Employee
             ConfigureListView(auditingBountyList, "AuditingBounties", AutoFitMode.Height);
             auditingBountyList.ItemTapped += GotoDetailPage;
             ConfigureLoadMore(auditingBountyList);
-            auditingBountyList.ItemTemplate = new DataTemplate(LoadAuditingBountyItemTemplate);
+            auditingBountyList.ItemTemplate = CreateAuditingBountyTemplate();
             auditTab.Content = new Grid { Padding = new Thickness(10), Children = { auditingBountyList } };
             tabView.Items.Add(auditTab);
 
@@ -84,7 +88,7 @@ namespace RewardsApp.Views.Employee
             ordersList = new SfListView();
             ConfigureListView(ordersList, "Orders", AutoFitMode.DynamicHeight);
             ConfigureLoadMore(ordersList);
-            ordersList.ItemTemplate = new DataTemplate(LoadOrderItemTemplate);
+            ordersList.ItemTemplate = new DataTemplate(new OrderItemTemplate { root = this }.LoadDataTemplate);
             ordersTab.Content = new Grid { Padding = new Thickness(10), Children = { ordersList } };
             tabView.Items.Add(ordersTab);
 
@@ -93,7 +97,7 @@ namespace RewardsApp.Views.Employee
             reportsList = new SfListView();
             ConfigureListView(reportsList, "Reports", AutoFitMode.DynamicHeight);
             ConfigureLoadMore(reportsList);
-            reportsList.ItemTemplate = new DataTemplate(LoadReportItemTemplate);
+            reportsList.ItemTemplate = CreateReportItemTemplate();
             reportsTab.Content = new Grid { Padding = new Thickness(10), Children = { reportsList } };
             tabView.Items.Add(reportsTab);
 
@@ -122,7 +126,7 @@ namespace RewardsApp.Views.Employee
             // without rebuilding the tab.
             tabItem.SetBinding(SfTabItem.TitleProperty, new Binding(titleKey, source: Translator.Instance));
             ((IDynamicResourceHandler)tabItem).SetDynamicResource(SfTabItem.SelectionColorProperty, "PrimaryColor");
-            tabItem.TitleFontFamily = (string)GetStaticResource("Montserrat-Regular");
+            tabItem.TitleFontFamily = (OnPlatform<string>)GetStaticResource("Montserrat-Regular");
             tabItem.SetValue(SfTabItem.TitleFontSizeProperty, 14d);
             ((IDynamicResourceHandler)tabItem).SetDynamicResource(SfTabItem.TitleFontColorProperty, "Gray-700");
         }

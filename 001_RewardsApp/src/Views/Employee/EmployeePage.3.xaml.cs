@@ -12,37 +12,8 @@ namespace RewardsApp.Views.Employee
     public partial class EmployeePage : ContentPage
     {
         private static readonly IDependencyResolver resolver = DependencyResolver.Instance;
-        public EmployeePage()
-        {
-            InitializeComponent();
-            // Templates are set before the loads start, so rows that arrive are drawn with these
-            // layouts.
-            realNameAuditingList.ItemTemplate = CreateRealNameAuditingTemplate();
-            auditingBountyList.ItemTemplate = CreateAuditingBountyTemplate();
-            resolver.Resolve<ViewModels.TradesViewModel>().Loaded = true;
-            // Clearing before the load keeps a reload from appending duplicate rows. The load is
-            // not awaited, so the constructor returns before the list fills.
-            resolver.Resolve<ViewModels.TradesViewModel>().AuditingBountyCollection.Clear();
-            resolver.Resolve<ViewModels.TradesViewModel>().LoadAuditingBountiesAsync();
-            resolver.Resolve<ViewModels.TradesViewModel>().LoadAuditingRealNamesAsync();
-        }
-
         private void ordersTab_Tapped(object sender, EventArgs e)
         {
-        }
-
-        private void auditTab_ContentLoaded(object sender, EventArgs e)
-        {
-            // Runs each time the tab's content loads, so the list is emptied and fetched again.
-            // The load is not awaited.
-            resolver.Resolve<ViewModels.TradesViewModel>().AuditingBountyCollection.Clear();
-            resolver.Resolve<ViewModels.TradesViewModel>().LoadAuditingBountiesAsync();
-        }
-
-        private void realNameAuditTab_ContentLoaded(object sender, EventArgs e)
-        {
-            resolver.Resolve<ViewModels.TradesViewModel>().RealNameAuditingCollection.Clear();
-            resolver.Resolve<ViewModels.TradesViewModel>().LoadAuditingRealNamesAsync();
         }
 
         private DataTemplate CreateRealNameAuditingTemplate()

@@ -16,17 +16,12 @@ namespace RewardsApp.Views.Employee
     using Syncfusion.XForms.Buttons;
     using Syncfusion.ListView.XForms;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Preserve(AllMembers = true)]
     public partial class EmployeePage : ContentPage
     {
-        public EmployeePage()
-        {
-            InitializeComponent();
-        }
-
         private sealed partial class OrderItemTemplate
         {
+            internal EmployeePage root;
+
             internal object LoadDataTemplate()
             {
                 // Builds one order row in code: a bold title, then a grid with order details on

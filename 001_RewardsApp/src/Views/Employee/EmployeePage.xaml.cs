@@ -21,8 +21,6 @@ namespace RewardsApp.Views.Employee
     [Preserve(AllMembers = true)]
     public partial class EmployeePage : ContentPage
     {
-        private static readonly IDependencyResolver resolver;
-
         private HubConnection connection;
 
         public OrderViewModel OrderViewModel { get; }
@@ -90,19 +88,19 @@ namespace RewardsApp.Views.Employee
             switch (result)
             {
                 case AuthResult.NoAuth:
-                    await DisplayAlert(Resources.Language.CheckAuthNoAuthTitle, Resources.Language.CheckAuthNoAuthDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNoAuthTitle, RewardsApp.Resources.Language.CheckAuthNoAuthDesc, RewardsApp.Resources.Language.GotIt);
                     // When there is no valid sign-in, staff are sent back one level in the Shell
                     // navigation stack.
                     await Shell.Current.GoToAsync("..");
                     break;
                 case AuthResult.RefreshFailed:
-                    await DisplayAlert(Resources.Language.CheckAuthRefreshFailedTitle, Resources.Language.CheckAuthRefreshFailedDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthRefreshFailedTitle, RewardsApp.Resources.Language.CheckAuthRefreshFailedDesc, RewardsApp.Resources.Language.GotIt);
                     await Shell.Current.GoToAsync("..");
                     break;
                 // After a network error the page stays open, but the lists are not loaded and the
                 // connection is not started.
                 case AuthResult.NetworkError:
-                    await DisplayAlert(Resources.Language.CheckAuthNetworkErrorTitle, Resources.Language.CheckAuthNetworkErrorDesc, Resources.Language.GotIt);
+                    await DisplayAlert(RewardsApp.Resources.Language.CheckAuthNetworkErrorTitle, RewardsApp.Resources.Language.CheckAuthNetworkErrorDesc, RewardsApp.Resources.Language.GotIt);
                     break;
                 default:
                     // The other three view models take their identity and tokens from
@@ -245,7 +243,9 @@ namespace RewardsApp.Views.Employee
                                 Ssn = x.SSN,
                                 CreateTime = x.CreateTime,
                                 IdCardA = ImageSource.FromStream(() => imageDataA.AsStream()),
-                                IdCardB = ImageSource.FromStream(() => imageDataB.AsStream())
+                                RatioA = imageBitmapA.Width * 1.0 / imageBitmapA.Height,
+                                IdCardB = ImageSource.FromStream(() => imageDataB.AsStream()),
+                                RatioB = imageBitmapB.Width * 1.0 / imageBitmapB.Height
                             });
                         });
 
@@ -312,7 +312,7 @@ namespace RewardsApp.Views.Employee
                     var errorMessage = OrderViewModel.ErrorMessage;
                     // An empty message means the error was cleared, so no alert is shown.
                     if (!string.IsNullOrEmpty(errorMessage))
-                        await DisplayAlert(Resources.Language.OperationFailed, errorMessage, Resources.Language.GotIt);
+                        await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, errorMessage, RewardsApp.Resources.Language.GotIt);
                 }
             });
         }
@@ -325,7 +325,7 @@ namespace RewardsApp.Views.Employee
                 {
                     var errorMessage = ReportViewModel.ErrorMessage;
                     if (!string.IsNullOrEmpty(errorMessage))
-                        await DisplayAlert(Resources.Language.OperationFailed, errorMessage, Resources.Language.GotIt);
+                        await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, errorMessage, RewardsApp.Resources.Language.GotIt);
                 }
             });
         }
@@ -338,7 +338,7 @@ namespace RewardsApp.Views.Employee
                 {
                     var errorMessage = AuditViewModel.ErrorMessage;
                     if (!string.IsNullOrEmpty(errorMessage))
-                        await DisplayAlert(Resources.Language.OperationFailed, errorMessage, Resources.Language.GotIt);
+                        await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, errorMessage, RewardsApp.Resources.Language.GotIt);
                 }
             });
         }
@@ -391,7 +391,7 @@ namespace RewardsApp.Views.Employee
                         }
                         else
                         {
-                            await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.AssignOrdersCannotExecute, Resources.Language.GotIt);
+                            await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.AssignOrdersCannotExecute, RewardsApp.Resources.Language.GotIt);
                         }
                     }
                 }
@@ -426,7 +426,7 @@ namespace RewardsApp.Views.Employee
                         }
                         else
                         {
-                            await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.AssignReportToSelfCannotExecute, Resources.Language.GotIt);
+                            await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.AssignReportToSelfCannotExecute, RewardsApp.Resources.Language.GotIt);
                         }
                     }
                 }
@@ -447,7 +447,7 @@ namespace RewardsApp.Views.Employee
                         }
                         else
                         {
-                            await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.AcceptReportCannotExecute, Resources.Language.GotIt);
+                            await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.AcceptReportCannotExecute, RewardsApp.Resources.Language.GotIt);
                         }
                     }
                 }
@@ -468,7 +468,7 @@ namespace RewardsApp.Views.Employee
                         }
                         else
                         {
-                            await DisplayAlert(Resources.Language.OperationFailed, Resources.Language.RejectReportCannotExecute, Resources.Language.GotIt);
+                            await DisplayAlert(RewardsApp.Resources.Language.OperationFailed, RewardsApp.Resources.Language.RejectReportCannotExecute, RewardsApp.Resources.Language.GotIt);
                         }
                     }
                 }

@@ -26,7 +26,6 @@ namespace RewardsApp.Views.Employee
             InitializeComponent();
             clickHandler = new ClickHandler();
             viewModel = resolver.GetInstance<RealNameAuditViewModel>();
-            viewModel.PropertyChanged += UpdateUI;
         }
 
         private void UpdateUI(object sender, PropertyChangedEventArgs e)
@@ -58,6 +57,7 @@ namespace RewardsApp.Views.Employee
                 protected override void OnAppearing()
         {
             base.OnAppearing();
+            viewModel.PropertyChanged += UpdateUI;
             // RequestId is set from the "id" query parameter; if no pending request matches, the
             // page binds null and shows no images.
             var request = viewModel.AuditingRequests.FirstOrDefault(x => x.Id == RequestId);
@@ -73,6 +73,12 @@ namespace RewardsApp.Views.Employee
                     new { ImageSource = request.IdCardA, Ratio = request.RatioA },
                     new { ImageSource = request.IdCardB, Ratio = request.RatioB }
                 };
+        }
+
+        protected override void OnDisappearing()
+        {
+            viewModel.PropertyChanged -= UpdateUI;
+            base.OnDisappearing();
         }
 
 

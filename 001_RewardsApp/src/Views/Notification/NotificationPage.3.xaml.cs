@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RewardsApp.Models;
-using RewardsApp.Constants;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -14,8 +13,6 @@ namespace RewardsApp.Views.Notification
     /// <summary>
     /// It represents the e-commerce notification page.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Preserve(AllMembers = true)]
     public partial class NotificationPage : ContentPage
     {
 
@@ -23,18 +20,6 @@ namespace RewardsApp.Views.Notification
         /// Declares the dependency resolver instance
         /// </summary>
         static readonly IDependencyResolver resolver = DependencyResolver.Instance;
-
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="NotificationPage"/> class.
-        /// </summary>
-        public NotificationPage()
-        {
-            // Builds the controls declared in the page's XAML, which is compiled at build time
-            // here, so any code touching named elements such as the list view must run after this
-            // call.
-            InitializeComponent();
-        }
 
     }
 

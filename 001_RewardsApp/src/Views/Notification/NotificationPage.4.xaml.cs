@@ -8,13 +8,13 @@ namespace RewardsApp.Views.Notification
 	{
 		#region init
 
-		public NotificationPage()
+		/// <summary>
+		/// The header over the list: the banner with the mark-all-read and delete-all buttons.
+		/// Called after the BindingContext is set, because the buttons' IsEnabled bindings read
+		/// the view model through the page.
+		/// </summary>
+		private void InitializeHeader()
 		{
-			InitializeComponent();
-			// The BindingContext must be set here because the template's IsEnabled bindings read
-			// the view model through the page.
-			BindingContext = new NotificationViewModel();
-
 			this.ControlTemplate = new ControlTemplate(() =>
 			{
 				var grid = new Grid();
@@ -31,7 +31,7 @@ namespace RewardsApp.Views.Notification
 
 				var buttonLeft = new Syncfusion.XForms.Buttons.SfButton
 				{
-					Style = (Style)Application.Current.Resources["SfButtonStyle"],
+					Style = (Style)FindStaticResource("SfButtonStyle"),
 					TextColor = (Color)Application.Current.Resources["Gray-Black"],
 				};
 				Grid.SetColumn(buttonLeft, 0);
@@ -40,18 +40,18 @@ namespace RewardsApp.Views.Notification
 				buttonLeft.SetBinding(Syncfusion.XForms.Buttons.SfButton.TextProperty,
 					new Binding("[MessageMarkAllAsRead]", source: Translator.Instance));
 				// TemplateBinding resolves against the page itself, so this path reads the view
-				// model set above. Negated, the button is enabled only while the list is not
+				// model the constructor sets. Negated, the button is enabled only while the list is not
 				// empty.
 				buttonLeft.SetBinding(VisualElement.IsEnabledProperty,
 					new TemplateBinding("BindingContext.ShowNotificationEmptyContent",
-						converter: (IValueConverter)Application.Current.Resources["BooleanNegateConverter"]));
+						converter: (IValueConverter)FindStaticResource("BooleanNegateConverter")));
 				buttonLeft.SetDynamicResource(Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, "Blue");
 				buttonLeft.Clicked += MarkAllAsReadButtonClicked;
 				grid.Children.Add(buttonLeft);
 
 				var buttonRight = new Syncfusion.XForms.Buttons.SfButton
 				{
-					Style = (Style)Application.Current.Resources["SfButtonStyle"],
+					Style = (Style)FindStaticResource("SfButtonStyle"),
 					TextColor = (Color)Application.Current.Resources["Gray-Black"],
 				};
 				Grid.SetColumn(buttonRight, 1);
@@ -59,7 +59,7 @@ namespace RewardsApp.Views.Notification
 					new Binding("[MessageClear]", source: Translator.Instance));
 				buttonRight.SetBinding(VisualElement.IsEnabledProperty,
 					new TemplateBinding("BindingContext.ShowNotificationEmptyContent",
-						converter: (IValueConverter)Application.Current.Resources["BooleanNegateConverter"]));
+						converter: (IValueConverter)FindStaticResource("BooleanNegateConverter")));
 				buttonRight.SetDynamicResource(Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, "Red");
 				buttonRight.Clicked += DeleteAllNotificationsButtonClicked;
 				grid.Children.Add(buttonRight);

@@ -1,15 +1,12 @@
 using RewardsApp.Models;
 using RewardsApp.ViewModels;
 using Syncfusion.ListView.XForms;
-using Syncfusion.XForms.PullToRefresh;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Notification
 {
-    [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NotificationPage : ContentPage
     {
         /// <summary>
@@ -22,12 +19,12 @@ namespace RewardsApp.Views.Notification
             // tap handler.
             return new DataTemplate(() =>
             {
-                // The casts below throw if "Delete" or "FontIcons" is not a string or a colour key
-                // is missing.
+                // The casts below throw if "Delete" is not a string, "FontIcons" not an
+                // OnPlatform<string> or a colour key is missing.
                 var deleteLabel = new Label
                 {
                     Text = (string)FindStaticResource("Delete"),
-                    FontFamily = (string)FindStaticResource("FontIcons"),
+                    FontFamily = (OnPlatform<string>)FindStaticResource("FontIcons"),
                     FontSize = 24,
                     TextColor = (Color)FindStaticResource("Gray-White"),
                     HorizontalOptions = LayoutOptions.FillAndExpand,

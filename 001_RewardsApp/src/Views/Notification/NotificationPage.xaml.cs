@@ -5,7 +5,6 @@ using Microsoft.Extensions.DependencyInjection;
 using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.ViewModels.Home;
-using RewardsApp.ViewModels.Notification;
 using Syncfusion.ListView.XForms;
 using System;
 using System.Collections.Generic;
@@ -14,6 +13,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace RewardsApp.Views.Notification
 {
@@ -42,6 +42,9 @@ namespace RewardsApp.Views.Notification
             // AllowDataShaping keeps sorting, grouping and filtering applied as items are inserted
             // live from the hub.
             notificationList.DataSource.LiveDataUpdateMode = Syncfusion.DataSource.LiveDataUpdateMode.AllowDataShaping;
+            // The swipe view with its delete tap, and the header with its two buttons.
+            notificationList.RightSwipeTemplate = CreateDeleteSwipeTemplate();
+            InitializeHeader();
             this.ClickHandler = new ClickHandler();
         }
 
@@ -227,11 +230,8 @@ namespace RewardsApp.Views.Notification
                 {
                     if (ViewModel.DeleteOneNotificationCommand.CanExecute((data.Id.GetValueOrDefault())))
                     {
+                        // The command removes the row once the server has deleted it.
                         ViewModel.DeleteOneNotificationCommand.Execute((data.Id.GetValueOrDefault()));
-
-                        // Update the notifications list after deleting one notification
-                        var o = ViewModel.Notifications.Single(x => x.Id == data.Id);
-                        ViewModel.Notifications.Remove(o);
                     }
                     else
                     {

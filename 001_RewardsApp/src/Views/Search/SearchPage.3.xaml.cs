@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 namespace RewardsApp.Views.Search
 {
     [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SearchPage : ContentPage
 	{
 		private DataTemplate CreateBountySortTemplate()

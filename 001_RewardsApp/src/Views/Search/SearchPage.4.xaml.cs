@@ -5,6 +5,8 @@ namespace RewardsApp.Views.Search
 	{
 		private sealed partial class av
 		{
+			internal object[] parentValues;
+
 			internal object LoadDataTemplate()
 			{
 				var root = new StackLayout();
@@ -47,7 +49,7 @@ namespace RewardsApp.Views.Search
 
 				var titleLabel = new Label
 				{
-					FontFamily = (string)FindResource("Montserrat-Medium"),
+					FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
 					TextColor = (Color)FindResource("Gray-900"),
 					FontSize = 14d,
 					FontAttributes = FontAttributes.Bold,
@@ -60,7 +62,7 @@ namespace RewardsApp.Views.Search
 
 				var descriptionLabel = new Label
 				{
-					FontFamily = (string)FindResource("Montserrat-Medium"),
+					FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
 					FontSize = 11d,
 					TextColor = (Color)FindResource("Gray-800"),
 					LineBreakMode = LineBreakMode.TailTruncation,
@@ -109,7 +111,7 @@ namespace RewardsApp.Views.Search
 				var label = new Label
 				{
 					TextColor = (Color)FindResource("Gray-500"),
-					FontFamily = (string)FindResource("Montserrat-Medium"),
+					FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
 					FontSize = 10d
 				};
 				// OneWay binding, so the tag text only follows the bound item and never writes

@@ -7,16 +7,19 @@ using System.Linq;
 using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.ViewModels.Search;
+using RewardsApp.Views.Bounty;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
+using SelectionChangedEventArgs = Syncfusion.SfPicker.XForms.SelectionChangedEventArgs;
 
 namespace RewardsApp.Views.Search
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SearchPage : ContentPage
     {
-        private static readonly IDependencyResolver resolver = DependencyService.Get<IDependencyResolver>();
         public SearchViewModel SearchViewModel { get; }
         public ClickHandler ClickHandler { get; }
         public SearchPage()
@@ -31,6 +34,7 @@ namespace RewardsApp.Views.Search
             // properties of items already shown change, not only when items are added or removed.
             this.searchResultsListView.DataSource.IsDynamicBound = true;
             this.searchResultsListView.DataSource.LiveDataUpdateMode = Syncfusion.DataSource.LiveDataUpdateMode.AllowDataShaping;
+            this.searchResultsListView.ItemTemplate = new DataTemplate(new av { parentValues = new object[] { this } }.LoadDataTemplate);
             SearchViewModel.PropertyChanged += UpdateUI;
         }
 

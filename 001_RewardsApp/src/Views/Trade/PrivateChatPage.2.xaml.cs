@@ -102,7 +102,7 @@ namespace RewardsApp.Views.Trade
             SetValue(BackgroundImageProperty, "ChatMessageBackground.png");
             SetBinding(TitleProperty, new Binding("[TradePrivateChat]", source: Translator.Instance));
 
-            ControlTemplate = new ControlTemplate(new PageTemplateLoader { root = this }.LoadDataTemplate);
+            ControlTemplate = new ControlTemplate(LoadDataTemplate);
 
             ListView = new SfListView
             {
@@ -112,8 +112,8 @@ namespace RewardsApp.Views.Trade
                 BackgroundColor = (Color)Resources["Transparent"],
                 FocusBorderThickness = new Thickness(0d),
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
-                GroupHeaderTemplate = new DataTemplate(new GroupHeaderTemplateLoader { root = this }.LoadDataTemplate),
-                ItemTemplate = new DataTemplate(new MessageTemplateLoader { root = this }.LoadDataTemplate)
+                GroupHeaderTemplate = CreateDateGroupHeaderTemplate(),
+                ItemTemplate = new DataTemplate(() => new PrivateChatMessageView(Resources))
             };
             ListView.SetBinding(SfListView.ItemsSourceProperty, new Binding("TradeChatMessages"));
             ListView.SetBinding(SfListView.IsBusyProperty, new Binding("IsBusy"));

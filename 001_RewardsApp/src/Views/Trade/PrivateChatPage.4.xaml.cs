@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RewardsApp.Views.Trade
 {
-    [XamlCompilation(XamlCompilationOptions.Compile), 
-     Preserve(AllMembers = true)]
     public partial class PrivateChatPage : ContentPage
     {
         /// <summary>
@@ -22,7 +20,7 @@ namespace RewardsApp.Views.Trade
                 var label = new Label
                 {
                     Margin = new Thickness(0, 8, 0, 8),
-                    FontFamily = (string)FindTemplateResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindTemplateResource("Montserrat-Medium"),
                     FontSize = 12,
                     HorizontalTextAlignment = TextAlignment.Center,
                     LineHeight = 1.5

@@ -38,7 +38,7 @@ namespace RewardsApp.Views.Trade {
             headerLayout.Children.Add(amountBorder);
 
             Label titleLabel = new Label();
-            titleLabel.FontFamily = (string)FindStaticResource("Montserrat-SemiBold");
+            titleLabel.FontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-SemiBold");
             titleLabel.FontSize = 16;
             titleLabel.HorizontalOptions = LayoutOptions.FillAndExpand;
             titleLabel.SetBinding(Label.TextProperty, new TemplateBinding("BindingContext.Trade.BountyTitle"));
@@ -85,7 +85,7 @@ namespace RewardsApp.Views.Trade {
                 {
                     Label sendIcon = new Label();
                     sendIcon.Margin = new Thickness(0, 2, 2, 0);
-                    sendIcon.FontFamily = (string)FindStaticResource("FontIcons");
+                    sendIcon.FontFamily = (OnPlatform<string>)FindStaticResource("FontIcons");
                     sendIcon.FontSize = 18;
                     sendIcon.HorizontalOptions = LayoutOptions.Center;
                     sendIcon.Text = (string)FindStaticResource("Send");

@@ -22,8 +22,6 @@ namespace RewardsApp.Views.Trade
         public TradeViewModel TradeViewModel { get; }
         public ClickHandler ClickHandler { get; }
 
-        static readonly IDependencyResolver resolver;
-
         public PrivateChatPage()
         {
             InitializeComponent();

@@ -266,29 +266,4 @@ namespace RewardsApp.Views.Trade
             .Click(sender, e);
         }
     }
-
-    /// <summary>
-    /// Holds one replaceable action; each click sets the action again before invoking it, so the
-    /// most recent SetClickAction always wins. Click does nothing while no action is set.
-    /// </summary>
-    public class ClickHandler
-    {
-        private Action<object, EventArgs> _action;
-
-        public ClickHandler()
-        {
-
-        }
-
-        public ClickHandler SetClickAction(Action<object, EventArgs> action)
-        {
-            _action = action;
-            return this;
-        }
-
-        public void Click(object sender, EventArgs e)
-        {
-            if (_action != null) _action(sender, e);
-        }
-    }
 }

@@ -1,9 +1,0 @@
-using Syncfusion.ListView.XForms;
-using Xamarin.Forms;
-
-namespace RewardsApp.Views.Bounty
-{
-    public partial class MyBountiesPage : ContentPage
-    {
-    }
-}
