@@ -1,13 +1,11 @@
+// Stand-in for the phone's gallery picker, written for this project: the picked photo is the
+// file that the setting REWARDS_PHOTO names; without it the user picks nothing.
 using System;
 using System.IO;
 using System.Threading.Tasks;
 
 namespace RewardsApp.Droid
 {
-    /// <summary>
-    /// Stand-in for the phone's gallery picker: the picked photo is the file that the setting
-    /// REWARDS_PHOTO names; without it the user picks nothing.
-    /// </summary>
     public class PhotoPickerService : IPhotoPickerService
     {
         public Task<Stream> GetImageStreamAsync()

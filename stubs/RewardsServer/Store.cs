@@ -50,7 +50,6 @@ namespace RewardsServer
         public User User { get; set; }
         public string AccessToken { get; set; }
         public string RefreshToken { get; set; }
-        public DateTimeOffset Issued { get; set; }
         public DateTimeOffset Expires { get; set; }
         public DateTimeOffset RefreshExpires { get; set; }
     }
@@ -272,7 +271,6 @@ namespace RewardsServer
                 User = user,
                 AccessToken = NewToken(),
                 RefreshToken = NewToken(),
-                Issued = now,
                 Expires = now.AddHours(1),
                 RefreshExpires = now.AddDays(14),
             };

@@ -9,10 +9,9 @@ namespace Syncfusion.ListView.XForms
     /// </summary>
     public class ItemTappedEventArgs : EventArgs
     {
-        internal ItemTappedEventArgs(object itemData, int itemIndex, ItemType itemType)
+        internal ItemTappedEventArgs(object itemData, ItemType itemType)
         {
             ItemData = itemData;
-            ItemIndex = itemIndex;
             ItemType = itemType;
         }
 
@@ -20,11 +19,6 @@ namespace Syncfusion.ListView.XForms
         /// The tapped record.
         /// </summary>
         public object ItemData { get; }
-
-        /// <summary>
-        /// Index of the record in DataSource.DisplayItems.
-        /// </summary>
-        public int ItemIndex { get; }
 
         /// <summary>
         /// Kind of the tapped row.

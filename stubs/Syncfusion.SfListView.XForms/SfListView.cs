@@ -108,15 +108,6 @@ namespace Syncfusion.ListView.XForms
         private static readonly BindableProperty IsScrollBarVisibleProperty =
             BindableProperty.Create(nameof(IsScrollBarVisible), typeof(bool), typeof(SfListView), true);
 
-        private static readonly BindableProperty IsStickyGroupHeaderProperty =
-            BindableProperty.Create(nameof(IsStickyGroupHeader), typeof(bool), typeof(SfListView), false);
-
-        private static readonly BindableProperty ItemSizeProperty =
-            BindableProperty.Create(nameof(ItemSize), typeof(double), typeof(SfListView), 48d);
-
-        private static readonly BindableProperty ScrollBarSizeProperty =
-            BindableProperty.Create(nameof(ScrollBarSize), typeof(double), typeof(SfListView), 0d);
-
         private static readonly BindableProperty SelectionBackgroundColorProperty =
             BindableProperty.Create(nameof(SelectionBackgroundColor), typeof(Color), typeof(SfListView), Color.Default);
 
@@ -316,33 +307,6 @@ namespace Syncfusion.ListView.XForms
         /// <summary>
         /// Stored only.
         /// </summary>
-        public bool IsStickyGroupHeader
-        {
-            get => (bool)GetValue(IsStickyGroupHeaderProperty);
-            set => SetValue(IsStickyGroupHeaderProperty, value);
-        }
-
-        /// <summary>
-        /// Stored only.
-        /// </summary>
-        public double ItemSize
-        {
-            get => (double)GetValue(ItemSizeProperty);
-            set => SetValue(ItemSizeProperty, value);
-        }
-
-        /// <summary>
-        /// Stored only.
-        /// </summary>
-        public double ScrollBarSize
-        {
-            get => (double)GetValue(ScrollBarSizeProperty);
-            set => SetValue(ScrollBarSizeProperty, value);
-        }
-
-        /// <summary>
-        /// Stored only.
-        /// </summary>
         public Color SelectionBackgroundColor
         {
             get => (Color)GetValue(SelectionBackgroundColorProperty);
@@ -387,7 +351,6 @@ namespace Syncfusion.ListView.XForms
                 rows.Children.Add(loadMoreView);
             }
 
-            var index = 0;
             if (DataSource.IsGrouped)
             {
                 foreach (var group in DataSource.Groups)
@@ -403,7 +366,7 @@ namespace Syncfusion.ListView.XForms
                     }
                     foreach (var item in group.Items)
                     {
-                        AddRecord(item, index++);
+                        AddRecord(item);
                     }
                 }
             }
@@ -411,7 +374,7 @@ namespace Syncfusion.ListView.XForms
             {
                 foreach (var item in DataSource.DisplayItems)
                 {
-                    AddRecord(item, index++);
+                    AddRecord(item);
                 }
             }
 
@@ -421,7 +384,7 @@ namespace Syncfusion.ListView.XForms
             }
         }
 
-        private void AddRecord(object item, int index)
+        private void AddRecord(object item)
         {
             var view = CreateView(ItemTemplate, item) ?? new Label { Text = item?.ToString() };
             view.BindingContext = item;
@@ -431,7 +394,7 @@ namespace Syncfusion.ListView.XForms
             {
                 if (IsEnabled)
                 {
-                    ItemTapped?.Invoke(this, new ItemTappedEventArgs(item, index, ItemType.Record));
+                    ItemTapped?.Invoke(this, new ItemTappedEventArgs(item, ItemType.Record));
                 }
             };
             view.GestureRecognizers.Add(tap);

@@ -237,6 +237,9 @@ namespace RewardsApp.Tests
             Assert.True(Shows(page, Language.CurrentTradeStatus + Language.TradeStatusCreated));
             Assert.False(Shows(page, Language.StartTrade));
             Assert.False(Shows(page, Language.RejectAccepter));
+
+            await Phone.Press(page, Language.ViewTrade);
+            await Phone.OnPage<RewardsApp.Views.Trade.TradePage>();
         }
 
         [Fact]

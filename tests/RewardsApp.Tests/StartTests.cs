@@ -1,4 +1,5 @@
 using System.Linq;
+using HeadlessForms;
 using RewardsApp.Droid;
 using RewardsApp.Views.About;
 using RewardsApp.Views.Account;
@@ -33,7 +34,7 @@ namespace RewardsApp.Tests
             Assert.Equal(new[] { "HomePage", "MyBountiesPage", "SettingPage", "EmployeePage" }, shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route));
             foreach (var page in new[] { typeof(SignInPage), typeof(ForgotPasswordPage), typeof(RealNameAuthPage), typeof(ChangeUserNamePage), typeof(ChangeEmailPage), typeof(ChangePasswordPage), typeof(AboutPage), typeof(HelpPage), typeof(Terms), typeof(Privacy), typeof(PublishPage), typeof(SearchPage),
                 typeof(DetailPage), typeof(AcceptersPage), typeof(CommentsPage), typeof(ReportPage), typeof(TradePage), typeof(PrivateChatPage), typeof(NotificationPage), typeof(RealNameAuditDetailPage) })
-                Assert.IsType(page, Routing.GetOrCreateContent(page.Name));
+                HeadlessPlatform.OnMainThread(() => Assert.IsType(page, Routing.GetOrCreateContent(page.Name)));
         }
     }
 }

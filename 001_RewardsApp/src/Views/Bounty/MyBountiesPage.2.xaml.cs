@@ -75,7 +75,7 @@ namespace RewardsApp.Views.Bounty
             tabView.SelectionIndicatorSettings = indicator;
 
             publishedList = CreateBountyList("publishedList", "ShowEmptyContentForPublished", "PublishedBounties", "LoadMorePublishedCommand");
-            var publishedTemplate = new PublishedItemTemplate { root = this };
+            var publishedTemplate = new ex { root = this };
             publishedList.ItemTemplate = new DataTemplate(publishedTemplate.LoadDataTemplate);
 
             var publishedGrid = new Grid();
@@ -86,7 +86,7 @@ namespace RewardsApp.Views.Bounty
             tabView.Items.Add(publishedTab);
 
             acceptedList = CreateBountyList("acceptedList", "ShowEmptyContentForAccepted", "AcceptedBounties", "LoadMoreAcceptedCommand");
-            var acceptedTemplate = new AcceptedItemTemplate { root = this };
+            var acceptedTemplate = new BountyItemTemplate { root = this };
             acceptedList.ItemTemplate = new DataTemplate(acceptedTemplate.LoadDataTemplate);
 
             var acceptedGrid = new Grid();

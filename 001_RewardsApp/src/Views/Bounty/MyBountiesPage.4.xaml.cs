@@ -7,13 +7,12 @@ using Syncfusion.ListView.XForms;
 using Syncfusion.Licensing;
 using System.Runtime.CompilerServices;
 using RewardsApp.Models;
-using Syncfusion.SfPullToRefresh.XForms;
 
 namespace RewardsApp.Views.Bounty
 {
     public partial class MyBountiesPage : ContentPage
     {
-        private sealed partial class PublishedItemTemplate
+        private sealed partial class ex
         {
             internal MyBountiesPage root;
 

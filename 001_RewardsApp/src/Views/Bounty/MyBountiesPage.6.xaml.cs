@@ -6,7 +6,7 @@ namespace RewardsApp.Views.Bounty
 {
     public partial class MyBountiesPage : ContentPage
     {
-        private sealed partial class AcceptedItemTemplate
+        private sealed partial class BountyItemTemplate
         {
             internal MyBountiesPage root;
 

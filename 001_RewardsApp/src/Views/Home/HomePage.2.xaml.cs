@@ -6,7 +6,6 @@ using RewardsApp.Views;
 using RewardsApp.ViewModels.Home;
 
 using Xamarin.Essentials;
-using Syncfusion.SfPullToRefresh.XForms;
 
 namespace RewardsApp.Views.Home
 {
