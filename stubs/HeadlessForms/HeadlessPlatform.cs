@@ -145,13 +145,18 @@ namespace HeadlessForms
 
         /// <summary>
         /// Does the part of loading an application that a phone's activity does, on the main
-        /// thread: the application is created, every element joined to it is platform-enabled,
-        /// then it starts and its main page appears.
+        /// thread: the page of an application loaded before disappears, the application is
+        /// created, every element joined to it is platform-enabled, then it starts and its main
+        /// page appears.
         /// </summary>
         public static Application Start(Func<Application> create)
         {
             Application application = null;
-            OnMainThread(() => Start(application = create()));
+            OnMainThread(() =>
+            {
+                Application.Current?.MainPage?.SendDisappearing();
+                Start(application = create());
+            });
             return application;
         }
 

@@ -13,22 +13,11 @@ namespace RewardsApp.Tests
     /// </summary>
     public class AccountTests
     {
-        /// <summary>
-        /// A new member signed in, on the settings tab.
-        /// </summary>
-        private static async Task<(string Address, SettingPage Settings)> SignedIn()
-        {
-            var address = await Phone.Member();
-            await Phone.SignIn(address);
-            Phone.Start();
-            return (address, await Phone.Tab<SettingPage>());
-        }
-
         [Fact]
         public async Task ChangeEmailSendsACodeToTheNewAddressAndChangesItBehindTheFingerprint()
         {
             var taken = await Phone.Member();
-            var (_, settings) = await SignedIn();
+            var (_, settings) = await Phone.SignedIn();
             await Phone.Tap(settings, Language.AccountChangeEmail);
             var page = await Phone.OnPage<ChangeEmailPage>();
             var address = Phone.NewAddress();
@@ -54,7 +43,7 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ChangePasswordNeedsTheOldPasswordAndTheFingerprint()
         {
-            var (address, settings) = await SignedIn();
+            var (address, settings) = await Phone.SignedIn();
             await Phone.Tap(settings, Language.AccountChangePassword);
             var page = await Phone.OnPage<ChangePasswordPage>();
 
@@ -79,7 +68,7 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ChangeUserNameRenamesTheMember()
         {
-            var (_, settings) = await SignedIn();
+            var (_, settings) = await Phone.SignedIn();
             await Phone.Tap(settings, Language.AccountChangeName);
             var page = await Phone.OnPage<ChangeUserNamePage>();
             var name = "renamed" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -96,7 +85,7 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task RealNameRequestSendsTwoIdCardPhotosAndWaitsForTheAudit()
         {
-            var (_, settings) = await SignedIn();
+            var (_, settings) = await Phone.SignedIn();
             await Phone.Tap(settings, Language.RealNameAudit);
             var page = await Phone.OnPage<RealNameAuthPage>();
             Phone.Photo();

@@ -27,8 +27,6 @@ namespace RewardsApp.Tests
             return Phone.Visible(list).OfType<View>().Where(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && v.BindingContext != null && v.BindingContext != list.BindingContext).ToArray();
         }
 
-        private static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         /// <summary>
         /// The search view model is shared for the app's life: its filters go back to those of a
         /// fresh start, and the search they run is waited for.
@@ -50,7 +48,7 @@ namespace RewardsApp.Tests
             var mine = await Phone.Tab<MyBountiesPage>();
             await Phone.Press(mine, Language.NoPublishedPublish);
             var page = await Phone.OnPage<PublishPage>();
-            var title = Unique("Walk my dog");
+            var title = Phone.Unique("Walk my dog");
 
             await Phone.Press(page, Language.PublishBounty);
             await Phone.Alert(Language.PublishCannotExecute);
@@ -86,9 +84,9 @@ namespace RewardsApp.Tests
         public async Task MyBountiesShowsEightAtATimeAndLoadsTheRest()
         {
             await Phone.SignIn(await Phone.Member());
-            await Phone.Audit(await Phone.Publish(Unique("Errand 0")));
+            await Phone.Audit(await Phone.Publish(Phone.Unique("Errand 0")));
             for (var i = 1; i < 9; i++)
-                await Phone.Publish(Unique("Errand " + i));
+                await Phone.Publish(Phone.Unique("Errand " + i));
             Phone.Start();
             var mine = await Phone.Tab<MyBountiesPage>();
             var list = (SfListView)mine.FindByName("publishedList") ?? Phone.Visible(mine).OfType<SfListView>().First();

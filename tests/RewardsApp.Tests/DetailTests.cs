@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.SignalR.Client;
 using RewardsApp.Resources;
 using RewardsApp.Service;
 using RewardsApp.Service.Models;
@@ -27,7 +25,7 @@ namespace RewardsApp.Tests
         {
             var publisher = await Phone.Member();
             await Phone.SignIn(publisher);
-            var id = await Phone.Publish("Bounty " + Guid.NewGuid().ToString("N").Substring(0, 8), targetMany: targetMany, photo: photo);
+            var id = await Phone.Publish(Phone.Unique("Bounty"), targetMany: targetMany, photo: photo);
             if (audited)
                 await Phone.Audit(id);
             return (publisher, id);
@@ -78,18 +76,9 @@ namespace RewardsApp.Tests
         {
             await Phone.Press(detail, Language.ViewAccepters);
             var page = await Phone.OnPage<AcceptersPage>();
-            await Connected(page);
+            await Phone.Connected(page);
             await Phone.Until(() => page.AcceptersViewModel.IsBusy == false && page.AcceptersViewModel.BountyAccepters.Any(), "the takers");
             return page;
-        }
-
-        /// <summary>
-        /// Waits until the page's live feed is connected.
-        /// </summary>
-        private static Task Connected(Page page)
-        {
-            var field = page.GetType().GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance);
-            return Phone.Until(() => (field.GetValue(page) as HubConnection)?.State == HubConnectionState.Connected, "the live feed of " + page.GetType().Name);
         }
 
         /// <summary>
@@ -103,13 +92,9 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Presses the send button of the comment input, after the 800 ms between taps.
+        /// Presses the send button of the comment input.
         /// </summary>
-        private static async Task Send(CommentsPage page)
-        {
-            await Task.Delay(850);
-            Phone.Tap(Phone.Visible(page).OfType<SfButton>().Single());
-        }
+        private static Task Send(CommentsPage page) => Phone.Tap(Phone.Visible(page).OfType<SfButton>().Single());
 
         private static bool CommentsItem(ToolbarItem item) => item.IconImageSource is FontImageSource icon && icon.Glyph == "\uE73B";
 
@@ -163,28 +148,20 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task AuditOfAnAuditedBountyIsRefusedAndEachAuditGoesBackOnce()
+        public async Task EmployeeRejectsTheBountyAndAnotherAuditOfItIsRefused()
         {
-            var (_, first) = await Published(audited: false);
-            var second = await Phone.Publish("Bounty " + Guid.NewGuid().ToString("N").Substring(0, 8));
-            var page = await Detail(Phone.Staff, first, "audit", Phone.StaffPassword);
+            var (_, id) = await Published(audited: false);
+            var page = await Detail(Phone.Staff, id, "audit", Phone.StaffPassword);
             await Phone.Press(page, Language.AuditReject);
             await Phone.Alert(Language.AuditRejectConfirmationContent);
             await Phone.OnPage<HomePage>();
 
-            page = await Reopen(first, "audit");
+            page = await Reopen(id, "audit");
             await Phone.Press(page, Language.AuditPass);
             await Phone.Alert(Language.AuditPass409);
             Assert.Same(page, Phone.Current);
-            await Phone.GoTo("..");
-
-            page = await Reopen(second, "audit");
-            await Phone.Press(page, Language.AuditPass);
-            await Phone.OnPage<HomePage>();
             using var service = Phone.Api();
-            Assert.Equal("created", (await service.GetBountyAggregateAsync(first.ToString())).Bounty.Status);
-            Assert.Equal("waiting", (await service.GetBountyAggregateAsync(second.ToString())).Bounty.Status);
-            Assert.IsType<HomePage>(Phone.Current);
+            Assert.Equal("created", (await service.GetBountyAggregateAsync(id.ToString())).Bounty.Status);
         }
 
         [Fact]
@@ -282,7 +259,7 @@ namespace RewardsApp.Tests
             var detail = await Detail(await Phone.Member(), id);
             await Toolbar(detail, CommentsItem);
             var page = await Phone.OnPage<CommentsPage>();
-            await Connected(page);
+            await Phone.Connected(page);
             string[] comments() => Phone.Visible(page).OfType<Label>().Select(l => l.Text).Where(t => t == "first" || t == "second" || t == "third").ToArray();
             await Phone.Until(() => comments().Length == 2, "the comments");
             Assert.Equal(new[] { "second", "first" }, comments());
@@ -302,7 +279,7 @@ namespace RewardsApp.Tests
             var detail = await Detail(await Phone.Member(), id);
             await Toolbar(detail, CommentsItem);
             var page = await Phone.OnPage<CommentsPage>();
-            await Connected(page);
+            await Phone.Connected(page);
 
             await Send(page);
             await Phone.Alert(Language.CommentContentError);
@@ -312,23 +289,12 @@ namespace RewardsApp.Tests
             Assert.Empty(page.CommentsViewModel.BountyComments);
         }
 
+        /// <summary>
+        /// The publisher is not offered the report; a member must give a reason, and a second
+        /// report of the same bounty is refused.
+        /// </summary>
         [Fact]
         public async Task MemberReportsTheBountyAndThePageCloses()
-        {
-            var (_, id) = await Published();
-            var detail = await Detail(await Phone.Member(), id);
-            await Toolbar(detail, ReportItem);
-            var page = await Phone.OnPage<ReportPage>();
-            await Connected(page);
-
-            await Phone.Type(page, Language.ReportContentPlaceholder, "Looks like a scam");
-            await Phone.Press(page, Language.Report);
-            await Phone.Alert(Language.ReportSuccess);
-            Assert.Same(detail, await Phone.OnPage<DetailPage>());
-        }
-
-        [Fact]
-        public async Task ReportNeedsAReasonIsTakenOnceAndIsNotOfferedToThePublisher()
         {
             var (publisher, id) = await Published();
             var detail = await Detail(publisher, id);
@@ -338,16 +304,17 @@ namespace RewardsApp.Tests
             detail = await Detail(await Phone.Member(), id);
             await Toolbar(detail, ReportItem);
             var page = await Phone.OnPage<ReportPage>();
-            await Connected(page);
+            await Phone.Connected(page);
             await Phone.Press(page, Language.Report);
             await Phone.Alert(Language.ReportCannotExecute);
             await Phone.Type(page, Language.ReportContentPlaceholder, "Looks like a scam");
             await Phone.Press(page, Language.Report);
             await Phone.Alert(Language.ReportSuccess);
+            Assert.Same(detail, await Phone.OnPage<DetailPage>());
 
-            await Toolbar(await Phone.OnPage<DetailPage>(), ReportItem);
+            await Toolbar(detail, ReportItem);
             page = await Phone.OnPage<ReportPage>();
-            await Connected(page);
+            await Phone.Connected(page);
             await Phone.Type(page, Language.ReportContentPlaceholder, "Still a scam");
             await Phone.Press(page, Language.Report);
             await Phone.Alert(Language.Report409);

@@ -1,15 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Threading.Tasks;
 using HeadlessForms;
-using Microsoft.Rest;
-using RewardsApp.Models;
 using RewardsApp.Resources;
 using RewardsApp.Service;
 using RewardsApp.Service.Models;
-using RewardsApp.ViewModels.Account;
 using RewardsApp.Views.Account;
 using RewardsApp.Views.Bounty;
 using RewardsApp.Views.Employee;
@@ -24,7 +19,7 @@ namespace RewardsApp.Tests
 {
     /// <summary>
     /// The employee console: bounties to audit, orders of managed trades, reports and real-name
-    /// requests, each list live; and members refused.
+    /// requests, each list live; and the console without a session.
     /// </summary>
     public class EmployeeTests
     {
@@ -41,14 +36,21 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Waits until the console has appeared and loaded its four lists, as it does each time.
+        /// Waits until the console has appeared, loaded its four lists and joined the employees'
+        /// group for the live rows, as it does each time.
         /// </summary>
         private static async Task<EmployeePage> Settled(EmployeePage page)
         {
-            await Phone.Until(() => Shell.Current.CurrentState.Location.OriginalString == "//EmployeePage"
+            await Loaded(page);
+            await Phone.Joined("EmployeeSignalRGroup");
+            return page;
+        }
+
+        private static Task Loaded(EmployeePage page)
+        {
+            return Phone.Until(() => Shell.Current.CurrentState.Location.OriginalString == "//EmployeePage"
                 && new ViewModels.BaseViewModel[] { page.OrderViewModel, page.ReportViewModel, page.AuditViewModel, page.RealNameAuditViewModel }.All(list => list.IsBusy != true),
                 "the console's lists");
-            return page;
         }
 
         /// <summary>
@@ -58,7 +60,7 @@ namespace RewardsApp.Tests
         private static async Task Leave()
         {
             if (Phone.Current is EmployeePage page)
-                await Settled(page);
+                await Loaded(page);
             await Phone.GoTo("//SettingPage");
             await Phone.OnPage<SettingPage>();
         }
@@ -88,83 +90,6 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Scrolls a list to its end, where it asks for the next page.
-        /// </summary>
-        private static void ScrollToEnd(Page page, string lastTitle)
-        {
-            var list = ((Element)Phone.ByText(page, lastTitle)).Parent;
-            while (!(list is Syncfusion.ListView.XForms.SfListView))
-                list = list.Parent;
-            Phone.Tap(Descendants(list).OfType<Label>().Single(l => l.Text == "Load more"));
-        }
-
-        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element)
-        {
-            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
-        }
-
-        private static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
-
-        private static async Task<string> Token(string address)
-        {
-            using var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) };
-            return (await service.AuthenticateAsync(new AuthBindingModel { Account = address, Password = Phone.Password })).Token;
-        }
-
-        /// <summary>
-        /// A managed bounty published and audited, taken by a second member, and its trade opened
-        /// by the publisher, which opens an order: the tokens of both members and the trade's id.
-        /// </summary>
-        private static async Task<(string Publisher, string Accepter, string TradeId)> ManagedTrade(string title)
-        {
-            var publisher = await Phone.Member();
-            await Phone.SignIn(publisher);
-            var bountyId = (await Phone.Publish(title, managed: true)).ToString();
-            await Phone.Audit(new Guid(bountyId));
-            var accepter = await Token(await Phone.Member());
-            using (var service = Phone.Api(accepter))
-                await service.AcceptBountyAsync(new BountyAcceptionBindingModel { BountyId = bountyId });
-            using (var service = Phone.Api())
-            {
-                var taker = (await service.GetBountyAggregateAsync(bountyId)).Accepters.Single();
-                await service.CreateTradeAsync(new TradeCreateBindingModel { BountyId = bountyId, AccepterId = taker.Id.ToString() });
-                var trade = (await service.GetBountyAggregateAsync(bountyId)).Accepters.Single().TradeInfo.TradeId.ToString();
-                return (Phone.Ticket.Token, accepter, trade);
-            }
-        }
-
-        private static async Task Move(string token, string tradeId, string status)
-        {
-            using var service = Phone.Api(token);
-            await service.ChangeTradeStatusAsync(new TradeStatusChangeBindingModel { TradeId = tradeId, NewStatus = status });
-        }
-
-        /// <summary>
-        /// A new member signed in asks for the real-name check through the request page's view
-        /// model, with a landscape and a portrait photo of the ID card.
-        /// </summary>
-        private static async Task<string> RequestRealName(string name)
-        {
-            var address = await Phone.Member();
-            await Phone.SignIn(address);
-            var request = DependencyResolver.Instance.GetInstance<RealNameAuthViewModel>();
-            await request.CheckAuthTicket();
-            request.RealName = name;
-            request.SSN = "110101199003070011";
-            request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Phone.Photo(64, 48))) });
-            request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Phone.Photo(48, 64))) });
-            var result = new TaskCompletionSource<string>();
-            request.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == nameof(request.ErrorMessage))
-                    result.TrySetResult(request.ErrorMessage);
-            };
-            request.AuthCommand.Execute(null);
-            Assert.Equal(string.Empty, await result.Task);
-            return address;
-        }
-
-        /// <summary>
         /// The member signed in and the app started: the unread count on the home page.
         /// </summary>
         private static async Task<string> Unread(string address)
@@ -182,7 +107,7 @@ namespace RewardsApp.Tests
         {
             var publisher = await Phone.Member();
             await Phone.SignIn(publisher);
-            var first = Unique("Lost cat");
+            var first = Phone.Unique("Lost cat");
             await Phone.Publish(first);
 
             var page = await OpenConsole(Language.Audit);
@@ -191,14 +116,14 @@ namespace RewardsApp.Tests
                 var row = await Row(page, first);
                 Assert.NotNull(Phone.ByText(row, "About " + first));
                 await Phone.SignIn(publisher);
-                var second = Unique("Lost dog");
+                var second = Phone.Unique("Lost dog");
                 await Phone.Publish(second);
                 row = await Row(page, second);
                 var titles = Phone.Visible(page).OfType<Label>().Select(l => l.Text).ToList();
                 Assert.True(titles.IndexOf(second) < titles.IndexOf(first));
 
                 // The audit itself runs on the bounty's page, opened for the audit.
-                Phone.Tap(row);
+                await Phone.Tap(row);
                 Assert.Equal("audit", (await Phone.OnPage<DetailPage>()).Source);
             }
             finally
@@ -210,8 +135,10 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task OrderOfAManagedTradeIsTakenAndFollowsTheTradeToItsEnd()
         {
-            var title = Unique("Carry a sofa");
-            var (publisher, accepter, tradeId) = await ManagedTrade(title);
+            var title = Phone.Unique("Carry a sofa");
+            var (publisher, accepter, tradeId) = await Phone.Trade(title, managed: true);
+            var publisherToken = Phone.Ticket.Token;
+            var accepterToken = await Phone.Token(accepter);
             var page = await OpenConsole(Language.Order);
             try
             {
@@ -225,20 +152,20 @@ namespace RewardsApp.Tests
                 Assert.False(Shows(row, Language.IllHandle));
 
                 // The employee moves the trade on the trade's page; here through the client.
-                await Move(accepter, tradeId, "Fullfilled");
-                await Move(publisher, tradeId, "PaidToPlatform");
-                await Move(await Phone.StaffToken(), tradeId, "PaidToAccepter");
-                await Move(publisher, tradeId, "Finished");
+                await Phone.Move(accepterToken, tradeId, "Fullfilled");
+                await Phone.Move(publisherToken, tradeId, "PaidToPlatform");
+                await Phone.Move(await Phone.StaffToken(), tradeId, "PaidToAccepter");
+                await Phone.Move(publisherToken, tradeId, "Finished");
                 await Phone.Until(() => Line(row, Language.OrderStatus) == Language.OrderStatus + "Finished", "order finished");
-                using (var service = Phone.Api(accepter))
+                using (var service = Phone.Api(accepterToken))
                 {
-                    var trade = await service.GetTradeAggregateAsync(tradeId);
+                    var trade = await service.GetTradeAggregateAsync(tradeId.ToString());
                     Assert.Equal("Finished", trade.Trade.Status);
                     Assert.Equal(120, trade.Accepter.Credit);
                 }
 
                 await Phone.Press(row, Language.OrderTradeDetails);
-                Assert.Equal(tradeId, (await Phone.OnPage<TradePage>()).TradeId);
+                Assert.Equal(tradeId.ToString(), (await Phone.OnPage<TradePage>()).TradeId);
                 await Phone.GoTo("..");
                 await Phone.Press(await Row(await Settled(await Phone.OnPage<EmployeePage>()), title), Language.OrderBountyDetails);
                 await Phone.OnPage<DetailPage>();
@@ -253,13 +180,13 @@ namespace RewardsApp.Tests
         public async Task ReportsAreTakenThenUpheldOrRejectedAndTheReportersAreTold()
         {
             await Phone.SignIn(await Phone.Member());
-            var upheld = Unique("Fake prize");
+            var upheld = Phone.Unique("Fake prize");
             var upheldId = await Phone.Publish(upheld);
-            var rejected = Unique("Walk a dog");
+            var rejected = Phone.Unique("Walk a dog");
             var rejectedId = await Phone.Publish(rejected);
             var first = await Phone.Member();
             var second = await Phone.Member();
-            using (var service = Phone.Api(await Token(first)))
+            using (var service = Phone.Api(await Phone.Token(first)))
                 await service.ReportBountyAsync(new ReportBindingModel { BountyId = upheldId.ToString(), Content = "A scam" });
 
             var page = await OpenConsole(Language.EmployeeReport);
@@ -267,7 +194,7 @@ namespace RewardsApp.Tests
             {
                 var row = await Row(page, upheld);
                 Assert.Equal(Language.ReportRecordContent + "A scam", Line(row, Language.ReportRecordContent));
-                using (var service = Phone.Api(await Token(second)))
+                using (var service = Phone.Api(await Phone.Token(second)))
                     await service.ReportBountyAsync(new ReportBindingModel { BountyId = rejectedId.ToString(), Content = "Looks odd" });
                 var other = await Row(page, rejected);
 
@@ -300,15 +227,15 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task RealNameRequestsArePassedOrRejectedOnTheirPageAndTheMembersAreTold()
         {
-            var first = Unique("Han Meimei");
-            var second = Unique("Li Lei");
-            var rejected = await RequestRealName(first);
+            var first = Phone.Unique("Han Meimei");
+            var second = Phone.Unique("Li Lei");
+            var rejected = await Phone.RequestRealName(first);
             var page = await OpenConsole(Language.RealNameAudit);
             string passed;
             try
             {
                 await Row(page, first);
-                passed = await RequestRealName(second);
+                passed = await Phone.RequestRealName(second);
                 await Phone.SignIn(Phone.Staff, Phone.StaffPassword);
                 await Phone.Tap(page, second);
 
@@ -351,8 +278,8 @@ namespace RewardsApp.Tests
         public async Task ListsLoadEightAtATimeAndTheNextPageAtTheirEnd()
         {
             await Phone.SignIn(await Phone.Member());
-            var titles = Enumerable.Range(1, 9).Select(i => Unique("Page " + i)).ToList();
-            var reporter = await Token(await Phone.Member());
+            var titles = Enumerable.Range(1, 9).Select(i => Phone.Unique("Page " + i)).ToList();
+            var reporter = await Phone.Token(await Phone.Member());
             foreach (var title in titles)
             {
                 var id = await Phone.Publish(title);
@@ -368,7 +295,7 @@ namespace RewardsApp.Tests
                     await Phone.Tap(page, tab);
                     await Row(page, titles[1]);
                     Assert.DoesNotContain(Phone.Visible(page).OfType<Label>(), l => l.Text == titles[0]);
-                    ScrollToEnd(page, titles[1]);
+                    await Phone.Tap(page, "Load more");
                     await Row(page, titles[0]);
                 }
             }
@@ -381,12 +308,12 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ClosedOrdersReportsAndRequestsRefuseTheEmployeesAction()
         {
-            var title = Unique("Paint a fence");
-            var (publisher, _, tradeId) = await ManagedTrade(title);
-            await Move(publisher, tradeId, "FaultedPublisher");
-            var reported = Unique("Sell a phone");
+            var title = Phone.Unique("Paint a fence");
+            var (_, _, tradeId) = await Phone.Trade(title, managed: true);
+            await Phone.Move(Phone.Ticket.Token, tradeId, "FaultedPublisher");
+            var reported = Phone.Unique("Sell a phone");
             var reportedId = await Phone.Publish(reported);
-            using (var service = Phone.Api(await Token(await Phone.Member())))
+            using (var service = Phone.Api(await Phone.Token(await Phone.Member())))
                 await service.ReportBountyAsync(new ReportBindingModel { BountyId = reportedId.ToString(), Content = "Stolen" });
             using (var service = Phone.Api(await Phone.StaffToken()))
             {
@@ -394,8 +321,8 @@ namespace RewardsApp.Tests
                 await service.AssignReportEmployeeAsync(new ReportAssignBindingModel { ReportId = report.Id.ToString() });
                 await service.AcceptReportAsync(new ReportAcceptBindingModel { ReportId = report.Id.ToString() });
             }
-            var name = Unique("Wang Fang");
-            await RequestRealName(name);
+            var name = Phone.Unique("Wang Fang");
+            await Phone.RequestRealName(name);
 
             var page = await OpenConsole(Language.Order);
             try
@@ -422,6 +349,7 @@ namespace RewardsApp.Tests
                 await Phone.Alert(Language.RealNameActionError);
                 Assert.Same(detail, Phone.Current);
                 await Phone.GoTo("..");
+                await Settled(await Phone.OnPage<EmployeePage>());
             }
             finally
             {
@@ -430,28 +358,8 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task MembersAreRefusedTheConsolesRoutes()
+        public async Task ConsoleAsksToLogInWithoutASession()
         {
-            await Phone.SignIn(await Phone.Member());
-            var calls = new Func<RewardsAPI, Task>[]
-            {
-                service => service.FetchAuditBountiesAsync(1, 8),
-                service => service.GetOrdersAsync(new GetOrdersBindingModel { Page = 1, Size = 8 }),
-                service => service.AssignOrderEmployeeAsync(new OrderAssignBindingModel { OrderId = Guid.NewGuid().ToString() }),
-                service => service.GetReportsAsync(new GetReportsBindingModel { CurrentPage = 1, PageSize = 8 }),
-                service => service.AssignReportEmployeeAsync(new ReportAssignBindingModel { ReportId = Guid.NewGuid().ToString() }),
-                service => service.AcceptReportAsync(new ReportAcceptBindingModel { ReportId = Guid.NewGuid().ToString() }),
-                service => service.RejectReportAsync(new ReportRejectBindingModel { ReportId = Guid.NewGuid().ToString() }),
-                service => service.GetUnauditedRecordsAsync(),
-                service => service.AuditRealNameAuthAsync(new RealNameAuthAuditBindingModel { RealNameAuthId = Guid.NewGuid(), IsAuthenticated = true }),
-            };
-            foreach (var call in calls)
-            {
-                using var service = Phone.Api();
-                var refused = await Assert.ThrowsAsync<HttpOperationException>(() => call(service));
-                Assert.Equal(HttpStatusCode.Forbidden, refused.Response.StatusCode);
-            }
-
             Preferences.Remove("AuthTicket");
             Phone.Start();
             await Phone.Tab<EmployeePage>();

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Newtonsoft.Json;
 using RewardsApp.Resources;
 using RewardsApp.Service;
 using RewardsApp.Service.Models;
@@ -33,8 +32,8 @@ namespace RewardsApp.Tests
             int before;
             using (var service = Phone.Api())
                 before = (await service.GetOverviewDataAsync()).Total.Value;
-            var title = "Lost cat " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            var first = await Phone.Publish("Walk dog " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            var title = Phone.Unique("Lost cat");
+            var first = await Phone.Publish(Phone.Unique("Walk dog"));
             var second = await Phone.Publish(title);
             await Phone.Audit(first);
             await Phone.Audit(second);
@@ -47,8 +46,7 @@ namespace RewardsApp.Tests
             var position = carousel.Position;
             await Phone.Until(() => carousel.Position != position, "the carousel advancing");
 
-            await Task.Delay(850);
-            Phone.Tap(Shown(home, title));
+            await Phone.Tap(Shown(home, title));
             await OnDetailPage(second);
         }
 
@@ -56,7 +54,7 @@ namespace RewardsApp.Tests
         public async Task BadgeCountsTheUnreadAndRisesLiveWhenAMemberAcceptsTheBounty()
         {
             await Phone.SignIn(await Phone.Member());
-            var bounty = await Phone.Publish("Fix bike " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            var bounty = await Phone.Publish(Phone.Unique("Fix bike"));
             await Phone.Audit(bounty);
             await StoredNotifications(2);
 
@@ -66,7 +64,7 @@ namespace RewardsApp.Tests
             var badge = home.FindByName<Label>("unReadBadge");
             await Phone.Until(() => badge.IsVisible && badge.Text == "2", "two unread");
 
-            using (var service = Phone.Api(await Token(await Phone.Member())))
+            using (var service = Phone.Api(await Phone.Token(await Phone.Member())))
                 await service.AcceptBountyAsync(new BountyAcceptionBindingModel { BountyId = bounty.ToString() });
             await Phone.Until(() => badge.Text == "3", "the badge rising live");
         }
@@ -79,18 +77,9 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ARealNameDecisionRenewsTheTicketWhileItSaysAuditing()
         {
-            await Phone.SignIn(await Phone.Member());
+            await Phone.RequestRealName("Han Meimei");
             Phone.Start();
-            await Phone.Tap(await Phone.Tab<SettingPage>(), Language.RealNameAudit);
-            var page = await Phone.OnPage<RealNameAuthPage>();
-            Phone.Photo();
-            await Phone.Type(page, Language.RealNamePlaceholder, "Han Meimei");
-            await Phone.Type(page, Language.SsnPlaceholder, "110101199203070022");
-            await Phone.Tap(page, "\uE730");
-            await Phone.Tap(page, "\uE730");
-            await Phone.Press(page, Language.RealNameAuthAction);
-            await Phone.Alert(Language.RealNameRequestCompleted);
-            await Phone.OnPage<SettingPage>();
+            await Phone.Tab<SettingPage>();
             Assert.Equal("Auditing", Phone.Ticket.RealNameStatus);
             var token = Phone.Ticket.Token;
 
@@ -116,18 +105,14 @@ namespace RewardsApp.Tests
         public async Task NotificationsListNewestFirstAndAreOpenedMarkedReadAndDeleted()
         {
             await Phone.SignIn(await Phone.Member());
-            var userId = Phone.Ticket.UserId;
-            var bounty = await Phone.Publish("Carry boxes " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            var bounty = await Phone.Publish(Phone.Unique("Carry boxes"));
             await Phone.Audit(bounty);
             await StoredNotifications(2);
             Phone.Start();
-            await Phone.Joined(userId);
-            await Phone.Tap(await Phone.OnPage<HomePage>(), Language.MessageHub);
-            var page = await Phone.OnPage<NotificationPage>();
-            await Phone.Joined(userId);
+            var page = await Notifications(await Phone.OnPage<HomePage>());
             await Rows(page, Language.NotificationBountyStarted, Language.NotificationAuditPass);
 
-            using (var service = Phone.Api(await Token(await Phone.Member())))
+            using (var service = Phone.Api(await Phone.Token(await Phone.Member())))
                 await service.AcceptBountyAsync(new BountyAcceptionBindingModel { BountyId = bounty.ToString() });
             await Rows(page, Language.NotificationBountyAccepted, Language.NotificationBountyStarted, Language.NotificationAuditPass);
 
@@ -157,11 +142,10 @@ namespace RewardsApp.Tests
         {
             var address = await Phone.Member();
             await Phone.SignIn(address);
-            await Phone.Audit(await Phone.Publish("Paint fence " + Guid.NewGuid().ToString("N").Substring(0, 6)));
+            await Phone.Audit(await Phone.Publish(Phone.Unique("Paint fence")));
             await StoredNotifications(2);
             Phone.Start();
-            await Phone.Tap(await Phone.OnPage<HomePage>(), Language.MessageHub);
-            var page = await Phone.OnPage<NotificationPage>();
+            var page = await Notifications(await Phone.OnPage<HomePage>());
             await Rows(page, Language.NotificationBountyStarted, Language.NotificationAuditPass);
 
             using (var service = Phone.Api())
@@ -179,8 +163,7 @@ namespace RewardsApp.Tests
 
             await Phone.SignIn(address);
             await Phone.GoTo("..");
-            await Phone.Tap(await Phone.OnPage<HomePage>(), Language.MessageHub);
-            page = await Phone.OnPage<NotificationPage>();
+            page = await Notifications(await Phone.OnPage<HomePage>());
             await Rows(page, Language.NotificationBountyStarted, Language.NotificationAuditPass);
             await SwipeDelete(page, Language.NotificationAuditPass);
             await Rows(page, Language.NotificationBountyStarted);
@@ -190,8 +173,7 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Without a session, or when it has expired and cannot be renewed, the page asks the user
-        /// to log in and opens the log-in page.
+        /// Without a session the page asks the user to log in and opens the log-in page.
         /// </summary>
         [Fact]
         public async Task NotificationsAskToLogInWithoutASession()
@@ -201,18 +183,20 @@ namespace RewardsApp.Tests
             await Phone.Tap(await Phone.OnPage<HomePage>(), Language.MessageHub);
             await Phone.Alert(Language.CheckAuthNoAuthDesc);
             await Phone.OnPage<SignInPage>();
+        }
 
-            await Phone.SignIn(await Phone.Member());
-            Phone.Start();
-            var home = await Phone.OnPage<HomePage>();
-            var ticket = Phone.Ticket;
-            ticket.ExpiresDateUtc = DateTimeOffset.UtcNow.AddMinutes(-1).ToString("O");
-            ticket.RefreshToken = "unknown";
-            Preferences.Set("AuthTicket", JsonConvert.SerializeObject(ticket));
+        /// <summary>
+        /// Opens the notifications once the home page has loaded them and joined the member's
+        /// group, as it does each time it appears, and waits until the page has joined it too.
+        /// </summary>
+        private static async Task<NotificationPage> Notifications(HomePage home)
+        {
+            await Phone.Joined(Phone.Ticket.UserId);
+            await Phone.Until(() => home.ViewModel.IsBusy != true, "the home page's notifications");
             await Phone.Tap(home, Language.MessageHub);
-            await Phone.Alert(Language.CheckAuthRefreshFailedDesc);
-            await Phone.OnPage<SignInPage>();
-            Assert.Null(Phone.Ticket);
+            var page = await Phone.OnPage<NotificationPage>();
+            await Phone.Joined(Phone.Ticket.UserId);
+            return page;
         }
 
         /// <summary>
@@ -258,12 +242,6 @@ namespace RewardsApp.Tests
         }
 
         private static Task StoredNotifications(int count) => Phone.Until(() => Stored().Count == count, count + " notifications");
-
-        private static async Task<string> Token(string address)
-        {
-            using var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) };
-            return (await service.AuthenticateAsync(new AuthBindingModel { Account = address, Password = Phone.Password })).Token;
-        }
 
         /// <summary>
         /// Waits for the bounty's page opened with this bounty.

@@ -2,15 +2,18 @@ extern alias server;
 
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using HeadlessForms;
+using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
 using RewardsApp.Droid;
 using RewardsApp.Models;
@@ -18,6 +21,7 @@ using RewardsApp.Service;
 using RewardsApp.Service.Models;
 using RewardsApp.ViewModels.Account;
 using RewardsApp.ViewModels.Bounty;
+using RewardsApp.Views.Setting;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -34,6 +38,14 @@ namespace RewardsApp.Tests
         private static readonly StringWriter console = new StringWriter();
         private static int accounts;
         private static readonly Dictionary<string, int> read = new Dictionary<string, int>();
+        private static readonly Stopwatch clock = Stopwatch.StartNew();
+
+        /// <summary>
+        /// The pages' click handlers ignore a click within 800 ms of the one they took before.
+        /// </summary>
+        private static readonly TimeSpan gap = TimeSpan.FromMilliseconds(850);
+        private static TimeSpan tapped = -gap;
+        private static readonly FieldInfo hasClicked = typeof(RewardsApp.Views.ClickHandler).GetField("hasClicked", BindingFlags.NonPublic | BindingFlags.Instance);
 
         public const string Staff = "staff@rewards.test";
         public const string StaffPassword = "Staff-123";
@@ -129,6 +141,15 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
+        /// Waits until the page's live feed is connected.
+        /// </summary>
+        public static Task Connected(Page page)
+        {
+            var field = page.GetType().GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance);
+            return Until(() => (field.GetValue(page) as HubConnection)?.State == HubConnectionState.Connected, "the live feed of " + page.GetType().Name);
+        }
+
+        /// <summary>
         /// Waits for an alert that shows this text, then clears the alerts seen so far.
         /// </summary>
         public static async Task Alert(string text)
@@ -160,15 +181,15 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Presses the button that reads so, after the 800 ms the pages' click handlers wait
-        /// between taps.
+        /// Presses the button that reads so, once it is enabled and the click handlers take a tap
+        /// again.
         /// </summary>
         public static async Task Press(Element root, string text)
         {
-            await Task.Delay(850);
+            await Spaced();
             View button = null;
-            await Until(() => (button = Visible(root).OfType<View>().FirstOrDefault(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && Text(v) == text)) != null, "button " + text);
-            Tap(button);
+            await Until(() => (button = Visible(root).OfType<View>().FirstOrDefault(v => (v is Button || v is Syncfusion.XForms.Buttons.SfButton) && v.IsEnabled && Text(v) == text)) != null, "enabled button " + text);
+            Touch(button);
         }
 
         private static string Text(View view)
@@ -183,10 +204,42 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Taps a view as a finger does: a button is clicked, anything else goes to the nearest
-        /// tap recognizer at or above it.
+        /// Waits for what is left of the gap since the last tap, not at all when that was long ago,
+        /// and while the page's click handler still holds the last click.
         /// </summary>
-        public static void Tap(Element element)
+        private static async Task Spaced()
+        {
+            var left = tapped + gap - clock.Elapsed;
+            if (left > TimeSpan.Zero)
+                await Task.Delay(left);
+            await Until(() => !Holding(), "the page's click handler to let go");
+        }
+
+        /// <summary>
+        /// Whether a click handler of the page on show still holds the last click: a busy phone
+        /// may let go later than the 800 ms.
+        /// </summary>
+        private static bool Holding()
+        {
+            var page = Shell.Current?.CurrentPage;
+            return page != null && page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                .Any(f => f.GetValue(page) is RewardsApp.Views.ClickHandler handler && (bool)hasClicked.GetValue(handler));
+        }
+
+        /// <summary>
+        /// Taps a view as a finger does, once the click handlers take a tap again.
+        /// </summary>
+        public static async Task Tap(Element element)
+        {
+            await Spaced();
+            Touch(element);
+        }
+
+        /// <summary>
+        /// A button is clicked, anything else goes to the nearest tap recognizer at or above it;
+        /// the time is noted for the next tap.
+        /// </summary>
+        private static void Touch(Element element)
         {
             OnMain(() =>
             {
@@ -205,17 +258,18 @@ namespace RewardsApp.Tests
                 }
                 throw new InvalidOperationException("nothing to tap at " + element);
             });
+            tapped = clock.Elapsed;
         }
 
         /// <summary>
-        /// Taps what reads so, after the 800 ms the pages' click handlers wait between taps.
+        /// Taps what reads so, once the click handlers take a tap again.
         /// </summary>
         public static async Task Tap(Element root, string text)
         {
-            await Task.Delay(850);
+            await Spaced();
             View view = null;
             await Until(() => (view = Visible(root).OfType<View>().FirstOrDefault(v => Text(v) == text)) != null, "something reading " + text);
-            Tap(view);
+            Touch(view);
         }
 
         /// <summary>
@@ -265,6 +319,11 @@ namespace RewardsApp.Tests
             await Until(() => Regex.Matches(Printed, $"^{Regex.Escape(key)}\\r?$", RegexOptions.Multiline).Count > count, "a page joining " + group);
             read[key] = count + 1;
         }
+
+        /// <summary>
+        /// A text no other test uses, such as a bounty's title.
+        /// </summary>
+        public static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         /// <summary>
         /// A fresh address for a new member.
@@ -322,6 +381,17 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
+        /// A new member signed in, the app started and on the settings tab.
+        /// </summary>
+        public static async Task<(string Address, SettingPage Settings)> SignedIn()
+        {
+            var address = await Member();
+            await SignIn(address);
+            Start();
+            return (address, await Tab<SettingPage>());
+        }
+
+        /// <summary>
         /// The stored session, or null when signed out.
         /// </summary>
         public static AuthTicket Ticket => Preferences.ContainsKey("AuthTicket") ? JsonConvert.DeserializeObject<AuthTicket>(Preferences.Get("AuthTicket", string.Empty)) : null;
@@ -335,13 +405,18 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// The access token of the employee account the server made at start.
+        /// The access token of an account, for what another member or the employee does elsewhere.
         /// </summary>
-        public static async Task<string> StaffToken()
+        public static async Task<string> Token(string address, string password = Password)
         {
             using var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) };
-            return (await service.AuthenticateAsync(new AuthBindingModel { Account = Staff, Password = StaffPassword })).Token;
+            return (await service.AuthenticateAsync(new AuthBindingModel { Account = address, Password = password })).Token;
         }
+
+        /// <summary>
+        /// The access token of the employee account the server made at start.
+        /// </summary>
+        public static Task<string> StaffToken() => Token(Staff, StaffPassword);
 
         /// <summary>
         /// Publishes a bounty for the signed-in member through the publish page's view model, with
@@ -379,6 +454,64 @@ namespace RewardsApp.Tests
         {
             using var service = Api(await StaffToken());
             await service.AuditBountyAsync(new BountyAuditBindingModel { BountyId = bountyId.ToString(), Pass = pass });
+        }
+
+        /// <summary>
+        /// A bounty published by one new member, audited, taken by another, and the trade the
+        /// publisher starts with the taker; the publisher is signed in at the end.
+        /// </summary>
+        public static async Task<(string Publisher, string Accepter, Guid TradeId)> Trade(string title, bool managed = false)
+        {
+            var publisher = await Member();
+            var accepter = await Member();
+            await SignIn(publisher);
+            var bountyId = await Publish(title, managed: managed);
+            await Audit(bountyId);
+            await SignIn(accepter);
+            var accepterId = Ticket.UserId;
+            using (var service = Api())
+                await service.AcceptBountyAsync(new BountyAcceptionBindingModel { BountyId = bountyId.ToString() });
+            await SignIn(publisher);
+            using (var service = Api())
+            {
+                await service.CreateTradeAsync(new TradeCreateBindingModel { BountyId = bountyId.ToString(), AccepterId = accepterId });
+                var trade = (await service.GetBountyAggregateAsync(bountyId.ToString())).Accepters.Single().TradeInfo;
+                return (publisher, accepter, trade.TradeId.Value);
+            }
+        }
+
+        /// <summary>
+        /// A party of the trade, or the employee, moves it on elsewhere through the app's client.
+        /// </summary>
+        public static async Task Move(string token, Guid tradeId, string status)
+        {
+            using var service = Api(token);
+            await service.ChangeTradeStatusAsync(new TradeStatusChangeBindingModel { TradeId = tradeId.ToString(), NewStatus = status });
+        }
+
+        /// <summary>
+        /// A new member signed in asks for the real-name check through the request page's view
+        /// model, with a landscape and a portrait photo of the ID card.
+        /// </summary>
+        public static async Task<string> RequestRealName(string name)
+        {
+            var address = await Member();
+            await SignIn(address);
+            var request = DependencyResolver.Instance.GetInstance<RealNameAuthViewModel>();
+            await request.CheckAuthTicket();
+            request.RealName = name;
+            request.SSN = "110101199003070011";
+            request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(64, 48))) });
+            request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(48, 64))) });
+            var result = new TaskCompletionSource<string>();
+            request.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(request.ErrorMessage))
+                    result.TrySetResult(request.ErrorMessage);
+            };
+            request.AuthCommand.Execute(null);
+            Assert.Equal(string.Empty, await result.Task);
+            return address;
         }
 
         private class Tee : TextWriter

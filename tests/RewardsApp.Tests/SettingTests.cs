@@ -21,14 +21,6 @@ namespace RewardsApp.Tests
     /// </summary>
     public class SettingTests
     {
-        private static async Task<(string Address, SettingPage Settings)> SignedIn()
-        {
-            var address = await Phone.Member();
-            await Phone.SignIn(address);
-            Phone.Start();
-            return (address, await Phone.Tab<SettingPage>());
-        }
-
         [Fact]
         public async Task LanguageSwitchesAtOnceAndStaysAfterARestart()
         {
@@ -53,7 +45,7 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task LogOutDropsTheTicketAndGoesHomeAlsoWhenTheServerRefuses()
         {
-            var (_, settings) = await SignedIn();
+            var (_, settings) = await Phone.SignedIn();
             await Phone.Tap(settings, Language.Logout);
 
             await Phone.OnPage<HomePage>();
@@ -74,7 +66,7 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task DeleteAccountNeedsTheFingerprintAndEndsTheAccount()
         {
-            var (address, settings) = await SignedIn();
+            var (address, settings) = await Phone.SignedIn();
             Environment.SetEnvironmentVariable("REWARDS_FINGERPRINT", "absent");
             await Phone.Tap(settings, Language.AccountDelete);
             await Phone.Alert(Language.BiometricAuthFailedDesc);
@@ -116,51 +108,31 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task EachLinkOpensItsPage()
+        public async Task EachLinkOpensItsPageAndTheNoticesShowTheirTexts()
         {
-            var (_, settings) = await SignedIn();
-            var links = new (string Row, Type Page)[]
+            var (_, settings) = await Phone.SignedIn();
+            var links = new (string Row, Type Page, string Text)[]
             {
-                (Language.AccountChangeName, typeof(ChangeUserNamePage)),
-                (Language.AccountChangeEmail, typeof(ChangeEmailPage)),
-                (Language.AccountChangePassword, typeof(ChangePasswordPage)),
-                (Language.RealNameAudit, typeof(RealNameAuthPage)),
-                (Language.NoticeAboutUs, typeof(AboutPage)),
-                (Language.NoticeTerms, typeof(Terms)),
-                (Language.NoticePrivacy, typeof(Privacy)),
-                (Language.NoticeHelp, typeof(HelpPage)),
+                (Language.AccountChangeName, typeof(ChangeUserNamePage), null),
+                (Language.AccountChangeEmail, typeof(ChangeEmailPage), null),
+                (Language.AccountChangePassword, typeof(ChangePasswordPage), null),
+                (Language.RealNameAudit, typeof(RealNameAuthPage), null),
+                (Language.NoticeAboutUs, typeof(AboutPage), Language.AboutUs_D),
+                (Language.NoticeTerms, typeof(Terms), Language.TermsContent.Replace("|", Environment.NewLine)),
+                (Language.NoticePrivacy, typeof(Privacy), Language.PrivacyContent.Replace("|", Environment.NewLine)),
+                (Language.NoticeHelp, typeof(HelpPage), Language.HelpOnApply),
             };
-            foreach (var (row, page) in links)
+            foreach (var (row, page, text) in links)
             {
                 await Phone.Tap(settings, row);
                 await Phone.Until(() => page.IsInstanceOfType(Phone.Current), row);
+                if (text != null)
+                    Assert.NotNull(Phone.ByText(Phone.Current, text));
                 await Phone.GoTo("..");
                 await Phone.OnPage<SettingPage>();
             }
             await Phone.Tap(settings, Language.MyBounties);
             await Phone.OnPage<RewardsApp.Views.Bounty.MyBountiesPage>();
-        }
-
-        [Fact]
-        public async Task AboutHelpTermsAndPrivacyShowTheirTexts()
-        {
-            Phone.Start();
-            var settings = await Phone.Tab<SettingPage>();
-            var texts = new (string Row, string Text)[]
-            {
-                (Language.NoticeAboutUs, Language.AboutUs_D),
-                (Language.NoticeHelp, Language.HelpOnApply),
-                (Language.NoticeTerms, Language.TermsContent.Replace("|", Environment.NewLine)),
-                (Language.NoticePrivacy, Language.PrivacyContent.Replace("|", Environment.NewLine)),
-            };
-            foreach (var (row, text) in texts)
-            {
-                await Phone.Tap(settings, row);
-                await Phone.Until(() => Phone.Current != settings, row);
-                Assert.NotNull(Phone.ByText(Phone.Current, text));
-                await Phone.GoTo("..");
-                await Phone.OnPage<SettingPage>();
-            }
         }
     }
 }

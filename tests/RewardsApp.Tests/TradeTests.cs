@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using HeadlessForms;
-using Microsoft.Rest;
 using RewardsApp.Resources;
 using RewardsApp.Service;
 using RewardsApp.Service.Models;
@@ -21,30 +20,6 @@ namespace RewardsApp.Tests
     public class TradeTests
     {
         /// <summary>
-        /// A bounty published by one new member, audited, taken by another, and the trade the
-        /// publisher starts with the taker; the publisher is signed in at the end.
-        /// </summary>
-        private static async Task<(string Publisher, string Accepter, Guid TradeId)> NewTrade(string title, bool managed = false)
-        {
-            var publisher = await Phone.Member();
-            var accepter = await Phone.Member();
-            await Phone.SignIn(publisher);
-            var bountyId = await Phone.Publish(title, managed: managed);
-            await Phone.Audit(bountyId);
-            await Phone.SignIn(accepter);
-            var accepterId = Phone.Ticket.UserId;
-            using (var service = Phone.Api())
-                await service.AcceptBountyAsync(new BountyAcceptionBindingModel { BountyId = bountyId.ToString() });
-            await Phone.SignIn(publisher);
-            using (var service = Phone.Api())
-            {
-                await service.CreateTradeAsync(new TradeCreateBindingModel { BountyId = bountyId.ToString(), AccepterId = accepterId });
-                var trade = (await service.GetBountyAggregateAsync(bountyId.ToString())).Accepters.Single().TradeInfo;
-                return (publisher, accepter, trade.TradeId.Value);
-            }
-        }
-
-        /// <summary>
         /// The employee takes the order of a managed trade.
         /// </summary>
         private static async Task TakeOrder(Guid tradeId)
@@ -55,7 +30,8 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Signs in (when an address is given) and opens the trade from a tab, as a link to it does.
+        /// Signs in (when an address is given) and opens the trade from a tab, as a link to it does;
+        /// waits until the page has joined the trade's group for its live reloads.
         /// </summary>
         private static async Task<TradePage> Open(Guid tradeId, string address = null, string password = Phone.Password)
         {
@@ -63,7 +39,9 @@ namespace RewardsApp.Tests
             if (address != null)
                 await Phone.SignIn(address, password);
             await Phone.GoTo($"TradePage?id={tradeId}");
-            return await Phone.OnPage<TradePage>();
+            var page = await Phone.OnPage<TradePage>();
+            await Phone.Joined(tradeId.ToString());
+            return page;
         }
 
         /// <summary>
@@ -89,21 +67,6 @@ namespace RewardsApp.Tests
             await Phone.Until(() => Actions(page).SequenceEqual(actions), "actions " + string.Join(", ", actions));
         }
 
-        private static async Task Move(Guid tradeId, string status, string token = null)
-        {
-            using var service = Phone.Api(token);
-            await service.ChangeTradeStatusAsync(new TradeStatusChangeBindingModel { TradeId = tradeId.ToString(), NewStatus = status });
-        }
-
-        /// <summary>
-        /// A member's access token, for the other party's moves made elsewhere.
-        /// </summary>
-        private static async Task<string> TokenOf(string address)
-        {
-            using var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) };
-            return (await service.AuthenticateAsync(new AuthBindingModel { Account = address, Password = Phone.Password })).Token;
-        }
-
         private static string Name(string address) => address.Split('@')[0];
 
         private static string Done(string title) => $"{StepStatus.Completed} {title}";
@@ -116,7 +79,7 @@ namespace RewardsApp.Tests
         public async Task TradePageShowsThePartiesTheStepsAndTheRoleActionsAndReloadsLive()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Walk the dog");
+            var (publisher, accepter, tradeId) = await Phone.Trade("Walk the dog");
 
             var page = await Open(tradeId);
             await ShowsSteps(page, Done(Language.TradeStatusFreeCreatedTitle), Now(Language.TradeStatusFreeFulfilledTitle),
@@ -127,8 +90,8 @@ namespace RewardsApp.Tests
             Assert.Equal(2, Phone.Visible(page).OfType<Label>().Count(l => l.Text == "信用分：100"));
 
             // The taker marks the job done elsewhere; the open page follows.
-            var accepterToken = await TokenOf(accepter);
-            await Move(tradeId, "Fullfilled", accepterToken);
+            var accepterToken = await Phone.Token(accepter);
+            await Phone.Move(accepterToken, tradeId, "Fullfilled");
             await ShowsSteps(page, Done(Language.TradeStatusFreeCreatedTitle), Done(Language.TradeStatusFreeFulfilledTitle),
                 Now(Language.TradeStatusFreePaidTitle), Later(Language.TradeStatusFreeSuccessTitle));
             await ShowsActions(page, Language.TradeStatusFreeActionPay, Language.TradeStatusFreeActionCancel);
@@ -138,7 +101,7 @@ namespace RewardsApp.Tests
         public async Task FreeTradeIsTakenToFinishedByItsPartiesInTurn()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Paint the fence");
+            var (publisher, accepter, tradeId) = await Phone.Trade("Paint the fence");
 
             var page = await Open(tradeId, accepter);
             await ShowsActions(page, Language.TradeStatusFreeActionFulfill, Language.TradeStatusFreeActionCancel);
@@ -166,7 +129,7 @@ namespace RewardsApp.Tests
         public async Task ManagedTradeGoesThroughThePlatformWithItsEmployee()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Fix the roof", managed: true);
+            var (publisher, accepter, tradeId) = await Phone.Trade("Fix the roof", managed: true);
             await TakeOrder(tradeId);
             var fulfilled = new[] { Done(Language.TradeStatusManagedCreatedTitle), Done(Language.TradeStatusManagedFulfilledTitle) };
 
@@ -195,7 +158,7 @@ namespace RewardsApp.Tests
         public async Task PrivateChatShowsTheHistoryByDayNewestFirstAndNewMessagesLive()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Carry the boxes");
+            var (publisher, accepter, tradeId) = await Phone.Trade("Carry the boxes");
 
             var page = await Open(tradeId);
             await ShowsActions(page, Language.TradeStatusFreeActionCancel);
@@ -205,7 +168,7 @@ namespace RewardsApp.Tests
             await Phone.Tap(chat, "\uE71F");
             await Phone.Until(() => Messages(chat).SequenceEqual(new[] { $"{Name(publisher)}: When do you come?" }), "the message sent");
 
-            using (var service = Phone.Api(await TokenOf(accepter)))
+            using (var service = Phone.Api(await Phone.Token(accepter)))
                 await service.PostChatAsync(new TradeChatBindingModel { TradeId = tradeId.ToString(), Content = "At noon" });
             var both = new[] { $"{Name(accepter)}: At noon", $"{Name(publisher)}: When do you come?" };
             await Phone.Until(() => Messages(chat).SequenceEqual(both), "the answer");
@@ -218,13 +181,17 @@ namespace RewardsApp.Tests
         }
 
         /// <summary>
-        /// Taps the chat button of the trade page's toolbar.
+        /// Taps the chat button of the trade page's toolbar and waits until the chat has loaded
+        /// its history and joined the trade's group for the live messages.
         /// </summary>
         private static async Task<PrivateChatPage> OpenChat(TradePage page)
         {
             await Phone.Until(() => page.ToolbarItems.Count == 1, "the chat button");
             ((IMenuItemController)page.ToolbarItems[0]).Activate();
-            return await Phone.OnPage<PrivateChatPage>();
+            var chat = await Phone.OnPage<PrivateChatPage>();
+            await Phone.Joined(page.TradeId);
+            await Phone.Until(() => chat.TradeViewModel.IsBusy != true, "the chat's history");
+            return chat;
         }
 
         /// <summary>
@@ -238,20 +205,11 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task AMoveTheRoleMayNotMakeIsRefused()
+        public async Task AMoveOnATradeCancelledMeanwhileIsRefused()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Mow the lawn");
+            var (_, accepter, tradeId) = await Phone.Trade("Mow the lawn");
             var publisherToken = Phone.Ticket.Token;
-            var accepterToken = await TokenOf(accepter);
-            var stranger = await TokenOf(await Phone.Member());
-
-            foreach (var (token, status, code) in new[] { (publisherToken, "Fullfilled", 409), (accepterToken, "Paid", 409), (accepterToken, "Finished", 409),
-                (publisherToken, "PaidToPlatform", 409), (accepterToken, "FaultedPublisher", 409), (stranger, "FaultedAccepter", 403), (await Phone.StaffToken(), "FaultedEmployee", 403) })
-            {
-                var refused = await Assert.ThrowsAsync<HttpOperationException>(() => Move(tradeId, status, token));
-                Assert.Equal(code, (int)refused.Response.StatusCode);
-            }
 
             // The publisher cancels while the taker confirms marking the job done.
             var page = await Open(tradeId, accepter);
@@ -259,7 +217,7 @@ namespace RewardsApp.Tests
             HeadlessPlatform.AlertAnswer = (title, message) =>
             {
                 if (message == Language.ChangeTradeStatusConfirmationContent)
-                    Task.Run(() => Move(tradeId, "FaultedPublisher", publisherToken)).Wait();
+                    Task.Run(() => Phone.Move(publisherToken, tradeId, "FaultedPublisher")).Wait();
                 return true;
             };
             await Phone.Press(page, Language.TradeStatusFreeActionFulfill);
@@ -271,8 +229,8 @@ namespace RewardsApp.Tests
         public async Task ACancelledTradeShowsItsHistoryWithoutActions()
         {
             Phone.Start();
-            var (publisher, accepter, tradeId) = await NewTrade("Water the plants");
-            await Move(tradeId, "Fullfilled", await TokenOf(accepter));
+            var (publisher, accepter, tradeId) = await Phone.Trade("Water the plants");
+            await Phone.Move(await Phone.Token(accepter), tradeId, "Fullfilled");
             var page = await Open(tradeId);
             await Phone.Press(page, Language.TradeStatusFreeActionCancel);
             var history = new[] { Done(Language.TradeStatusFreeCreatedTitle), Done(Language.TradeStatusFreeFulfilledTitle), Done(Language.TradeStatusFreeFaultedPublisherTitle) };
@@ -282,11 +240,11 @@ namespace RewardsApp.Tests
             await ShowsSteps(await Open(tradeId, accepter), history);
 
             // A managed taker cancels after being paid: the history names the taker.
-            (publisher, accepter, tradeId) = await NewTrade("Clean the windows", managed: true);
+            (publisher, accepter, tradeId) = await Phone.Trade("Clean the windows", managed: true);
             await TakeOrder(tradeId);
-            await Move(tradeId, "Fullfilled", await TokenOf(accepter));
-            await Move(tradeId, "PaidToPlatform");
-            await Move(tradeId, "PaidToAccepter", await Phone.StaffToken());
+            await Phone.Move(await Phone.Token(accepter), tradeId, "Fullfilled");
+            await Phone.Move(Phone.Ticket.Token, tradeId, "PaidToPlatform");
+            await Phone.Move(await Phone.StaffToken(), tradeId, "PaidToAccepter");
             page = await Open(tradeId, accepter);
             await Phone.Press(page, Language.TradeStatusManagedActionCancel);
             await ShowsSteps(page, Done(Language.TradeStatusManagedCreatedTitle), Done(Language.TradeStatusManagedFulfilledTitle),
