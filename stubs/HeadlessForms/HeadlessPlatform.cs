@@ -9,6 +9,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -29,6 +30,8 @@ namespace HeadlessForms
         private static readonly object mainThread = new object();
         private static readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
         private static readonly SynchronizationContext mainContext = new MainThreadContext();
+        private static CultureInfo mainCulture;
+        private static CultureInfo mainUICulture;
         private static bool initialized;
         private static VisualElement focused;
 
@@ -96,20 +99,37 @@ namespace HeadlessForms
 
         /// <summary>
         /// Runs an action on the main thread: one piece of work at a time, with the main thread's
-        /// synchronization context, so that a handler's awaiting code goes on there.
+        /// synchronization context, so that a handler's awaiting code goes on there, and with the
+        /// main thread's culture, which the work may change for the pieces after it, whichever
+        /// thread runs them.
         /// </summary>
         public static void OnMainThread(Action action)
         {
+            var outermost = !Monitor.IsEntered(mainThread);
             lock (mainThread)
             {
                 var previous = SynchronizationContext.Current;
+                var callerCulture = CultureInfo.CurrentCulture;
+                var callerUICulture = CultureInfo.CurrentUICulture;
                 SynchronizationContext.SetSynchronizationContext(mainContext);
+                if (outermost && mainCulture != null)
+                {
+                    CultureInfo.CurrentCulture = mainCulture;
+                    CultureInfo.CurrentUICulture = mainUICulture;
+                }
                 try
                 {
                     action();
                 }
                 finally
                 {
+                    if (outermost)
+                    {
+                        mainCulture = CultureInfo.CurrentCulture;
+                        mainUICulture = CultureInfo.CurrentUICulture;
+                        CultureInfo.CurrentCulture = callerCulture;
+                        CultureInfo.CurrentUICulture = callerUICulture;
+                    }
                     SynchronizationContext.SetSynchronizationContext(previous);
                 }
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using RewardsApp.Resources;
 using RewardsApp.Views.About;
@@ -22,23 +23,32 @@ namespace RewardsApp.Tests
     public class SettingTests
     {
         [Fact]
-        public async Task LanguageSwitchesAtOnceAndStaysAfterARestart()
+        public async Task LanguageSwitchesAtOnceTabsIncludedBackAgainAndStaysAfterARestart()
         {
             Phone.Start();
             var settings = await Phone.Tab<SettingPage>();
+            string[] Tabs() => Shell.Current.CurrentItem.Items.Select(tab => tab.Title).ToArray();
+            string[] TabsIn(string culture) => new[] { "Home", "MyBounties", "Settings", "EmployeeHub" }
+                .Select(key => Language.ResourceManager.GetString(key, new CultureInfo(culture))).ToArray();
             try
             {
                 await Phone.Tap(settings, Language.GeneralChangeLanguage);
-
                 Assert.Equal("zh-CN", Preferences.Get("CurrentLang", null));
                 Assert.Equal(Language.ResourceManager.GetString("Settings", new CultureInfo("zh-CN")), settings.Title);
+                Assert.Equal(TabsIn("zh-CN"), Tabs());
+
+                await Phone.Tap(settings, Language.GeneralChangeLanguage);
+                Assert.Equal("en-US", Preferences.Get("CurrentLang", null));
+                Assert.Equal(TabsIn("en-US"), Tabs());
+
+                await Phone.Tap(settings, Language.GeneralChangeLanguage);
                 Phone.Start();
                 Assert.Equal(Language.ResourceManager.GetString("Home", new CultureInfo("zh-CN")), (await Phone.OnPage<HomePage>()).Title);
             }
             finally
             {
                 Preferences.Set("CurrentLang", "en-US");
-                Translator.Instance.SetCulture(new CultureInfo("en-US"));
+                Phone.OnMain(() => Translator.Instance.SetCulture(new CultureInfo("en-US")));
             }
         }
 
