@@ -14,8 +14,9 @@ namespace Syncfusion.SfPicker.XForms
     /// A picker of one or several columns. ItemsSource is either a flat list (one column; the
     /// selection is the item) or a list of lists (one column each; the selection is an
     /// ObservableCollection&lt;object&gt; with one entry per column). Content is a StackLayout,
-    /// visible while <see cref="IsOpen"/>, holding a row of columns (a StackLayout of Labels per
-    /// column; tapping a Label selects it) and a footer with a Cancel and an OK Label, each with a
+    /// visible while <see cref="IsOpen"/>, holding a row of columns (a StackLayout per column with
+    /// a view per item, made from <see cref="ItemTemplate"/> or else a Label of the item's text;
+    /// tapping it selects the item) and a footer with a Cancel and an OK Label, each with a
     /// TapGestureRecognizer.
     /// </summary>
     public class SfPicker : ContentView
@@ -33,6 +34,13 @@ namespace Syncfusion.SfPicker.XForms
         public static readonly BindableProperty SelectedItemProperty =
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfPicker), null, BindingMode.TwoWay,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfPicker)bindable).OnSelectedItemChanged(oldValue, newValue));
+
+        /// <summary>
+        /// Bindable property of <see cref="ItemTemplate"/>.
+        /// </summary>
+        public static readonly BindableProperty ItemTemplateProperty =
+            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfPicker), null,
+                propertyChanged: (bindable, oldValue, newValue) => ((SfPicker)bindable).RebuildColumns());
 
         /// <summary>
         /// Bindable property of <see cref="IsOpen"/>.
@@ -114,6 +122,15 @@ namespace Syncfusion.SfPicker.XForms
             set => SetValue(ItemsSourceProperty, value);
         }
 
+        /// <summary>
+        /// The view of an item, bound to the item; none shows the item's text.
+        /// </summary>
+        public DataTemplate ItemTemplate
+        {
+            get => (DataTemplate)GetValue(ItemTemplateProperty);
+            set => SetValue(ItemTemplateProperty, value);
+        }
+
         private Label CreateFooterButton(string text, Func<EventHandler<SelectionChangedEventArgs>> handler)
         {
             var label = new Label
@@ -189,12 +206,13 @@ namespace Syncfusion.SfPicker.XForms
                 var columnIndex = c;
                 foreach (var item in columns[c])
                 {
-                    var label = new Label { Text = item?.ToString(), HorizontalTextAlignment = TextAlignment.Center };
+                    var view = ItemTemplate?.CreateContent() as View ?? new Label { Text = item?.ToString(), HorizontalTextAlignment = TextAlignment.Center };
+                    view.BindingContext = item;
                     var tap = new TapGestureRecognizer();
                     var value = item;
                     tap.Tapped += (sender, e) => Pick(columnIndex, value);
-                    label.GestureRecognizers.Add(tap);
-                    columnView.Children.Add(label);
+                    view.GestureRecognizers.Add(tap);
+                    columnView.Children.Add(view);
                 }
                 columnsRow.Children.Add(columnView);
             }
@@ -272,9 +290,11 @@ namespace Syncfusion.SfPicker.XForms
                 var columnView = (StackLayout)columnsRow.Children[c];
                 for (var i = 0; i < columnView.Children.Count; i++)
                 {
-                    var label = (Label)columnView.Children[i];
-                    var isChosen = chosen != null && Equals(columns[c][i], chosen);
-                    label.FontAttributes = isChosen ? FontAttributes.Bold : FontAttributes.None;
+                    if (columnView.Children[i] is Label label)
+                    {
+                        var isChosen = chosen != null && Equals(columns[c][i], chosen);
+                        label.FontAttributes = isChosen ? FontAttributes.Bold : FontAttributes.None;
+                    }
                 }
             }
         }

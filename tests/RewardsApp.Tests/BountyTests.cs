@@ -57,7 +57,7 @@ namespace RewardsApp.Tests
             await Phone.Type(page, Language.PublishBountyAmountPlaceholder, "35");
             await Phone.Type(page, Language.PublishBountyDescPlaceholder, "Twice a day, in the park.");
             await Phone.Tap(page, Language.PublishBountyTypeRequired);
-            await Phone.Tap(page, "companion");
+            await Phone.Tap(page, Language.BountyTypeCompanion);
             await Phone.Tap(page, "OK");
             await Phone.Tap(page, "中国");
             await Phone.Tap(page, "北京");
@@ -125,17 +125,25 @@ namespace RewardsApp.Tests
             await Phone.Until(() => Rows(list).Length == 10, "the first page");
 
             await Phone.Tap(page, Language.SearchFilterCategory);
-            await Phone.Tap(page, "lostings");
+            await Phone.Tap(page, Language.BountyTypeLostings);
             await Phone.Tap(page, "OK");
             await Phone.Until(() => Rows(list).Length == 1, "the lost keys");
             Assert.Equal($"{marker} lost keys", ((RewardsApp.Models.SearchResult)Rows(list)[0].BindingContext).Title);
 
             await Phone.Tap(page, Language.BountyTypeLostings);
-            await Phone.Tap(page, "express");
+            await Phone.Tap(page, Language.BountyTypeExpress);
             await Phone.Tap(page, "OK");
             await Phone.Until(() => Rows(list).Length == 10, "the parcels");
             await Phone.Tap(list, "Load more");
             await Phone.Until(() => Rows(list).Length == 11, "the eleventh parcel");
+
+            await Phone.Tap(page, Language.SearchFilterSortby);
+            await Phone.Tap(page, Language.SortRuleAmount);
+            await Phone.Tap(page, "OK");
+            await Phone.Tap(page, Language.SearchFilterTrade);
+            await Phone.Tap((Element)page.FindByName("tradeTypePicker"), Language.TradeManagedFalse);
+            await Phone.Tap(page, "OK");
+            Assert.Equal(("bountyAmount", "freeTrade"), (page.SearchViewModel.SortBy, page.SearchViewModel.TradeType));
 
             await Phone.Tap(page, "中国");
             await Phone.Tap(page, "北京");

@@ -35,6 +35,10 @@ namespace RewardsApp.Views.Search
             this.searchResultsListView.DataSource.IsDynamicBound = true;
             this.searchResultsListView.DataSource.LiveDataUpdateMode = Syncfusion.DataSource.LiveDataUpdateMode.AllowDataShaping;
             this.searchResultsListView.ItemTemplate = new DataTemplate(new av { parentValues = new object[] { this } }.LoadDataTemplate);
+            this.locationPicker.ItemTemplate = CreatePlaceItemTemplate();
+            this.bountyTypePicker.ItemTemplate = CreateBountyTypeItemTemplate();
+            this.sortByPicker.ItemTemplate = CreateBountySortTemplate();
+            this.tradeTypePicker.ItemTemplate = CreateTradeManagedTitleTemplate();
             SearchViewModel.PropertyChanged += UpdateUI;
         }
 
