@@ -1,10 +1,10 @@
 // Stand-in for the phone's Xamarin.Forms platform (what Forms.Init and the Android renderers
 // provide), written for this project. Nothing is drawn: pages live in their logical tree, every
 // element is marked platform-enabled as it joins the application, focus moves as on a phone,
-// carousels show their items, alerts and action sheets are printed as "ALERT title: message" and
-// answered, and timers and main-thread calls run. The main thread is played by a lock: the work
-// of the user interface runs one piece at a time, and the awaiting code of its handlers goes on
-// there in order.
+// carousels show their items, alerts are printed as "ALERT title: message" and answered, and
+// timers and main-thread calls run. The main thread is played by a lock: the work of the user
+// interface runs one piece at a time, with the main thread's culture, and the awaiting code of
+// its handlers goes on there in order.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -40,11 +40,6 @@ namespace HeadlessForms
         /// the user presses the accept button.
         /// </summary>
         public static Func<string, string, bool> AlertAnswer { get; set; } = (title, message) => true;
-
-        /// <summary>
-        /// Chooses the button of an action sheet from its buttons; by default the first one.
-        /// </summary>
-        public static Func<IList<string>, string> ActionSheetAnswer { get; set; } = buttons => buttons.FirstOrDefault();
 
         /// <summary>
         /// How long the user reads an alert before pressing its button.
@@ -88,12 +83,6 @@ namespace HeadlessForms
                 Show(args.Title, args.Message);
                 await Task.Delay(ReadingTime);
                 args.SetResult(args.Accept != null && AlertAnswer(args.Title, args.Message));
-            });
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, async (page, args) =>
-            {
-                Show(args.Title, string.Join(", ", args.Buttons));
-                await Task.Delay(ReadingTime);
-                args.SetResult(ActionSheetAnswer(args.Buttons.ToList()));
             });
         }
 

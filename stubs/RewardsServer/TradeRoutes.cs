@@ -118,7 +118,7 @@ namespace RewardsServer
         /// <summary>
         /// The caller's role in the trade, tested in the app's order: publisher, accepter, employee.
         /// </summary>
-        private static string Role(Trade trade, User user)
+        internal static string Role(Trade trade, User user)
         {
             return user == trade.Bounty.Publisher ? "publisher" : user == trade.Accepter ? "accepter" : user == trade.Employee ? "employee" : null;
         }

@@ -1,7 +1,5 @@
 // Stand-in for Syncfusion's Xamarin.Forms SfChip control (Syncfusion.Buttons.XForms), written for
 // the RewardsApp project; not Syncfusion's code.
-using Xamarin.Forms;
-
 namespace Syncfusion.XForms.Buttons
 {
     /// <summary>
@@ -9,13 +7,5 @@ namespace Syncfusion.XForms.Buttons
     /// </summary>
     public class SfChip : SfButton
     {
-        /// <summary>
-        /// Font size of the text (the button's).
-        /// </summary>
-        public new double FontSize
-        {
-            get => (double)GetValue(FontSizeProperty);
-            set => SetValue(FontSizeProperty, value);
-        }
     }
 }

@@ -103,12 +103,17 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task AuditListShowsNewBountiesLiveAndATapOpensTheAudit()
+        public async Task AuditListShowsNewBountiesLiveToTheStaffOnlyAndATapOpensTheAudit()
         {
             var publisher = await Phone.Member();
             await Phone.SignIn(publisher);
+            Phone.Start();
+            var members = await Phone.Tab<EmployeePage>();
+            await Phone.Connected(members);
             var first = Phone.Unique("Lost cat");
             await Phone.Publish(first);
+            await Task.Delay(1000);
+            Assert.DoesNotContain(members.AuditViewModel.AuditingBounties, bounty => bounty.Title == first);
 
             var page = await OpenConsole(Language.Audit);
             try

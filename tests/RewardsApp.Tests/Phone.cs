@@ -55,6 +55,8 @@ namespace RewardsApp.Tests
             var folder = Path.Combine(Path.GetTempPath(), "rewards-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("REWARDS_PREFERENCES", folder);
+            // The local application-data folder, whose picture folders clearing the cache deletes.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

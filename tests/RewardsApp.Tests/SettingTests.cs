@@ -97,14 +97,15 @@ namespace RewardsApp.Tests
         [Fact]
         public async Task ClearCacheRemovesTheCachedPictureFoldersOnly()
         {
+            Phone.Start();
             var appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            Assert.StartsWith(Path.GetTempPath(), appData);
             var pictures = Directory.CreateDirectory(Path.Combine(appData, Guid.NewGuid().ToString()));
             File.WriteAllText(Path.Combine(pictures.FullName, "a.JPEG"), "picture");
             var other = Directory.CreateDirectory(Path.Combine(appData, Guid.NewGuid().ToString()));
             File.WriteAllText(Path.Combine(other.FullName, "notes.txt"), "kept");
             try
             {
-                Phone.Start();
                 await Phone.Tap(await Phone.Tab<SettingPage>(), Language.GeneralClearCache);
 
                 await Phone.Alert(Language.CacheClearingResult);

@@ -20,11 +20,16 @@ namespace Syncfusion.DataSource
         private static readonly object NullKey = new object();
         private static readonly Dictionary<(Type, string), PropertyInfo> PropertyCache = new Dictionary<(Type, string), PropertyInfo>();
 
+        private readonly object shaping = new object();
         private readonly List<INotifyPropertyChanged> observedItems = new List<INotifyPropertyChanged>();
         private IEnumerable source;
         private LiveDataUpdateMode liveDataUpdateMode;
-        private readonly List<object> records = new List<object>();
-        private readonly ReadOnlyCollection<object> displayItems;
+
+        /// <summary>
+        /// The source's items as they stood at its last change; each change takes a new list.
+        /// </summary>
+        private List<object> items = new List<object>();
+        private IList<object> displayItems = Array.Empty<object>();
         private IReadOnlyList<DataGroup> groups = Array.Empty<DataGroup>();
 
         /// <summary>
@@ -32,7 +37,6 @@ namespace Syncfusion.DataSource
         /// </summary>
         public DataSource()
         {
-            displayItems = records.AsReadOnly();
             SortDescriptors = new ObservableCollection<SortDescriptor>();
             GroupDescriptors = new ObservableCollection<GroupDescriptor>();
             SortDescriptors.CollectionChanged += (s, e) => Refresh();
@@ -68,8 +72,8 @@ namespace Syncfusion.DataSource
         public ObservableCollection<GroupDescriptor> GroupDescriptors { get; }
 
         /// <summary>
-        /// The records as displayed: grouped and sorted, without group objects. The same read-only
-        /// list is kept up to date.
+        /// The records as displayed: grouped and sorted, without group objects. Each change makes a
+        /// new read-only list, so a list read on one thread is never changed by another.
         /// </summary>
         public IList<object> DisplayItems => displayItems;
 
@@ -104,7 +108,7 @@ namespace Syncfusion.DataSource
                 {
                     newCollection.CollectionChanged += OnSourceCollectionChanged;
                 }
-                Refresh();
+                TakeItems();
             }
         }
 
@@ -119,44 +123,53 @@ namespace Syncfusion.DataSource
         internal IReadOnlyList<DataGroup> Groups => groups;
 
         /// <summary>
-        /// Rebuilds the shaped items from the source.
+        /// Takes the source's items as they stand, on the thread that changed them, and reshapes.
+        /// </summary>
+        private void TakeItems()
+        {
+            items = source == null ? new List<object>() : source.Cast<object>().ToList();
+            Refresh();
+        }
+
+        /// <summary>
+        /// Rebuilds the shaped items from the items last taken, one change at a time.
         /// </summary>
         internal void Refresh()
         {
-            var items = source == null ? new List<object>() : source.Cast<object>().ToList();
-            var sorted = Sort(items);
-
-            if (IsGrouped)
+            lock (shaping)
             {
-                var descriptor = GroupDescriptors[0];
-                var byKey = new Dictionary<object, DataGroup>();
-                var ordered = new List<DataGroup>();
-                foreach (var item in sorted)
+                var sorted = Sort(items);
+
+                if (IsGrouped)
                 {
-                    var key = descriptor?.KeySelector != null
-                        ? descriptor.KeySelector(item)
-                        : GetPropertyValue(item, descriptor?.PropertyName);
-                    if (!byKey.TryGetValue(key ?? NullKey, out var group))
+                    var descriptor = GroupDescriptors[0];
+                    var byKey = new Dictionary<object, DataGroup>();
+                    var ordered = new List<DataGroup>();
+                    foreach (var item in sorted)
                     {
-                        group = new DataGroup(key);
-                        byKey.Add(key ?? NullKey, group);
-                        ordered.Add(group);
+                        var key = descriptor?.KeySelector != null
+                            ? descriptor.KeySelector(item)
+                            : GetPropertyValue(item, descriptor?.PropertyName);
+                        if (!byKey.TryGetValue(key ?? NullKey, out var group))
+                        {
+                            group = new DataGroup(key);
+                            byKey.Add(key ?? NullKey, group);
+                            ordered.Add(group);
+                        }
+                        group.Add(item);
                     }
-                    group.Add(item);
+                    groups = ordered;
+                    displayItems = ordered.SelectMany(g => g.Items).ToList().AsReadOnly();
                 }
-                groups = ordered;
-                records.Clear();
-                records.AddRange(ordered.SelectMany(g => g.Items));
-            }
-            else
-            {
-                groups = Array.Empty<DataGroup>();
-                records.Clear();
-                records.AddRange(sorted);
-            }
+                else
+                {
+                    groups = Array.Empty<DataGroup>();
+                    displayItems = sorted.AsReadOnly();
+                }
 
-            ObserveItems();
-            Changed?.Invoke(this, EventArgs.Empty);
+                ObserveItems();
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
@@ -225,7 +238,7 @@ namespace Syncfusion.DataSource
 
         private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            Refresh();
+            TakeItems();
         }
 
         private void ObserveItems()
@@ -240,7 +253,7 @@ namespace Syncfusion.DataSource
             {
                 return;
             }
-            foreach (var item in source.OfType<INotifyPropertyChanged>())
+            foreach (var item in items.OfType<INotifyPropertyChanged>())
             {
                 item.PropertyChanged += OnItemPropertyChanged;
                 observedItems.Add(item);
@@ -319,19 +332,6 @@ namespace Syncfusion.DataSource
         /// The records of the group.
         /// </summary>
         public IList<object> Items { get; }
-
-        /// <summary>
-        /// Number of records.
-        /// </summary>
-        public int Count => items.Count;
-
-        /// <summary>
-        /// The key as text, so a header bound to the group itself shows its key.
-        /// </summary>
-        public override string ToString()
-        {
-            return Key?.ToString() ?? string.Empty;
-        }
 
         internal void Add(object item)
         {
