@@ -4,7 +4,7 @@
 // carousels show their items, alerts are printed as "ALERT title: message" and answered, and
 // timers and main-thread calls run. The main thread is played by a lock: the work of the user
 // interface runs one piece at a time, with the main thread's culture, and the awaiting code of
-// its handlers goes on there in order.
+// its handlers goes on there in order; a view changed by another thread throws, as on a phone.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -201,11 +201,21 @@ namespace HeadlessForms
             {
                 visual.IsPlatformEnabled = true;
                 visual.FocusChangeRequested += ChangeFocus;
+                visual.PropertyChanged += CheckMainThread;
                 if (visual is CarouselView carousel)
                     ShowItems(carousel);
             }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Enable(child);
+        }
+
+        /// <summary>
+        /// Throws as a phone's view does when a thread other than the main thread changes it.
+        /// </summary>
+        private static void CheckMainThread(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (Device.IsInvokeRequired)
+                throw new InvalidOperationException($"Only the main thread may change a view ({sender.GetType().Name}.{e.PropertyName})");
         }
 
         /// <summary>

@@ -124,9 +124,14 @@ namespace Syncfusion.ListView.XForms
         public SfListView()
         {
             DataSource = new DataSourceType();
-            // The items may change on any thread; the rows change on the main thread, as the
-            // list's own renderer does.
-            DataSource.Changed += (sender, e) => Device.BeginInvokeOnMainThread(RebuildRows);
+            // The rows change on the main thread; a change of the items on another thread throws,
+            // as the list's own renderer does.
+            DataSource.Changed += (sender, e) =>
+            {
+                if (Device.IsInvokeRequired)
+                    throw new InvalidOperationException("Only the main thread may change the items of a list");
+                Device.BeginInvokeOnMainThread(RebuildRows);
+            };
             rows = new StackLayout { Spacing = 0 };
             Content = new ScrollView { Content = rows };
         }

@@ -34,8 +34,11 @@ namespace RewardsApp.Tests
         private static async Task<SearchViewModel> FreshSearch()
         {
             var search = DependencyResolver.Instance.GetInstance<SearchViewModel>();
-            search.Query = search.BountyType = search.SortBy = search.TradeType = string.Empty;
-            search.Location = null;
+            Phone.OnMain(() =>
+            {
+                search.Query = search.BountyType = search.SortBy = search.TradeType = string.Empty;
+                search.Location = null;
+            });
             await Phone.Until(() => search.IsBusy != true, "the search");
             return search;
         }

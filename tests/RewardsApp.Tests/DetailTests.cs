@@ -88,7 +88,7 @@ namespace RewardsApp.Tests
         {
             ToolbarItem item = null;
             await Phone.Until(() => (item = page.ToolbarItems.FirstOrDefault(fits)) != null, "the toolbar item");
-            ((IMenuItemController)item).Activate();
+            Phone.OnMain(() => ((IMenuItemController)item).Activate());
         }
 
         /// <summary>

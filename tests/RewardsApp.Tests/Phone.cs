@@ -65,6 +65,7 @@ namespace RewardsApp.Tests
             Console.SetOut(new Tee(Console.Out, console));
             server::RewardsServer.RewardsServerHost.Build(new[] { "--urls", url, "--REWARDS_EMPLOYEE=Staff," + Staff + "," + StaffPassword, "--Logging:LogLevel:Default=Warning" }).StartAsync().Wait();
             Environment.SetEnvironmentVariable("REWARDS_BASE_URI", url + "/");
+            HeadlessPlatform.Init();
         }
 
         /// <summary>
@@ -378,7 +379,7 @@ namespace RewardsApp.Tests
             var login = DependencyResolver.Instance.GetInstance<LoginPageViewModel>();
             login.Email = address;
             login.Password = password;
-            login.LoginCommand.Execute(null);
+            OnMain(() => login.LoginCommand.Execute(null));
             await Until(() => Ticket != null, "ticket of " + address);
         }
 
@@ -436,14 +437,14 @@ namespace RewardsApp.Tests
             publish.TargetMany = targetMany;
             publish.Location = location.Length > 0 ? location.ToList() : null;
             if (photo != null)
-                publish.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(photo)) });
+                OnMain(() => publish.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(photo)) }));
             var result = new TaskCompletionSource<string>();
             publish.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(publish.ErrorMessage))
                     result.TrySetResult(publish.ErrorMessage);
             };
-            publish.PublishCommand.Execute(null);
+            OnMain(() => publish.PublishCommand.Execute(null));
             Assert.Equal(string.Empty, await result.Task);
             using var service = Api();
             return (await service.GetMyBountiesAsync()).PublishedBounties.Single(b => b.Title == title).Id.Value;
@@ -511,7 +512,7 @@ namespace RewardsApp.Tests
                 if (e.PropertyName == nameof(request.ErrorMessage))
                     result.TrySetResult(request.ErrorMessage);
             };
-            request.AuthCommand.Execute(null);
+            OnMain(() => request.AuthCommand.Execute(null));
             Assert.Equal(string.Empty, await result.Task);
             return address;
         }

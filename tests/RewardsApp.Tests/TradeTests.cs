@@ -187,7 +187,7 @@ namespace RewardsApp.Tests
         private static async Task<PrivateChatPage> OpenChat(TradePage page)
         {
             await Phone.Until(() => page.ToolbarItems.Count == 1, "the chat button");
-            ((IMenuItemController)page.ToolbarItems[0]).Activate();
+            Phone.OnMain(() => ((IMenuItemController)page.ToolbarItems[0]).Activate());
             var chat = await Phone.OnPage<PrivateChatPage>();
             await Phone.Joined(page.TradeId);
             await Phone.Until(() => chat.TradeViewModel.IsBusy != true, "the chat's history");

@@ -191,9 +191,7 @@ namespace RewardsApp.ViewModels
                 IsBusy = true;
                 using (var service = new RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) })
                 {
-                    // ConfigureAwait(false) means the property setters below may run off the UI
-                    // thread, so PropertyChanged can be raised from a background thread.
-                    AuthTransferModel authResponse = await service.RefreshTokenAsync(new RefreshTokenBindingModel { RefreshToken = authTicket.RefreshToken, AccessToken = authTicket.Token }).ConfigureAwait(false);
+                    AuthTransferModel authResponse = await service.RefreshTokenAsync(new RefreshTokenBindingModel { RefreshToken = authTicket.RefreshToken, AccessToken = authTicket.Token });
                     UserId = authResponse.UserId;
                     UserName = authResponse.UserName;
                     RefreshToken = authResponse.RefreshToken;

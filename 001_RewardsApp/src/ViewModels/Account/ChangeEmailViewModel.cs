@@ -94,7 +94,7 @@ namespace RewardsApp.ViewModels.Account
                     var response = await service.SendChangeEmailCodeWithHttpMessagesAsync(new ChangeEmailCodeBindingModel
                     {
                         NewEmail = Email
-                    }).ConfigureAwait(false);
+                    });
 
                     // The raw response body is kept as the token, without JSON parsing.
                     Token = await response.Response.Content.ReadAsStringAsync();
@@ -137,7 +137,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         Token = Token,
                         Code = Code
-                    }).ConfigureAwait(false);
+                    });
 
                     // The refresh runs only after the email change succeeds. If the refresh fails,
                     // the email is already changed but the stored ticket stays old, and the error
@@ -146,7 +146,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         AccessToken = AccessToken,
                         RefreshToken = RefreshToken
-                    }).ConfigureAwait(false);
+                    });
 
                     // Overwrites the whole stored ticket; other screens read this "AuthTicket"
                     // key.

@@ -69,7 +69,7 @@ namespace RewardsApp.ViewModels.Account
                         OldPassword = OldPassword,
                         NewPassword = NewPassword,
                         ConfirmNewPassword = ConfirmPassword
-                    }).ConfigureAwait(false);
+                    });
 
                     // The refresh comes after the change; if it throws, the password is already
                     // changed but the user sees the change-password error.
@@ -77,7 +77,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         AccessToken = AccessToken,
                         RefreshToken = RefreshToken
-                    }).ConfigureAwait(false);
+                    });
                     
                     // Replaces the stored "AuthTicket" with the refreshed values.
                     Preferences.Set("AuthTicket", JsonConvert.SerializeObject(

@@ -50,7 +50,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         OldName = UserName,
                         NewName = NewUserName
-                    }).ConfigureAwait(false);
+                    });
 
                     // If this refresh fails after a successful rename, the stored ticket keeps the
                     // old name.
@@ -58,7 +58,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         AccessToken = AccessToken,
                         RefreshToken = RefreshToken
-                    }).ConfigureAwait(false);
+                    });
 
                     Preferences.Set("AuthTicket", JsonConvert.SerializeObject(
                         new AuthTicket

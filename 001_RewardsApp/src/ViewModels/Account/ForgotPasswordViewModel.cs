@@ -91,7 +91,7 @@ namespace RewardsApp.ViewModels.Account
                         ConfirmNewPassword = ConfirmNewPassword,
                         Token = Token,
                         Code = Code
-                    }).ConfigureAwait(false);
+                    });
                     // Clearing the token disables this command until a new code is requested, so
                     // the same token is never sent twice.
                     Token = null;
@@ -147,7 +147,7 @@ namespace RewardsApp.ViewModels.Account
                     var response = await service.SendResetPasswordCodeWithHttpMessagesAsync(new ResetPasswordTokenBindingModel
                     {
                         Email = Email
-                    }).ConfigureAwait(false);
+                    });
 
                     // The raw response body becomes the token that ResetPasswordCommand sends
                     // back.

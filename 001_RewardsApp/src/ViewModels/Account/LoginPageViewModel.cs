@@ -53,7 +53,7 @@ namespace RewardsApp.ViewModels.Account
                     {
                         Account = Email,
                         Password = Password
-                    }).ConfigureAwait(false);
+                    });
 
                     Preferences.Set("AuthTicket", JsonConvert.SerializeObject(
                         new AuthTicket

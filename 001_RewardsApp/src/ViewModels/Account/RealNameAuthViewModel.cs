@@ -98,7 +98,7 @@ namespace RewardsApp.ViewModels.Account
                         }
                     }
 
-                    var response = await client.PutAsync(new Uri(new Uri(Constants.BaseUri), "api/realnameauth"), formData).ConfigureAwait(false);
+                    var response = await client.PutAsync(new Uri(new Uri(Constants.BaseUri), "api/realnameauth"), formData);
                     // Only 201 Created counts as success; any other status gets the generic
                     // failure message.
                     if (response.StatusCode == HttpStatusCode.Created)

@@ -46,7 +46,7 @@ namespace RewardsApp.ViewModels.Account
                               BaseUri = new Uri(Constants.BaseUri),
                           })
                           {
-                              await service.IsNameUniqueAsync(this.Name).ConfigureAwait(false);
+                              await service.IsNameUniqueAsync(this.Name);
                           }
                       }
                       catch (Exception)
@@ -95,11 +95,10 @@ namespace RewardsApp.ViewModels.Account
                             })
                             {
                                 var result = await service.SendRegistrationCodeWithHttpMessagesAsync(
-                                                         new RegisterCodeBindingModel { Account = this.Email })
-                                                     .ConfigureAwait(false);
+                                                         new RegisterCodeBindingModel { Account = this.Email });
                                 // The response body is taken as the registration token as-is and
                                 // is sent back with the code in the register call.
-                                var token = await result.Response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                                var token = await result.Response.Content.ReadAsStringAsync();
                                 this.Token = token;
                             }
                         }
@@ -161,7 +160,7 @@ namespace RewardsApp.ViewModels.Account
                                                      ConfirmPassword = this.ConfirmPassword,
                                                      Token = this.Token,
                                                      Code = this.Code,
-                                                 }).ConfigureAwait(false);
+                                                 });
                                 // Clearing the token after a successful registration makes the
                                 // execute check fail until a new code is requested.
                                 this.Token = null;

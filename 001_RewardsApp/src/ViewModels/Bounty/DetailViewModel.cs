@@ -114,7 +114,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         Pass = true,
                         BountyId = bountyId,
-                    }).ConfigureAwait(false);
+                    });
                     // A successful audit clears any earlier error message.
                     ErrorMessage = string.Empty;
                 }
@@ -155,7 +155,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         Pass = false,
                         BountyId = bountyId,
-                    }).ConfigureAwait(false);
+                    });
                     // A successful audit clears any earlier error message.
                     ErrorMessage = string.Empty;
                 }
@@ -221,7 +221,7 @@ namespace RewardsApp.ViewModels.Bounty
                         {
                             BaseUri = new Uri(Constants.BaseUri),
                         };
-                        var bountyImages = await service.GetBountyImagesAsync(id).ConfigureAwait(false);
+                        var bountyImages = await service.GetBountyImagesAsync(id);
                         // The folder is created only when the server returns pictures. An empty
                         // result leaves no folder, so the next call asks the server again.
                         if (bountyImages is not null && bountyImages.Any())
@@ -273,7 +273,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BountyId = BountyInfo.Id?.ToString(),
                         Content = ReportContent,
-                    }).ConfigureAwait(false);
+                    });
                 }
                 catch (Exception e)
                 {
@@ -313,7 +313,7 @@ namespace RewardsApp.ViewModels.Bounty
                     await service.CancelAcceptionAsync(new CancelAcceptionBindingModel()
                     {
                         BountyId = BountyInfo.Id?.ToString(),
-                    }).ConfigureAwait(false);
+                    });
                 }
                 catch (Exception e)
                 {
@@ -354,7 +354,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BountyId = BountyInfo.Id?.ToString(),
                         AccepterId = accepterId?.ToString(),
-                    }).ConfigureAwait(false);
+                    });
                 }
                 catch (Exception e)
                 {
@@ -397,7 +397,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BountyId = BountyInfo.Id?.ToString(),
                         AccepterId = accepterId?.ToString(),
-                    }).ConfigureAwait(false);
+                    });
                 }
                 catch (Exception e)
                 {
@@ -438,7 +438,7 @@ namespace RewardsApp.ViewModels.Bounty
                         BaseUri = new Uri(Constants.BaseUri)
                     };
 
-                    var comments = await service.GetCommentsAsync(BountyInfo.Id?.ToString()).ConfigureAwait(false);
+                    var comments = await service.GetCommentsAsync(BountyInfo.Id?.ToString());
                     if (comments is not null && comments.Any())
                     {
                         comments.ForEach(x => 
@@ -478,7 +478,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BountyId = BountyInfo.Id?.ToString(),
                         Comment = NewComment,
-                    }).ConfigureAwait(false);
+                    });
 
                     // The draft is cleared only after the server accepts it, so a failed post
                     // keeps the typed text.
@@ -519,7 +519,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BaseUri = new Uri(Constants.BaseUri)
                     };
-                    await service.AcceptBountyAsync(new BountyAcceptionBindingModel(BountyInfo.Id?.ToString())).ConfigureAwait(false);
+                    await service.AcceptBountyAsync(new BountyAcceptionBindingModel(BountyInfo.Id?.ToString()));
                 }
                 catch (Exception e)
                 {
@@ -562,7 +562,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BaseUri = new Uri(Constants.BaseUri)
                     };
-                    var detailTask = service.GetBountyAggregateAsync(args.BountyId).ConfigureAwait(false);
+                    var detailTask = service.GetBountyAggregateAsync(args.BountyId);
                     var detailData = await detailTask;
 
                     // Audit buttons come from the caller's arguments, not from the server data.

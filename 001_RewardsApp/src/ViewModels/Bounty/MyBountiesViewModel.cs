@@ -55,9 +55,7 @@ namespace RewardsApp.ViewModels.Bounty
                                 BaseUri = new Uri(Constants.BaseUri)
                             })
                     {
-                        // ConfigureAwait(false) means the collection updates below may run off the
-                        // UI thread.
-                        result = await service.GetMyBountiesAsync().ConfigureAwait(false);
+                        result = await service.GetMyBountiesAsync();
 
                         // A null result, an empty list or any exception sets the matching
                         // empty-content flag, so the view shows its empty state instead of a stale

@@ -116,7 +116,7 @@ namespace RewardsApp.ViewModels.Bounty
                                 }
                             }
 
-                            var response = await client.PutAsync(new Uri(new Uri(Constants.BaseUri), "api/bounty"), formData).ConfigureAwait(false);
+                            var response = await client.PutAsync(new Uri(new Uri(Constants.BaseUri), "api/bounty"), formData);
                             // A null response maps to the default error message, the same as any
                             // status code not listed here.
                             ErrorMessage = response?.StatusCode switch

@@ -46,7 +46,7 @@ namespace RewardsApp.ViewModels.Employee
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        var response = await service.FetchAuditBountiesAsync(currentPage, pageSize).ConfigureAwait(false);
+                        var response = await service.FetchAuditBountiesAsync(currentPage, pageSize);
 
                         // A null SearchResult in a non-null response throws here and is reported
                         // as a load error.
@@ -96,7 +96,7 @@ namespace RewardsApp.ViewModels.Employee
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        var response = await service.FetchAuditBountiesAsync(currentPage, pageSize).ConfigureAwait(false);
+                        var response = await service.FetchAuditBountiesAsync(currentPage, pageSize);
 
                         if (response != null && response.SearchResult.Any())
                         {

@@ -42,7 +42,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 OrderId = orderId.ToString(),
                                 EmployeeId = UserId
-                            }).ConfigureAwait(false);
+                            });
                         }
                     }
                     catch (Exception ex)
@@ -80,7 +80,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 Page = currentPage,
                                 Size = pageSize
-                            }).ConfigureAwait(false);
+                            });
                             if (result != null)
                             {
                                 // The server's page and size replace the local ones, so the next
@@ -132,7 +132,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 Page = currentPage,
                                 Size = pageSize
-                            }).ConfigureAwait(false);
+                            });
                             if (result != null)
                             {
                                 currentPage = result.CurrentPage ?? 1;

@@ -36,7 +36,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 RealNameAuthId = new Guid(id),
                                 IsAuthenticated = false
-                            }).ConfigureAwait(false);
+                            });
                             // A successful audit clears any earlier error message.
                             ErrorMessage = string.Empty;
                         }
@@ -64,7 +64,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 RealNameAuthId = new Guid(id),
                                 IsAuthenticated = true
-                            }).ConfigureAwait(false);
+                            });
                             ErrorMessage = string.Empty;
                         }
                     }
@@ -90,7 +90,7 @@ namespace RewardsApp.ViewModels.Employee
                     {
                         using (var service = new RewardsAPI(new Microsoft.Rest.TokenCredentials(AccessToken)) { BaseUri = new Uri(Constants.BaseUri) })
                         {
-                            var unauditedRecords = await service.GetUnauditedRecordsAsync().ConfigureAwait(false);
+                            var unauditedRecords = await service.GetUnauditedRecordsAsync();
                             // A null or empty result adds nothing, and the list stays cleared.
                             if (unauditedRecords != null && unauditedRecords.Any())
                             {

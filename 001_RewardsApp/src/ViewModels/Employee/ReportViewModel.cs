@@ -37,7 +37,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 ReportId = reportId.ToString(),
                                 EmployeeId = UserId
-                            }).ConfigureAwait(false);
+                            });
                         }
                     }
                     catch (Exception ex)
@@ -69,7 +69,7 @@ namespace RewardsApp.ViewModels.Employee
                             await service.RejectReportAsync(new ReportRejectBindingModel()
                             {
                                 ReportId = reportId.ToString()
-                            }).ConfigureAwait(false);
+                            });
                         }
                     }
                     catch (Exception ex)
@@ -107,7 +107,7 @@ namespace RewardsApp.ViewModels.Employee
                             await service.AcceptReportAsync(new ReportAcceptBindingModel()
                             {
                                 ReportId = reportId.ToString()
-                            }).ConfigureAwait(false);
+                            });
                         }
                     }
                     catch (Exception ex)
@@ -151,7 +151,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 CurrentPage = currentPage,
                                 PageSize = pageSize
-                            }).ConfigureAwait(false);
+                            });
                             if (result != null)
                             {
                                 currentPage = result.CurrentPage ?? 1;
@@ -205,7 +205,7 @@ namespace RewardsApp.ViewModels.Employee
                             {
                                 CurrentPage = currentPage,
                                 PageSize = pageSize
-                            }).ConfigureAwait(false);
+                            });
                             if (result != null)
                             {
                                 // A null CurrentPage or PageSize from the server falls back to

@@ -93,9 +93,7 @@ namespace RewardsApp.ViewModels.Home
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        // ConfigureAwait(false) means the code after this await may run off the UI
-                        // thread while it updates the bound collection and properties.
-                        var responses = await service.GetNotificationsAsync().ConfigureAwait(false);
+                        var responses = await service.GetNotificationsAsync();
 
                         if (responses != null && responses.Any())
                         {
@@ -126,7 +124,7 @@ namespace RewardsApp.ViewModels.Home
                                 {
                                     AccessToken = AccessToken,
                                     RefreshToken = RefreshToken
-                                }).ConfigureAwait(false);
+                                });
 
                                 // The renewed ticket is stored whole under the key "AuthTicket",
                                 // replacing the previous one, so the new RealNameStatus and tokens
@@ -177,7 +175,7 @@ namespace RewardsApp.ViewModels.Home
                         await service.MarkAsReadAsync(new MarkAsReadBindingModel
                         {
                             NotificationIds = new List<Guid?> { id }
-                        }).ConfigureAwait(false);
+                        });
 
                         // Single throws if the id is not in the list, which lands in the catch and
                         // shows the mark-as-read error even though the server call already
@@ -210,7 +208,7 @@ namespace RewardsApp.ViewModels.Home
                         await service.MarkAsReadAsync(new MarkAsReadBindingModel
                         {
                             NotificationIds = Notifications.Select(x => x.Id).ToList()
-                        }).ConfigureAwait(false);
+                        });
 
                         // Sets IsRead on every item locally but leaves UnRead unchanged; the count
                         // is only recomputed on the next load.
@@ -241,8 +239,7 @@ namespace RewardsApp.ViewModels.Home
 
                         // The server delete comes first; the local item is removed only after it
                         // succeeds, so a failed call leaves the list unchanged.
-                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = new List<Guid?> { id } })
-                                         .ConfigureAwait(false);
+                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = new List<Guid?> { id } });
                         var message = Notifications.Single(x => (x.Id ?? default) == id);
                         Notifications.Remove(message);
 
@@ -276,7 +273,7 @@ namespace RewardsApp.ViewModels.Home
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = Notifications.Select(x => x.Id).ToList() }).ConfigureAwait(false);
+                        await service.DeleteNotificationsAsync(new DeleteNotificationsBindingModel { NotificationIds = Notifications.Select(x => x.Id).ToList() });
                         Notifications.Clear();
                         ShowNotificationEmptyContent = true;
                     }
@@ -303,7 +300,7 @@ namespace RewardsApp.ViewModels.Home
                             BaseUri = new Uri(Constants.BaseUri)
                         };
 
-                        var response = await service.GetOverviewDataAsync().ConfigureAwait(false);
+                        var response = await service.GetOverviewDataAsync();
 
                         if (response != null)
                         {

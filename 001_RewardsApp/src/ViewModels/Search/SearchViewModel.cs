@@ -171,7 +171,7 @@ namespace RewardsApp.ViewModels.Search
                         // in Page.
                         criteria.Page = 1;
 
-                        var result = await service.SearchAsync(criteria).ConfigureAwait(false);
+                        var result = await service.SearchAsync(criteria);
 
                         // An item with no location is shown as "中国", the same value the filter
                         // treats as nationwide.
@@ -225,7 +225,7 @@ namespace RewardsApp.ViewModels.Search
                 {
                     using (var service = new RewardsApp.Service.RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) })
                     {
-                        var result = await service.SearchAsync(criteria).ConfigureAwait(false);
+                        var result = await service.SearchAsync(criteria);
 
                         if (result != null && result.SearchResult.Any())
                         {

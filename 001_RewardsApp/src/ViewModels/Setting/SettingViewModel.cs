@@ -112,9 +112,7 @@ namespace RewardsApp.ViewModels.Setting
                 {
                     using (var service = new RewardsAPI(new TokenCredentials(AccessToken)) { BaseUri = new Uri(Constants.BaseUri) })
                     {
-                        // ConfigureAwait(false) means everything after this await, including the
-                        // finally block, may run off the UI thread.
-                        await service.LogoutUserAsync(RefreshToken).ConfigureAwait(false);
+                        await service.LogoutUserAsync(RefreshToken);
                     }
                 }
                 catch (Exception)
@@ -150,7 +148,7 @@ namespace RewardsApp.ViewModels.Setting
                     {
                         // Local credentials are cleared only after the server confirms the delete;
                         // on failure the user stays signed in and sees an error.
-                        await service.DeleteUserAsync().ConfigureAwait(false);
+                        await service.DeleteUserAsync();
 
                         Preferences.Remove("AuthTicket");
                         UserId = null;

@@ -127,13 +127,11 @@ namespace RewardsApp.ViewModels.Trade
                         {
                             TradeId = Trade.Id.ToString(),
                             Content = NewChat
-                        }).ConfigureAwait(false);
+                        });
 
                         // NewChat is cleared only after the post succeeds, so on failure the typed
                         // text stays for another attempt. An empty NewChat also makes canExecute
-                        // reject until new text is entered. After ConfigureAwait(false), this and
-                        // later property sets may run on a thread-pool thread instead of the UI
-                        // thread.
+                        // reject until new text is entered.
                         NewChat = null;
                     }
                 }
@@ -181,7 +179,7 @@ namespace RewardsApp.ViewModels.Trade
                     {
                         // A trade without an Id sends null as the trade id. A null Trade throws
                         // and ends in the catch, which sets the messages to null.
-                        var res = await service.GetTradeChatsAsync(Trade.Id.HasValue ? Trade.Id.Value.ToString() : null).ConfigureAwait(false);
+                        var res = await service.GetTradeChatsAsync(Trade.Id.HasValue ? Trade.Id.Value.ToString() : null);
 
                         // A null or empty result leads to the else branch, which gives an empty
                         // collection rather than null.
@@ -251,7 +249,7 @@ namespace RewardsApp.ViewModels.Trade
                         {
                             TradeId = Trade.Id.HasValue ? Trade.Id.Value.ToString() : null,
                             NewStatus = newStatus
-                        }).ConfigureAwait(false);
+                        });
                     }
                 }
                 catch (Exception)
@@ -298,7 +296,7 @@ namespace RewardsApp.ViewModels.Trade
                         // r.Trade, r.Publisher, r.Accepter and r.Bounty are used directly, and a
                         // null in any of them throws into the catch. Only r.Employee may be null;
                         // its fields then become null.
-                        var r = await service.GetTradeAggregateAsync(tradeId).ConfigureAwait(false);
+                        var r = await service.GetTradeAggregateAsync(tradeId);
                         Trade = new TradeInfo
                         {
                             Id = r.Trade.Id,

@@ -78,9 +78,9 @@ namespace RewardsApp.Views.Bounty
                         // Handlers are registered before StartAsync so no server message is missed
                         // between connecting and subscribing. Each event reloads the whole bounty
                         // detail rather than patching the list.
-                        connection.On("TradeStarted", () => RunGetBountyDetailCommand());
-                        connection.On("BountyAcceptionCanceled", () => RunGetBountyDetailCommand());
-                        connection.On("BountyAcceptionRejected", () => RunGetBountyDetailCommand());
+                        connection.On("TradeStarted", () => Device.BeginInvokeOnMainThread(RunGetBountyDetailCommand));
+                        connection.On("BountyAcceptionCanceled", () => Device.BeginInvokeOnMainThread(RunGetBountyDetailCommand));
+                        connection.On("BountyAcceptionRejected", () => Device.BeginInvokeOnMainThread(RunGetBountyDetailCommand));
 
                         // The first load runs before connecting, so the list still fills if
                         // StartAsync or RegisterGroups throws.
@@ -90,6 +90,8 @@ namespace RewardsApp.Views.Bounty
                         // Joins the server group for this bounty only. If Id is null, the list
                         // sent holds a single null entry.
                         await connection.InvokeAsync("RegisterGroups", new List<string> { AcceptersViewModel.BountyInfo.Id?.ToString() });
+                        // A reconnection gets a new connection id, which the server's groups do not hold.
+                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string> { AcceptersViewModel.BountyInfo.Id?.ToString() });
                     }
                     catch(Exception ex)
                     {

@@ -105,12 +105,12 @@ namespace RewardsApp.Views.Bounty
                         //comment was posted
                         try
                         {
-                            connection.On<BountyComment>("CommentPosted", (data) =>
+                            connection.On<BountyComment>("CommentPosted", (data) => Device.BeginInvokeOnMainThread(() =>
                             {
                                 // Inserting at index 0 keeps the raw collection newest first; the
                                 // sort descriptor places the item within its group.
                                 CommentsViewModel.BountyComments.Insert(0, data);
-                            });
+                            }));
 
                             // Comments are loaded before the hub starts, so a comment posted in
                             // between may be missed or shown twice.
@@ -119,6 +119,8 @@ namespace RewardsApp.Views.Bounty
                             // The server sends CommentPosted only to registered groups, so this
                             // call must follow StartAsync.
                             await connection.InvokeAsync("RegisterGroups", new List<string>() { bountyId });
+                            // A reconnection gets a new connection id, which the server's groups do not hold.
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string>() { bountyId });
                         }
                         catch (Exception)
                         {

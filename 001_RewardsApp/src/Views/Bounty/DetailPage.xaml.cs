@@ -164,26 +164,28 @@ namespace RewardsApp.Views.Bounty
                             // The three handlers are registered before StartAsync, so no event
                             // sent right after the connection opens is lost. Each one reloads the
                             // full details.
-                            connection.On("BountyAccepted", () =>
+                            connection.On("BountyAccepted", () => Device.BeginInvokeOnMainThread(() =>
                             {
                                 DetailViewModel.GetBountyDetailCommand.Execute(commandArgs);
-                            });
+                            }));
 
-                            connection.On("BountyStarted", () =>
+                            connection.On("BountyStarted", () => Device.BeginInvokeOnMainThread(() =>
                             {
                                 DetailViewModel.GetBountyDetailCommand.Execute(commandArgs);
-                            });
+                            }));
 
-                            connection.On("BountyExpired", () =>
+                            connection.On("BountyExpired", () => Device.BeginInvokeOnMainThread(() =>
                             {
                                 DetailViewModel.GetBountyDetailCommand.Execute(commandArgs);
-                            });
+                            }));
 
                             await connection.StartAsync();
 
                             // Joins the group for this single bounty, so only events about this
                             // bounty reach the page.
                             await connection.InvokeAsync("RegisterGroups", new List<string> { BountyId });
+                            // A reconnection gets a new connection id, which the server's groups do not hold.
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string> { BountyId });
                         }
                         catch (Exception) { }
                     }

@@ -77,7 +77,7 @@ namespace RewardsApp.Views.Bounty
                             // Every client in the bounty's group gets ReportCreated, so only a
                             // report whose reporter name matches this user clears the draft,
                             // confirms and navigates back.
-                            connection.On<ReportInfo>("ReportCreated", async (report) =>
+                            connection.On<ReportInfo>("ReportCreated", (report) => Device.BeginInvokeOnMainThread(async () =>
                             {
                                 if (report.ReporterName == ReportViewModel.UserName)
                                 {
@@ -86,12 +86,14 @@ namespace RewardsApp.Views.Bounty
                                     await DisplayAlert(Language.OperationSucceeded, Language.ReportSuccess, Language.GotIt);
                                     await Shell.Current.GoToAsync("..");
                                 }
-                            });
+                            }));
 
                             await connection.StartAsync();
                             // Joins the hub group for this bounty so ReportCreated events for it
                             // reach this page; an empty or null id skips listening entirely.
                             await connection.InvokeAsync("RegisterGroups", new List<string>() { bountyId });
+                            // A reconnection gets a new connection id, which the server's groups do not hold.
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string>() { bountyId });
                         }
                         catch (Exception)
                         {

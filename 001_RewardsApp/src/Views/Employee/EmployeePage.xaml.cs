@@ -129,7 +129,7 @@ namespace RewardsApp.Views.Employee
                     {
                         // The handlers are registered before StartAsync, so no message that
                         // arrives after the connection opens is missed.
-                        connection.On<BountyInfo>("BountyCreated", (data) =>
+                        connection.On<BountyInfo>("BountyCreated", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             // New bounties are inserted at index 0 so the newest appears first.
                             // Missing numeric and flag fields fall back to 0 or false.
@@ -143,15 +143,15 @@ namespace RewardsApp.Views.Employee
                                 Managed = data.Managed ?? false,
                                 TargetMany = data.TargetMany ?? false,
                             });
-                        });
+                        }));
 
-                        connection.On<OrderInfo>("OrderCreated", (data) =>
+                        connection.On<OrderInfo>("OrderCreated", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             // Orders are prepended in the same way as bounties, newest first.
                             OrderViewModel.Orders.Insert(0, data);
-                        });
+                        }));
 
-                        connection.On<OrderInfo>("OrderAssigned", (data) =>
+                        connection.On<OrderInfo>("OrderAssigned", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             // Updates change the matching item in place. If the item is not in the
                             // loaded list, the message is ignored.
@@ -164,9 +164,9 @@ namespace RewardsApp.Views.Employee
                                 // compare against.
                                 item.Status = "EmployeeAssigned";
                             }
-                        });
+                        }));
 
-                        connection.On<OrderInfo>("OrderFinished", (data) =>
+                        connection.On<OrderInfo>("OrderFinished", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             var item = OrderViewModel.Orders.FirstOrDefault(x => x.Id == data.Id);
                             if (item != null)
@@ -174,9 +174,9 @@ namespace RewardsApp.Views.Employee
                                 item.UpdateTime = data.UpdateTime;
                                 item.Status = "Finished";
                             }
-                        });
+                        }));
 
-                        connection.On<OrderInfo>("OrderCanceled", (data) =>
+                        connection.On<OrderInfo>("OrderCanceled", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             var item = OrderViewModel.Orders.FirstOrDefault(x => x.Id == data.Id);
                             if (item != null)
@@ -184,14 +184,14 @@ namespace RewardsApp.Views.Employee
                                 item.UpdateTime = data.UpdateTime;
                                 item.Status = "Canceled";
                             }
-                        });
+                        }));
 
-                        connection.On<ReportInfo>("ReportCreated", (data) =>
+                        connection.On<ReportInfo>("ReportCreated", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             ReportViewModel.Reports.Insert(0, data);
-                        });
+                        }));
 
-                        connection.On<ReportInfo>("ReportAssigned", (data) =>
+                        connection.On<ReportInfo>("ReportAssigned", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             var item = ReportViewModel.Reports.FirstOrDefault(x => x.Id == data.Id);
                             if (item != null)
@@ -200,9 +200,9 @@ namespace RewardsApp.Views.Employee
                                 item.UpdateTime = data.UpdateTime;
                                 item.Status = "EmployeeAssigned";
                             }
-                        });
+                        }));
 
-                        connection.On<ReportInfo>("ReportAccepted", (data) =>
+                        connection.On<ReportInfo>("ReportAccepted", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             var item = ReportViewModel.Reports.FirstOrDefault(x => x.Id == data.Id);
                             if (item != null)
@@ -210,9 +210,9 @@ namespace RewardsApp.Views.Employee
                                 item.UpdateTime = data.UpdateTime;
                                 item.Status = "Accepted";
                             }
-                        });
+                        }));
 
-                        connection.On<ReportInfo>("ReportRejected", (data) =>
+                        connection.On<ReportInfo>("ReportRejected", (data) => Device.BeginInvokeOnMainThread(() =>
                         {
                             var item = ReportViewModel.Reports.FirstOrDefault(x => x.Id == data.Id);
                             if (item != null)
@@ -220,9 +220,9 @@ namespace RewardsApp.Views.Employee
                                 item.UpdateTime = data.UpdateTime;
                                 item.Status = "Rejected";
                             }
-                        });
+                        }));
 
-                        connection.On<RealNameAuditInfo>("RealNameAuthApplied", (x) =>
+                        connection.On<RealNameAuditInfo>("RealNameAuthApplied", (x) => Device.BeginInvokeOnMainThread(() =>
                         {
                             // Each ID card image arrives as a data URI. The fixed JPEG header
                             // length is sliced off so that only the base64 payload is decoded.
@@ -247,7 +247,7 @@ namespace RewardsApp.Views.Employee
                                 IdCardB = ImageSource.FromStream(() => imageDataB.AsStream()),
                                 RatioB = imageBitmapB.Width * 1.0 / imageBitmapB.Height
                             });
-                        });
+                        }));
 
                         // The initial lists are fetched before the connection starts, so live
                         // inserts land on top of the loaded data.
@@ -269,6 +269,8 @@ namespace RewardsApp.Views.Employee
                         // Joining this group is what makes the server send staff notifications to
                         // this client.
                         await connection.InvokeAsync("RegisterGroups", new List<string>() { "EmployeeSignalRGroup" });
+                        // A reconnection gets a new connection id, which the server's groups do not hold.
+                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string>() { "EmployeeSignalRGroup" });
                     }
                     catch (Exception)
                     {

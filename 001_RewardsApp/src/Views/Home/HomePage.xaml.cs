@@ -178,6 +178,8 @@ namespace RewardsApp.Views.Home
                         // StartAsync. The group is named by the user id taken before the awaits.
                         await connection.InvokeAsync("RegisterGroups", (new List<string> {userId}))
                             .ConfigureAwait(true);
+                        // A reconnection gets a new connection id, which the server's groups do not hold.
+                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string> {userId});
                     }
                     catch (Exception)
                     {

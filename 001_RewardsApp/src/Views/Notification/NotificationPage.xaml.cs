@@ -94,63 +94,63 @@ namespace RewardsApp.Views.Notification
                         {
                             // Handlers are registered before StartAsync so no message sent right
                             // after the connection opens is missed.
-                            connection.On<Models.Notification>("TradeStatusChanged", (data) => {
+                            connection.On<Models.Notification>("TradeStatusChanged", (data) => Device.BeginInvokeOnMainThread(() => {
                                 // Each handler puts the newest notification at index 0, so live
                                 // items appear above the ones loaded by GetNotificationsCommand,
                                 // and clears the empty state because the list now holds at least
                                 // one item.
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("TradeStarted", (data) => {
+                            connection.On<Models.Notification>("TradeStarted", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyAccepted", (data) => {
+                            connection.On<Models.Notification>("BountyAccepted", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyAcceptionCanceled", (data) => {
+                            connection.On<Models.Notification>("BountyAcceptionCanceled", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyAcceptionRejected", (data) => {
+                            connection.On<Models.Notification>("BountyAcceptionRejected", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
-                            connection.On<Models.Notification>("ReportAccepted", (data) => {
+                            }));
+                            connection.On<Models.Notification>("ReportAccepted", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("ReportRejected", (data) => {
+                            connection.On<Models.Notification>("ReportRejected", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyStarted", (data) => {
+                            connection.On<Models.Notification>("BountyStarted", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyExpired", (data) => {
+                            connection.On<Models.Notification>("BountyExpired", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyAuditFail", (data) => {
+                            connection.On<Models.Notification>("BountyAuditFail", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
 
-                            connection.On<Models.Notification>("BountyAuditPass", (data) => {
+                            connection.On<Models.Notification>("BountyAuditPass", (data) => Device.BeginInvokeOnMainThread(() => {
                                 ViewModel.Notifications.Insert(0, data);
                                 ViewModel.ShowNotificationEmptyContent = false;
-                            });
+                            }));
                             // Execute does not wait for the load to finish, so the initial fetch
                             // and the hub start run side by side.
                             ViewModel.GetNotificationsCommand.Execute(null);
@@ -160,6 +160,8 @@ namespace RewardsApp.Views.Notification
                             // because invoking on a connection that is not started throws; only
                             // messages sent to that group reach this page.
                             await connection.InvokeAsync("RegisterGroups", new List<string> { userId });
+                            // A reconnection gets a new connection id, which the server's groups do not hold.
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", new List<string> { userId });
                         }
                         catch (Exception)
                         {

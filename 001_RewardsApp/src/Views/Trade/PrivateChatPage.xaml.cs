@@ -93,13 +93,13 @@ namespace RewardsApp.Views.Trade
                         {
                             // The handler is registered before StartAsync so a message pushed
                             // right after connecting is not dropped.
-                            connection.On<TradeChatMessage>("TradeChatPosted", (data) =>
+                            connection.On<TradeChatMessage>("TradeChatPosted", (data) => Device.BeginInvokeOnMainThread(() =>
                             {
                                 // Live messages go to index 0 so the newest sits first, matching
                                 // the descending ChatTime sort; with AllowDataShaping the list
                                 // regroups and re-sorts each insert anyway.
                                 TradeViewModel.TradeChatMessages.Insert(0, data);
-                            });
+                            }));
 
                             TradeViewModel.GetTradeChatMessagesCommand.Execute(null);
                             // History is fetched by the command before the hub starts, so a
@@ -111,6 +111,8 @@ namespace RewardsApp.Views.Trade
                             // Joining the group named by the trade id is what routes this trade's
                             // TradeChatPosted messages to the client.
                             await connection.InvokeAsync("RegisterGroups", list);
+                            // A reconnection gets a new connection id, which the server's groups do not hold.
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", list);
                         }
                         catch (Exception ex)
                         {

@@ -83,10 +83,10 @@ namespace RewardsApp.Views.Trade
                         // The handler is registered before StartAsync so no TradeStatusChanged
                         // message arriving right after the connection opens is missed. The message
                         // carries no payload; it only triggers a full reload of this trade.
-                        connection.On("TradeStatusChanged", () =>
+                        connection.On("TradeStatusChanged", () => Device.BeginInvokeOnMainThread(() =>
                         {
                             TradeViewModel.GetTradeCommand.Execute(TradeId);
-                        });
+                        }));
 
                         // The trade is loaded once directly, since the hub only signals later
                         // changes.
@@ -98,6 +98,8 @@ namespace RewardsApp.Views.Trade
                         // Joining the group named by the trade id limits hub messages to this
                         // trade. A null TradeId still sends a one-element list holding null.
                         await connection.InvokeAsync("RegisterGroups", updateItems);
+                        // A reconnection gets a new connection id, which the server's groups do not hold.
+                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", updateItems);
                     }
                     catch(Exception)
                     {
