@@ -132,6 +132,11 @@ namespace RewardsApp.Tests
             await Phone.Tap(page, "OK");
             await Phone.Until(() => Rows(list).Length == 1, "the lost keys");
             Assert.Equal($"{marker} lost keys", ((RewardsApp.Models.SearchResult)Rows(list)[0].BindingContext).Title);
+            // Two quick picks: the list shows the last one's results alone.
+            Phone.OnMain(() => page.SearchViewModel.BountyType = "express");
+            Phone.OnMain(() => page.SearchViewModel.BountyType = "lostings");
+            await Task.Delay(1000);
+            await Phone.Until(() => Rows(list).Length == 1, "the lost keys alone");
 
             await Phone.Tap(page, Language.BountyTypeLostings);
             await Phone.Tap(page, Language.BountyTypeExpress);

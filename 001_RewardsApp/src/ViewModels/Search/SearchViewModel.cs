@@ -18,6 +18,8 @@ namespace RewardsApp.ViewModels.Search
         /// cursor and begins at 1.
         /// </summary>
         private readonly BountySearchBindingModel criteria = new BountySearchBindingModel { Page = 1 };
+        // Counts the searches started; a reply to an earlier one is stale.
+        private int searches;
         /// <summary>
         /// "中国" in the first slot means no region filter, so the default selection searches
         /// everywhere.
@@ -170,8 +172,13 @@ namespace RewardsApp.ViewModels.Search
                         // A new search always restarts at the first page, whatever LoadMore left
                         // in Page.
                         criteria.Page = 1;
+                        var search = ++searches;
 
                         var result = await service.SearchAsync(criteria);
+                        // A filter changed while this search ran has started a newer one, whose
+                        // results alone fill the list.
+                        if (search != searches)
+                            return;
 
                         // An item with no location is shown as "中国", the same value the filter
                         // treats as nationwide.
@@ -225,7 +232,10 @@ namespace RewardsApp.ViewModels.Search
                 {
                     using (var service = new RewardsApp.Service.RewardsAPI(new DefaultCredentials()) { BaseUri = new Uri(Constants.BaseUri) })
                     {
+                        var search = searches;
                         var result = await service.SearchAsync(criteria);
+                        if (search != searches)
+                            return;
 
                         if (result != null && result.SearchResult.Any())
                         {

@@ -85,9 +85,9 @@ namespace RewardsApp.Views.Account
                     // shown as the failure reason.
                     if (string.IsNullOrEmpty(message))
                     {
-                        // The page is popped before any verification prompt, so the prompt and the
-                        // RealNameAuthPage route are raised from the previous page's position in
-                        // the stack.
+                        // The page is popped before any verification prompt, so the prompt is
+                        // the Shell's and the RealNameAuthPage route is raised from the previous
+                        // page's position in the stack.
                         await Shell.Current.GoToAsync("..");
 
                         // Only non-employees are prompted, and only for the "NotRequested" and
@@ -96,7 +96,7 @@ namespace RewardsApp.Views.Account
                         {
                             if (realNameStatus == "NotRequested")
                             {
-                                bool confirmed = await DisplayAlert("", Language.LoginPromptRealNameNotRequested, Language.OKText, Language.CancelText);
+                                bool confirmed = await Shell.Current.DisplayAlert("", Language.LoginPromptRealNameNotRequested, Language.OKText, Language.CancelText);
                                 if (confirmed)
                                 {
                                     await Shell.Current.GoToAsync("RealNameAuthPage");
@@ -104,7 +104,7 @@ namespace RewardsApp.Views.Account
                             }
                             else if (realNameStatus == "Rejected")
                             {
-                                bool confirmed = await DisplayAlert("", Language.LoginPromptRealNameRejected, Language.OKText, Language.CancelText);
+                                bool confirmed = await Shell.Current.DisplayAlert("", Language.LoginPromptRealNameRejected, Language.OKText, Language.CancelText);
                                 if (confirmed)
                                 {
                                     await Shell.Current.GoToAsync("RealNameAuthPage");
