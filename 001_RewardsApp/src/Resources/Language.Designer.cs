@@ -1018,6 +1018,12 @@ namespace RewardsApp.Resources {
             }
         }
         
+        public static string GetListDefaultError {
+            get {
+                return ResourceManager.GetString("GetListDefaultError", resourceCulture);
+            }
+        }
+        
         public static string GotIt {
             get {
                 return ResourceManager.GetString("GotIt", resourceCulture);

@@ -184,6 +184,7 @@ namespace RewardsApp.ViewModels.Bounty
 
             GetBountyImageCommand = new Command<string>(async id =>
             {
+                string imageCacheFolder = null;
                 try
                 {
                     // The list is cleared first, so pictures from an earlier bounty never mix with
@@ -191,7 +192,7 @@ namespace RewardsApp.ViewModels.Bounty
                     BountyImages.Clear();
 
                     // Each bounty gets its own cache folder named by its id under local app data.
-                    var imageCacheFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), id);
+                    imageCacheFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), id);
                     // An existing folder is treated as a complete cache, and the server is not
                     // asked again.
                     if (System.IO.Directory.Exists(imageCacheFolder))
@@ -252,7 +253,10 @@ namespace RewardsApp.ViewModels.Bounty
                 catch (Exception)
                 {
                     // Picture failures are silent. The list keeps whatever was added before the
-                    // error.
+                    // error; a folder that holds only part of the pictures would pass for a
+                    // complete cache, so it goes and the next view asks the server again.
+                    if (imageCacheFolder != null && System.IO.Directory.Exists(imageCacheFolder))
+                        System.IO.Directory.Delete(imageCacheFolder, true);
                     return;
                 }
             }, id => !string.IsNullOrEmpty(id) && !string.IsNullOrEmpty(AccessToken));

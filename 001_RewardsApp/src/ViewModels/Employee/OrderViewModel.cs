@@ -108,7 +108,7 @@ namespace RewardsApp.ViewModels.Employee
                     }
                     catch (Exception ex)
                     {
-
+                        ErrorMessage = Language.GetListDefaultError;
                     }
                     finally
                     {
@@ -154,7 +154,9 @@ namespace RewardsApp.ViewModels.Employee
                     }
                     catch (Exception ex)
                     {
-
+                        // The page goes back, so the next load-more asks for it again.
+                        currentPage--;
+                        ErrorMessage = Language.GetListDefaultError;
                     }
                     finally
                     {

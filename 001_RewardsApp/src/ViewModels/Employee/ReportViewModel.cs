@@ -161,8 +161,7 @@ namespace RewardsApp.ViewModels.Employee
                                 // false.
                                 HasMore = (result.TotalCount ?? 0) > currentPage * pageSize;
                                 // SearchResult is used here without a null check, unlike the order
-                                // listing; a null result throws and is swallowed, leaving the list
-                                // empty.
+                                // listing; a null result throws and is reported as a load error.
                                 result.SearchResult.Select(x => new ReportInfo
                                 {
                                     Id = x.Id,
@@ -181,7 +180,7 @@ namespace RewardsApp.ViewModels.Employee
                     }
                     catch (Exception ex)
                     {
-
+                        ErrorMessage = Language.GetListDefaultError;
                     }
                     finally
                     {
@@ -231,7 +230,9 @@ namespace RewardsApp.ViewModels.Employee
                     }
                     catch (Exception ex)
                     {
-
+                        // The page goes back, so the next load-more asks for it again.
+                        currentPage--;
+                        ErrorMessage = Language.GetListDefaultError;
                     }
                     finally
                     {

@@ -100,13 +100,10 @@ namespace RewardsApp.Views.Account
                     {
                         var ms = new System.IO.MemoryStream();
                         stream.CopyTo(ms);
-                        // The picked stream was read to its end by the copy; rewinding lets the
-                        // image source read the same bytes again for display.
-                        stream.Position = 0;
 
-                        // The factory hands back the same stream instance rather than opening a
-                        // new one, so it depends on the rewind above.
-                        ImageSource imgSource = ImageSource.FromStream(() => stream);
+                        // The factory opens a new stream over the copied bytes on each read, as
+                        // the picked stream is read once by the copy.
+                        ImageSource imgSource = ImageSource.FromStream(() => new System.IO.MemoryStream(ms.ToArray()));
 
                         ViewModel.Images.Add(new UploadImage()
                         {

@@ -194,14 +194,11 @@ namespace RewardsApp.Views.Bounty
             {
                 try
                 {
-                    // The buffered copy supplies the Base64 upload content, while the original
-                    // stream stays in use for on-screen display.
+                    // The buffered copy supplies the Base64 upload content and, through a new
+                    // stream on each read, the on-screen display; the picked stream is read once.
                     var ms = new MemoryStream();
                     stream.CopyTo(ms);
-                    // Rewind the picked stream after copying it, so the image source reads the
-                    // photo from its start rather than from the end.
-                    stream.Position = 0;
-                    var imageSource = ImageSource.FromStream(() => stream);
+                    var imageSource = ImageSource.FromStream(() => new MemoryStream(ms.ToArray()));
 
                     PublishViewModel.Images.Add(new UploadImage
                     {
