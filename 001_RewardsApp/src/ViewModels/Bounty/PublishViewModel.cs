@@ -70,7 +70,7 @@ namespace RewardsApp.ViewModels.Bounty
                                     new MultipartFormDataContent
                                     {
                                             {new StringContent(Title), "Title"},
-                                            {new StringContent(Amount.ToString()), "Amount"},
+                                            {new StringContent(Convert.ToString(Amount, System.Globalization.CultureInfo.InvariantCulture)), "Amount"},
                                             {new StringContent(Description), "Description"},
                                             {new StringContent(Category), "Category"},
                                             {new StringContent(startTimeStamp), "TimeRange"},

@@ -472,9 +472,8 @@ namespace RewardsApp.ViewModels.Trade
                     switch (status)
                     {
                         case "Created":
-                            // For the publisher at Created, the fulfil step is NotStarted. In the
-                            // accepter and employee views it is InProgress, so the publisher sees
-                            // no step in progress at this point.
+                            // For the publisher at Created, the fulfil step is InProgress, as in
+                            // the accepter and employee views.
                             TradeProgresses = new List<TradeProgress>
                             {
                                 new TradeProgress()
@@ -489,7 +488,7 @@ namespace RewardsApp.ViewModels.Trade
                                 {
                                     Title = Language.TradeStatusManagedFulfilledTitle,
                                     Description = Language.TradeStatusManagedFulfilledDesc,
-                                    StepStatus = StepStatus.NotStarted,
+                                    StepStatus = StepStatus.InProgress,
                                 },
 
                                 new TradeProgress()

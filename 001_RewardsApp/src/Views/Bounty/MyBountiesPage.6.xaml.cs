@@ -39,9 +39,10 @@ namespace RewardsApp.Views.Bounty
                 // NumberToColorConverter.
                 frame.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Amount", converter: (IValueConverter)root.Resources["NumberToColorConverter"]));
 
-                // Spanning all three rows lets the 5-unit bar run the full height of the entry.
-                Grid.SetRowSpan(frame, 3);
                 grid.Children.Add(frame, 0, 0);
+                // Spanning all three rows lets the 5-unit bar run the full height of the entry;
+                // the span is set after adding, which sets a span of one.
+                Grid.SetRowSpan(frame, 3);
 
                 Label label = new Label();
                 label.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
