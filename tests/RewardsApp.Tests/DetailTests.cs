@@ -231,6 +231,14 @@ namespace RewardsApp.Tests
             await Phone.Alert(Language.RejectAcceptionConfirmationContent);
             await Phone.Until(() => Shows(page, Language.Rejected), "the turned down taker");
             Assert.False(Shows(page, Language.StartTrade));
+
+            // After a dropped connection the page joins the bounty's group again and follows a
+            // second taker who comes and goes.
+            await Phone.Drop(page, id.ToString());
+            await Taker(id);
+            using (var service = Phone.Api())
+                await service.CancelAcceptionAsync(new CancelAcceptionBindingModel { BountyId = id.ToString() });
+            await Phone.Until(() => Shows(page, Language.Abandoned), "the second taker gone");
         }
 
         [Fact]
@@ -270,6 +278,13 @@ namespace RewardsApp.Tests
             await Phone.Until(() => comments().Length == 3, "the posted comment");
             Assert.Equal(new[] { "third", "second", "first" }, comments());
             Assert.Null(page.CommentsViewModel.NewComment);
+
+            // After a dropped connection the page joins the bounty's group again and hears the
+            // next comment.
+            await Phone.Drop(page, id.ToString());
+            using (var service = Phone.Api())
+                await service.PostCommentAsync(new BountyPostCommentBindingModel { BountyId = id.ToString(), Comment = "fourth" });
+            await Phone.Until(() => Phone.Visible(page).OfType<Label>().Any(l => l.Text == "fourth"), "a comment after the reconnection");
         }
 
         [Fact]

@@ -126,6 +126,11 @@ namespace RewardsApp.Tests
                 row = await Row(page, second);
                 var titles = Phone.Visible(page).OfType<Label>().Select(l => l.Text).ToList();
                 Assert.True(titles.IndexOf(second) < titles.IndexOf(first));
+                // After a dropped connection the console joins the staff group again.
+                await Phone.Drop(page, "EmployeeSignalRGroup");
+                var third = Phone.Unique("Lost bird");
+                await Phone.Publish(third);
+                await Row(page, third);
 
                 // The audit itself runs on the bounty's page, opened for the audit.
                 await Phone.Tap(row);

@@ -150,7 +150,7 @@ namespace RewardsApp.Tests
 
             using (var service = Phone.Api())
                 await service.LogoutUserAsync(Phone.Ticket.RefreshToken);
-            var refused = new TaskCompletionSource<string>();
+            var refused = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             page.ViewModel.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(page.ViewModel.ErrorMessage))

@@ -39,6 +39,7 @@ namespace RewardsApp.Tests
         private static int accounts;
         private static readonly Dictionary<string, int> read = new Dictionary<string, int>();
         private static readonly Stopwatch clock = Stopwatch.StartNew();
+        private static readonly Microsoft.AspNetCore.Builder.WebApplication server;
 
         /// <summary>
         /// The pages' click handlers ignore a click within 800 ms of the one they took before.
@@ -63,7 +64,8 @@ namespace RewardsApp.Tests
             var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
             listener.Stop();
             Console.SetOut(new Tee(Console.Out, console));
-            server::RewardsServer.RewardsServerHost.Build(new[] { "--urls", url, "--REWARDS_EMPLOYEE=Staff," + Staff + "," + StaffPassword, "--Logging:LogLevel:Default=Warning" }).StartAsync().Wait();
+            server = server::RewardsServer.RewardsServerHost.Build(new[] { "--urls", url, "--REWARDS_EMPLOYEE=Staff," + Staff + "," + StaffPassword, "--Logging:LogLevel:Default=Warning" });
+            server.StartAsync().Wait();
             Environment.SetEnvironmentVariable("REWARDS_BASE_URI", url + "/");
             HeadlessPlatform.Init();
         }
@@ -150,6 +152,23 @@ namespace RewardsApp.Tests
         {
             var field = page.GetType().GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance);
             return Until(() => (field.GetValue(page) as HubConnection)?.State == HubConnectionState.Connected, "the live feed of " + page.GetType().Name);
+        }
+
+        /// <summary>
+        /// The network drops the page's live feed: the server loses the connection, and the
+        /// page's client reconnects by itself under a new connection id. Waits until a page has
+        /// joined the group again.
+        /// </summary>
+        public static async Task Drop(Page page, string group)
+        {
+            var connection = (HubConnection)page.GetType().GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+            var manager = server.Services.GetService(typeof(Microsoft.AspNetCore.SignalR.HubLifetimeManager<server::RewardsServer.RewardsHub>));
+            var connections = (Microsoft.AspNetCore.SignalR.HubConnectionStore)manager.GetType().GetField("_connections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+            read["JOIN " + group] = Regex.Matches(Printed, $"^JOIN {Regex.Escape(group)}\\r?$", RegexOptions.Multiline).Count;
+            foreach (var context in connections)
+                if (context.ConnectionId == connection.ConnectionId)
+                    Microsoft.AspNetCore.SignalR.GetHttpContextExtensions.GetHttpContext(context).Abort();
+            await Joined(group);
         }
 
         /// <summary>
@@ -438,7 +457,7 @@ namespace RewardsApp.Tests
             publish.Location = location.Length > 0 ? location.ToList() : null;
             if (photo != null)
                 OnMain(() => publish.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(photo)) }));
-            var result = new TaskCompletionSource<string>();
+            var result = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             publish.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(publish.ErrorMessage))
@@ -506,7 +525,7 @@ namespace RewardsApp.Tests
             request.SSN = "110101199003070011";
             request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(64, 48))) });
             request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(48, 64))) });
-            var result = new TaskCompletionSource<string>();
+            var result = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             request.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(request.ErrorMessage))
