@@ -80,12 +80,12 @@ namespace HeadlessForms
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, async (page, args) =>
             {
-                // The alert of a page that has left the application has no view to show on, so
-                // it is neither shown nor answered, as on a phone.
+                // The alert of a page that has left the running application has no view to show
+                // on, so it is neither shown nor answered, as on a phone.
                 Element joined = page;
                 while (joined != null && !(joined is Application))
                     joined = joined.Parent;
-                if (joined == null)
+                if (joined != Application.Current)
                     return;
                 Show(args.Title, args.Message);
                 await Task.Delay(ReadingTime);

@@ -368,12 +368,21 @@ namespace RewardsApp.Tests
         }
 
         [Fact]
-        public async Task ConsoleAsksToLogInWithoutASession()
+        public async Task ConsoleAsksToLogInWithoutASessionAndTellsListsTheServerRefuses()
         {
             Preferences.Remove("AuthTicket");
             Phone.Start();
             await Phone.Tab<EmployeePage>();
             await Phone.Alert(Language.CheckAuthNoAuthDesc);
+
+            // A session that the server has ended: the order and report lists tell their
+            // failed load.
+            await Phone.SignIn(Phone.Staff, Phone.StaffPassword);
+            using (var service = Phone.Api())
+                await service.LogoutUserAsync(Phone.Ticket.RefreshToken);
+            Phone.Start();
+            await Phone.Tab<EmployeePage>();
+            await Phone.Alert(Language.GetListDefaultError);
         }
     }
 }
