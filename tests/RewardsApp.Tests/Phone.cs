@@ -164,7 +164,7 @@ namespace RewardsApp.Tests
             var connection = (HubConnection)page.GetType().GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
             var manager = server.Services.GetService(typeof(Microsoft.AspNetCore.SignalR.HubLifetimeManager<server::RewardsServer.RewardsHub>));
             var connections = (Microsoft.AspNetCore.SignalR.HubConnectionStore)manager.GetType().GetField("_connections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
-            read["JOIN " + group] = Regex.Matches(Printed, $"^JOIN {Regex.Escape(group)}\\r?$", RegexOptions.Multiline).Count;
+            read["JOIN " + group] = Printings("JOIN " + group);
             foreach (var context in connections)
                 if (context.ConnectionId == connection.ConnectionId)
                     Microsoft.AspNetCore.SignalR.GetHttpContextExtensions.GetHttpContext(context).Abort();
@@ -338,9 +338,14 @@ namespace RewardsApp.Tests
         {
             var key = "JOIN " + group;
             read.TryGetValue(key, out var count);
-            await Until(() => Regex.Matches(Printed, $"^{Regex.Escape(key)}\\r?$", RegexOptions.Multiline).Count > count, "a page joining " + group);
+            await Until(() => Printings(key) > count, "a page joining " + group);
             read[key] = count + 1;
         }
+
+        /// <summary>
+        /// How many times the server has printed this line.
+        /// </summary>
+        private static int Printings(string line) => Regex.Matches(Printed, $"^{Regex.Escape(line)}\\r?$", RegexOptions.Multiline).Count;
 
         /// <summary>
         /// A text no other test uses, such as a bounty's title.
@@ -457,14 +462,7 @@ namespace RewardsApp.Tests
             publish.Location = location.Length > 0 ? location.ToList() : null;
             if (photo != null)
                 OnMain(() => publish.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(photo)) }));
-            var result = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-            publish.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == nameof(publish.ErrorMessage))
-                    result.TrySetResult(publish.ErrorMessage);
-            };
-            OnMain(() => publish.PublishCommand.Execute(null));
-            Assert.Equal(string.Empty, await result.Task);
+            Assert.Equal(string.Empty, await Outcome(publish, publish.PublishCommand));
             using var service = Api();
             return (await service.GetMyBountiesAsync()).PublishedBounties.Single(b => b.Title == title).Id.Value;
         }
@@ -525,15 +523,24 @@ namespace RewardsApp.Tests
             request.SSN = "110101199003070011";
             request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(64, 48))) });
             request.Images.Add(new UploadImage { Content = Convert.ToBase64String(File.ReadAllBytes(Photo(48, 64))) });
-            var result = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-            request.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == nameof(request.ErrorMessage))
-                    result.TrySetResult(request.ErrorMessage);
-            };
-            OnMain(() => request.AuthCommand.Execute(null));
-            Assert.Equal(string.Empty, await result.Task);
+            Assert.Equal(string.Empty, await Outcome(request, request.AuthCommand));
             return address;
+        }
+
+        /// <summary>
+        /// Runs a view model's command on the main thread, as its page does, and returns the
+        /// error message it ends with; the test goes on off the main thread.
+        /// </summary>
+        private static async Task<string> Outcome(RewardsApp.ViewModels.BaseViewModel model, Command command)
+        {
+            var result = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+            model.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(model.ErrorMessage))
+                    result.TrySetResult(model.ErrorMessage);
+            };
+            OnMain(() => command.Execute(null));
+            return await result.Task;
         }
 
         private class Tee : TextWriter
