@@ -32,7 +32,7 @@ namespace RewardsApp.Views.Bounty
             InitializeComponent();
             ControlTemplate = CreateCommentsControlTemplate();
             ListView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
-            ListView.ItemTemplate = new DataTemplate(new eb { parentValues = new object[] { ListView, this } }.LoadDataTemplate);
+            ListView.ItemTemplate = new DataTemplate(new CommentItemTemplate { parentValues = new object[] { ListView, this } }.LoadDataTemplate);
 
             CommentsViewModel = resolver.GetInstance<DetailViewModel>();
 

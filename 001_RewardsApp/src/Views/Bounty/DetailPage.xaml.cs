@@ -39,7 +39,7 @@ namespace RewardsApp.Views.Bounty
         public DetailPage()
         {
             InitializeComponent();
-            ControlTemplate = new ControlTemplate(new ep { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
+            ControlTemplate = new ControlTemplate(new ActionsTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate);
 
             DetailViewModel = resolver.GetInstance<DetailViewModel>();
             BindingContext = DetailViewModel;

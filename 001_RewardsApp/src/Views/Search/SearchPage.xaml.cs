@@ -34,7 +34,7 @@ namespace RewardsApp.Views.Search
             // properties of items already shown change, not only when items are added or removed.
             this.searchResultsListView.DataSource.IsDynamicBound = true;
             this.searchResultsListView.DataSource.LiveDataUpdateMode = Syncfusion.DataSource.LiveDataUpdateMode.AllowDataShaping;
-            this.searchResultsListView.ItemTemplate = new DataTemplate(new av { parentValues = new object[] { this } }.LoadDataTemplate);
+            this.searchResultsListView.ItemTemplate = new DataTemplate(new SearchResultTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             this.locationPicker.ItemTemplate = CreatePlaceItemTemplate();
             this.bountyTypePicker.ItemTemplate = CreateBountyTypeItemTemplate();
             this.sortByPicker.ItemTemplate = CreateBountySortTemplate();

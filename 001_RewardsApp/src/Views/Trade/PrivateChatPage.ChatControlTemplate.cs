@@ -8,7 +8,7 @@ namespace RewardsApp.Views.Trade {
     
     public partial class PrivateChatPage {
         
-        internal object LoadDataTemplate() {
+        internal object CreateChatControlTemplate() {
             StackLayout rootLayout = new StackLayout();
             rootLayout.Spacing = 0;
             rootLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "Transparent");

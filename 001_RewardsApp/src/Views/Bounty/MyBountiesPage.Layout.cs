@@ -75,7 +75,7 @@ namespace RewardsApp.Views.Bounty
             tabView.SelectionIndicatorSettings = indicator;
 
             publishedList = CreateBountyList("publishedList", "ShowEmptyContentForPublished", "PublishedBounties", "LoadMorePublishedCommand");
-            var publishedTemplate = new ex { root = this };
+            var publishedTemplate = new PublishedBountyTemplate { root = this };
             publishedList.ItemTemplate = new DataTemplate(publishedTemplate.LoadDataTemplate);
 
             var publishedGrid = new Grid();

@@ -3,7 +3,7 @@ namespace RewardsApp.Views.Search
 	using System;	using System.IO;	using System.Collections.Generic;	using Xamarin.Forms;	using Xamarin.Forms.Xaml;	using System.Reflection;	using System.Runtime.CompilerServices;	using System.Runtime.InteropServices;	using System.Threading.Tasks;
 	public partial class SearchPage : global::Xamarin.Forms.ContentPage
 	{
-		private sealed partial class av
+		private sealed partial class SearchResultTemplate
 		{
 			internal object[] parentValues;
 

@@ -102,7 +102,7 @@ namespace RewardsApp.Views.Trade
             SetValue(BackgroundImageProperty, "ChatMessageBackground.png");
             SetBinding(TitleProperty, new Binding("[TradePrivateChat]", source: Translator.Instance));
 
-            ControlTemplate = new ControlTemplate(LoadDataTemplate);
+            ControlTemplate = new ControlTemplate(CreateChatControlTemplate);
 
             ListView = new SfListView
             {

@@ -3,7 +3,7 @@ namespace RewardsApp.Views.Bounty {
 
     public partial class CommentsPage : ContentPage {
 
-        private sealed partial class eb {
+        private sealed partial class CommentItemTemplate {
 
             internal object[] parentValues;
 

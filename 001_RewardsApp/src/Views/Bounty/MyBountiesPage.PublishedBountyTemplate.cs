@@ -12,7 +12,7 @@ namespace RewardsApp.Views.Bounty
 {
     public partial class MyBountiesPage : ContentPage
     {
-        private sealed partial class ex
+        private sealed partial class PublishedBountyTemplate
         {
             internal MyBountiesPage root;
 

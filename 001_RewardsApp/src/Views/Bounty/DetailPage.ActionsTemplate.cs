@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 namespace RewardsApp.Views.Bounty {
     public partial class DetailPage : ContentPage {
 
-        private sealed partial class ep {
+        private sealed partial class ActionsTemplate {
 
             internal object[] parentValues;
 
