@@ -39,7 +39,7 @@ namespace RewardsApp
         public const string SortBy_Amount = "bountyAmount";
         public const string SortBy_EndTime = "endTime";
         public const string SortBy_Popularity = "popular";
-        public const string SortBy_Shares = "targetMany";
+        public const string SortBy_TargetMany = "targetMany";
 
         /// <summary>
         /// Bounty statuses are lowercase, while the trade, order and report groups below are

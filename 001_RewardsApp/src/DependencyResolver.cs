@@ -19,18 +19,18 @@ namespace RewardsApp
         public DependencyResolver()
         {
             var assembly = Assembly.GetExecutingAssembly();
-            var masConventions = new ConventionBuilder();
+            var conventions = new ConventionBuilder();
 
             // Every type deriving from ISharedViewModel is exported as shared, so each GetInstance
             // call returns the same instance for the container's lifetime.
-            masConventions
+            conventions
                 .ForTypesDerivedFrom<ISharedViewModel>()
                 .Export()
                 .Shared();
 
             // Only types in this assembly are discovered.
             Container = new ContainerConfiguration()
-                 .WithAssembly(assembly, masConventions)
+                 .WithAssembly(assembly, conventions)
                  .CreateContainer();
         }
 

@@ -8,10 +8,10 @@ namespace RewardsApp.Controls
     {
         public BorderlessEditor()
         {
-            TextChanged += ExtendableEditor_TextChanged;
+            TextChanged += BorderlessEditor_TextChanged;
         }
 
-        private void ExtendableEditor_TextChanged(object sender, TextChangedEventArgs e)
+        private void BorderlessEditor_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Re-measuring on every edit lets layout resize the editor to its text.
             InvalidateMeasure();

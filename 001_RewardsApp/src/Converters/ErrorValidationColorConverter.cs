@@ -33,7 +33,7 @@ namespace RewardsApp.Converters
                 return Application.Current.Resources["PrimaryColor"];
             }
 
-            var invalid = (bool)new StringToBooleanConverter().Convert(value, targetType, parameter as BorderlessEntry, culture);
+            var invalid = (bool)new StringToBooleanConverter().Convert(value, targetType, parameter, culture);
             return Application.Current.Resources[invalid ? "Red" : "Gray-300"];
         }
 

@@ -27,13 +27,13 @@ namespace RewardsApp.Converters
             }
 
             // A non-null value must be a bool, or this cast throws InvalidCastException.
-            var growing = (bool)value;
+            var isFocused = (bool)value;
 
             // The result is true only when the value is false and the entry text is non-empty and
             // fails the email check.
-            var beginning = !growing && !CheckValidEmail(entry.Text);
+            var isInvalidEmail = !isFocused && !CheckValidEmail(entry.Text);
 
-            return !growing && beginning;
+            return !isFocused && isInvalidEmail;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -16,11 +16,11 @@ namespace RewardsApp.Converters
         {
             if (null != value)
             {
-                if (value is string @string)
+                if (value is string text)
                 {
                     // An unparsable string throws here instead of passing through.
-                    var dateTime = DateTime.Parse(@string);
-                    return (null != parameter && parameter is string @whatever && string.Equals(@whatever, "noseconds"))
+                    var dateTime = DateTime.Parse(text);
+                    return (null != parameter && parameter is string format && string.Equals(format, "noseconds"))
                         ? dateTime.ToString("yyyy-MM-dd HH:mm", culture) : dateTime.ToString("yyyy-MM-dd HH:mm:ss", culture);
                 }
             }

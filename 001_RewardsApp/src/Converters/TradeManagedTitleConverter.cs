@@ -12,13 +12,13 @@ namespace RewardsApp.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // A null parameter leaves this null.
-            var whatever = parameter?.ToString();
+            var paramString = parameter?.ToString();
             return (value?.ToString()) switch
             {
                 "all" => Resources.Language.SearchFilterTrade,
                 "freeTrade" => Resources.Language.TradeManagedFalse,
                 "managedTrade" => Resources.Language.TradeManagedTrue,
-                _ => (whatever == "SearchPage") ? Resources.Language.SearchFilterTrade : string.Empty,
+                _ => (paramString == "SearchPage") ? Resources.Language.SearchFilterTrade : string.Empty,
             };
         }
 

@@ -45,7 +45,7 @@ namespace RewardsApp.Models
             Constants.SortBy_Amount,
             Constants.SortBy_EndTime,
             Constants.SortBy_Popularity,
-            Constants.SortBy_Shares
+            Constants.SortBy_TargetMany
         };
 
         /// <summary>

@@ -78,15 +78,15 @@ namespace RewardsApp.Resources
 
             // Refresh the text in (all) ViewModels (have to, because translation occurs in them, not in XAML)
             // (Please note that they should inherit from class BaseViewModel containing OnPropertyChanged())
-            var factoryTypes = System.Reflection.Assembly.GetExecutingAssembly().GetTypes()
+            var viewModelTypes = System.Reflection.Assembly.GetExecutingAssembly().GetTypes()
                 .Where(t => typeof(ViewModels.BaseViewModel).IsAssignableFrom(t) && typeof(ViewModels.BaseViewModel) != t);
             // Each view model type is looked up in the container; a type that is not exported
             // throws, and that failure is swallowed so the remaining view models still refresh.
-            foreach (Type factoryType in factoryTypes)
+            foreach (Type viewModelType in viewModelTypes)
             {
                 try
                 {
-                    (DependencyResolver.Instance.Container.GetExport(factoryType) as ViewModels.BaseViewModel)?.OnPropertyChanged("");
+                    (DependencyResolver.Instance.Container.GetExport(viewModelType) as ViewModels.BaseViewModel)?.OnPropertyChanged("");
                 }
                 catch (Exception)
                 {

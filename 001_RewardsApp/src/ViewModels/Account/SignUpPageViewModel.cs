@@ -98,19 +98,18 @@ namespace RewardsApp.ViewModels.Account
                                                          new RegisterCodeBindingModel { Account = this.Email });
                                 // The response body is taken as the registration token as-is and
                                 // is sent back with the code in the register call.
-                                var token = await result.Response.Content.ReadAsStringAsync();
-                                this.Token = token;
+                                this.Token = await result.Response.Content.ReadAsStringAsync();
                             }
                         }
                         catch (Exception ex)
                         {
                             string statusText;
-                            if (ex is Microsoft.Rest.HttpOperationException hex)
+                            if (ex is Microsoft.Rest.HttpOperationException httpOperationException)
                             {
                                 // Status codes from the send-code request get their own messages;
                                 // every other failure, including ones without an HTTP response,
                                 // uses the default text.
-                                switch (hex.Response.StatusCode)
+                                switch (httpOperationException.Response.StatusCode)
                                 {
                                     case HttpStatusCode.BadRequest:
                                         statusText = Language.SignupCode400;
@@ -172,10 +171,10 @@ namespace RewardsApp.ViewModels.Account
                             // Only HttpOperationException carries a status; 400 and 409 get
                             // specific text, and everything else falls back to the default
                             // message.
-                            if (ex is Microsoft.Rest.HttpOperationException hex)
+                            if (ex is Microsoft.Rest.HttpOperationException httpOperationException)
                             {
                                 string statusText;
-                                switch (hex.Response.StatusCode)
+                                switch (httpOperationException.Response.StatusCode)
                                 {
                                     case HttpStatusCode.BadRequest:
                                         statusText = Language.Signup400;

@@ -139,7 +139,7 @@ namespace RewardsApp.ViewModels.Bounty
                 {
                     IsBusy = false;
                 }
-            }, bountyId => bountyId is not null && bountyId is not null && IsEmployee.GetValueOrDefault() && !IsBusy.GetValueOrDefault() && !string.IsNullOrEmpty(AccessToken));
+            }, bountyId => bountyId is not null && IsEmployee.GetValueOrDefault() && !IsBusy.GetValueOrDefault() && !string.IsNullOrEmpty(AccessToken));
 
             EmployeeAuditRejectCommand = new Command<string>(async bountyId =>
             {
@@ -180,7 +180,7 @@ namespace RewardsApp.ViewModels.Bounty
                 {
                     IsBusy = false;
                 }
-            }, bountyId => bountyId is not null && bountyId is not null && IsEmployee.GetValueOrDefault() && !IsBusy.GetValueOrDefault() && !string.IsNullOrEmpty(AccessToken));
+            }, bountyId => bountyId is not null && IsEmployee.GetValueOrDefault() && !IsBusy.GetValueOrDefault() && !string.IsNullOrEmpty(AccessToken));
 
             GetBountyImageCommand = new Command<string>(async id =>
             {
@@ -230,14 +230,12 @@ namespace RewardsApp.ViewModels.Bounty
                             System.IO.Directory.CreateDirectory(imageCacheFolder);
                             bountyImages.ForEach(x =>
                             {
-                                var base64 = x.Content as string;
-                                var base64Length = base64.Length;
+                                var base64 = x.Content;
                                 // The prefix is 23 characters. For content of length 1023, the
                                 // 1000 characters after it are decoded. Content without exactly
                                 // this prefix does not decode, and the outer catch swallows it.
                                 var prefixLength = "data:image/jpeg;base64,".Length;
-                                var substringLength = base64Length - prefixLength;
-                                var bitmap = SKBitmap.Decode(Convert.FromBase64String(base64.Substring(prefixLength, substringLength)));
+                                var bitmap = SKBitmap.Decode(Convert.FromBase64String(base64.Substring(prefixLength)));
                                 var imageData = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 100);
                                 var scale = bitmap.Width / (double)bitmap.Height;
                                 BountyImages.Add(new { ImageSource = ImageSource.FromStream(() => imageData.AsStream()), Ratio = scale });
@@ -566,8 +564,7 @@ namespace RewardsApp.ViewModels.Bounty
                     {
                         BaseUri = new Uri(Constants.BaseUri)
                     };
-                    var detailTask = service.GetBountyAggregateAsync(args.BountyId);
-                    var detailData = await detailTask;
+                    var detailData = await service.GetBountyAggregateAsync(args.BountyId);
 
                     // Audit buttons come from the caller's arguments, not from the server data.
                     ShowAuditButtons = args.ShowAuditButtons;

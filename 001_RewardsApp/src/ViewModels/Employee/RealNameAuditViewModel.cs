@@ -101,12 +101,8 @@ namespace RewardsApp.ViewModels.Employee
                                     // Each ID-card field is expected to start with the JPEG
                                     // data-URI prefix; that prefix's length is cut off and only
                                     // the rest is base64-decoded.
-                                    string base64 = x.IdCardA;
-                                    int length = base64.Length;
                                     int headerLength = "data:image/jpeg;base64,".Length;
-                                    int restLength = length - headerLength;
-                                    string headerRemoved = base64.Substring(headerLength, restLength);
-                                    var imageA = SKBitmap.Decode(FromBase64String(headerRemoved));
+                                    var imageA = SKBitmap.Decode(FromBase64String(x.IdCardA.Substring(headerLength)));
                                     // The width-to-height ratio is kept so the view can size the
                                     // image without distortion; for example, 1600 by 1000 gives
                                     // 1.6.
@@ -116,12 +112,7 @@ namespace RewardsApp.ViewModels.Employee
                                     // stream each time it is read.
                                     var imageDataA = SKImage.FromBitmap(imageA).Encode(SKEncodedImageFormat.Jpeg, 100);
 
-                                    base64 = x.IdCardB;
-                                    length = base64.Length;
-                                    headerLength = "data:image/jpeg;base64,".Length;
-                                    restLength = length - headerLength;
-                                    headerRemoved = base64.Substring(headerLength, restLength);
-                                    var imageB = SKBitmap.Decode(FromBase64String(headerRemoved));
+                                    var imageB = SKBitmap.Decode(FromBase64String(x.IdCardB.Substring(headerLength)));
                                     double ratioB = imageB.Width * 1.0 / imageB.Height;
                                     var imageDataB = SKImage.FromBitmap(imageB).Encode(SKEncodedImageFormat.Jpeg, 100);
 

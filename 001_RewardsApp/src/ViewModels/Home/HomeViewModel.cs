@@ -120,7 +120,7 @@ namespace RewardsApp.ViewModels.Home
                             if (isPassed || isRejected)
                             {
                                 /* Refresh Authorize Ticket while real name audit status reach final state */
-                                var token = await service.RefreshTokenAsync(new RefreshTokenBindingModel
+                                var authResponse = await service.RefreshTokenAsync(new RefreshTokenBindingModel
                                 {
                                     AccessToken = AccessToken,
                                     RefreshToken = RefreshToken
@@ -131,14 +131,14 @@ namespace RewardsApp.ViewModels.Home
                                 // take effect wherever that preference is read.
                                 var authTicket = JsonConvert.SerializeObject(new AuthTicket
                                 {
-                                    Token = token.Token,
-                                    RefreshToken = token.RefreshToken,
-                                    UserId = token.UserId,
-                                    UserName = token.UserName,
-                                    IsEmployee = token.IsEmployee,
-                                    RealNameStatus = token.RealNameStatus,
-                                    IssuedDateUtc = token.IssuedDateUtc,
-                                    ExpiresDateUtc = token.ExpiresDateUtc
+                                    Token = authResponse.Token,
+                                    RefreshToken = authResponse.RefreshToken,
+                                    UserId = authResponse.UserId,
+                                    UserName = authResponse.UserName,
+                                    IsEmployee = authResponse.IsEmployee,
+                                    RealNameStatus = authResponse.RealNameStatus,
+                                    IssuedDateUtc = authResponse.IssuedDateUtc,
+                                    ExpiresDateUtc = authResponse.ExpiresDateUtc
                                 });
 
                                 Preferences.Set(nameof(AuthTicket), authTicket);

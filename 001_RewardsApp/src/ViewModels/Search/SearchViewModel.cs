@@ -78,9 +78,7 @@ namespace RewardsApp.ViewModels.Search
                 {
                     // Duplicates are removed so two equal picker columns send one location, e.g.
                     // {"A","A"} becomes ["A"].
-                    var distinct = value.Select(x=>x.ToString()).Distinct().ToList();
-
-                  criteria.Location = distinct;
+                    criteria.Location = value.Select(x=>x.ToString()).Distinct().ToList();
                 }
                 // The search re-runs only when SetProperty sees a changed value; setting the same
                 // selection again does nothing.

@@ -98,7 +98,7 @@ namespace RewardsApp.ViewModels.Setting
                 // finish off it.
                 await Device.InvokeOnMainThreadAsync(async () =>
                 {
-                    await (Shell.Current as Shell).DisplayAlert(Language.OperationSucceeded, Language.CacheClearingResult, Language.GotIt);
+                    await Shell.Current.DisplayAlert(Language.OperationSucceeded, Language.CacheClearingResult, Language.GotIt);
                 });
             });
 

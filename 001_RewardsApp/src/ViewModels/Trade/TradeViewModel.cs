@@ -140,10 +140,10 @@ namespace RewardsApp.ViewModels.Trade
                     // Only HttpOperationException carries an HTTP response. A 400 and a 405 get
                     // their own messages; any other status code, or any other exception type, gets
                     // the default message.
-                    if ((e as Microsoft.Rest.HttpOperationException) != null)
+                    if (e is Microsoft.Rest.HttpOperationException httpOperationException)
                     {
                         ErrorMessage =
-                            ((Microsoft.Rest.HttpOperationException)e).Response.StatusCode switch
+                            httpOperationException.Response.StatusCode switch
                             {
                                 HttpStatusCode.BadRequest => Language.TradePostChat400,
                                 HttpStatusCode.MethodNotAllowed => Language.TradePostChat405,
@@ -179,11 +179,11 @@ namespace RewardsApp.ViewModels.Trade
                     {
                         // A trade without an Id sends null as the trade id. A null Trade throws
                         // and ends in the catch, which sets the messages to null.
-                        var res = await service.GetTradeChatsAsync(Trade.Id.HasValue ? Trade.Id.Value.ToString() : null);
+                        var chats = await service.GetTradeChatsAsync(Trade.Id.HasValue ? Trade.Id.Value.ToString() : null);
 
                         // A null or empty result leads to the else branch, which gives an empty
                         // collection rather than null.
-                        if (res != null && res.Any())
+                        if (chats != null && chats.Any())
                         {
                             // The old collection is emptied, and the property set to null, before
                             // the new collection is assigned. Views bound to it therefore get a
@@ -196,7 +196,7 @@ namespace RewardsApp.ViewModels.Trade
 
                             // Copied into the app's TradeChatMessage in the order the service
                             // returns them; no sorting is done here.
-                            TradeChatMessages = new ObservableCollection<TradeChatMessage>(res.Select(x => new TradeChatMessage()
+                            TradeChatMessages = new ObservableCollection<TradeChatMessage>(chats.Select(x => new TradeChatMessage()
                             {
                                 ChatContent = x.ChatContent,
                                 ChatterName = x.ChatterName,
@@ -293,34 +293,34 @@ namespace RewardsApp.ViewModels.Trade
                         BaseUri = new Uri(Constants.BaseUri) 
                     })
                     {
-                        // r.Trade, r.Publisher, r.Accepter and r.Bounty are used directly, and a
-                        // null in any of them throws into the catch. Only r.Employee may be null;
+                        // aggregate.Trade, .Publisher, .Accepter and .Bounty are used directly, and a
+                        // null in any of them throws into the catch. Only aggregate.Employee may be null;
                         // its fields then become null.
-                        var r = await service.GetTradeAggregateAsync(tradeId);
+                        var aggregate = await service.GetTradeAggregateAsync(tradeId);
                         Trade = new TradeInfo
                         {
-                            Id = r.Trade.Id,
-                            Status = r.Trade.Status,
-                            PublisherId = r.Publisher.PublisherId,
-                            PublisherName = r.Publisher.PublisherName,
-                            PublisherCredit = r.Publisher.Credit == null ? null : (double?)r.Publisher.Credit,
-                            AccepterId = r.Accepter.AccepterId,
-                            AccepterName = r.Accepter.AccepterName,
-                            AccepterCredit = r.Accepter.Credit == null ? null : (double?)r.Accepter.Credit,
-                            EmployeeId = r.Employee?.EmployeeId,
-                            EmployeeName = r.Employee?.EmployeeName,
-                            BountyId = r.Bounty.BountyId,
-                            BountyTitle = r.Bounty.Title,
-                            BountyAmount = r.Bounty.Amount,
-                            BountyManaged = r.Bounty.Managed,
-                            CreateTime = r.Trade.CreateTime,
-                            UpdateTime = r.Trade.UpdateTime
+                            Id = aggregate.Trade.Id,
+                            Status = aggregate.Trade.Status,
+                            PublisherId = aggregate.Publisher.PublisherId,
+                            PublisherName = aggregate.Publisher.PublisherName,
+                            PublisherCredit = aggregate.Publisher.Credit,
+                            AccepterId = aggregate.Accepter.AccepterId,
+                            AccepterName = aggregate.Accepter.AccepterName,
+                            AccepterCredit = aggregate.Accepter.Credit,
+                            EmployeeId = aggregate.Employee?.EmployeeId,
+                            EmployeeName = aggregate.Employee?.EmployeeName,
+                            BountyId = aggregate.Bounty.BountyId,
+                            BountyTitle = aggregate.Bounty.Title,
+                            BountyAmount = aggregate.Bounty.Amount,
+                            BountyManaged = aggregate.Bounty.Managed,
+                            CreateTime = aggregate.Trade.CreateTime,
+                            UpdateTime = aggregate.Trade.UpdateTime
                         };
 
                         // SetupState runs after Trade is assigned. If it throws, the catch below
                         // still sets Trade back to null, so the screen never shows a trade without
                         // its steps.
-                        SetupState(r);
+                        SetupState(aggregate);
                     }
                 }
                 catch (Exception)

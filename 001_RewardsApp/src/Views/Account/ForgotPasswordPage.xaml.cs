@@ -26,7 +26,7 @@ namespace RewardsApp.Views.Account
 
             // Each ClickHandler wraps one handler; its Click is what the button event invokes.
             sendCodeButton.Clicked += new ClickHandler(SendCodeBtnClicked).Click;
-            setupNewPasswordButton.Clicked += new ClickHandler(ChangePasswordBtnClicked).Click;
+            setupNewPasswordButton.Clicked += new ClickHandler(ResetPasswordBtnClicked).Click;
             // Subscribed after the binding context is set so alerts follow the same view model the
             // page shows.
             ForgotPasswordViewModel.PropertyChanged += UpdateUI;
@@ -81,7 +81,7 @@ namespace RewardsApp.Views.Account
         /// Same pattern as sending the code: check CanExecute, else explain why reset is
         /// unavailable.
         /// </summary>
-        private async void ChangePasswordBtnClicked(object sender, EventArgs e)
+        private async void ResetPasswordBtnClicked(object sender, EventArgs e)
         {
             if (ForgotPasswordViewModel.ResetPasswordCommand.CanExecute(null))
             {

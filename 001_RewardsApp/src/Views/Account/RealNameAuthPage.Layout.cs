@@ -73,9 +73,7 @@ namespace RewardsApp.Views.Account
             SetBinding(TitleProperty, new Binding("[RealNameAudit]", source: Translator.Instance));
             SetDynamicResource(BackgroundColorProperty, "Gray-100");
 
-            var pageTemplate = new ControlTemplate();
-            ((IDataTemplate)pageTemplate).LoadTemplate = LoadIntroTemplate;
-            ControlTemplate = pageTemplate;
+            ControlTemplate = new ControlTemplate(LoadIntroTemplate);
 
             var scrollView = new ScrollView();
             var layout = new StackLayout
@@ -199,9 +197,7 @@ namespace RewardsApp.Views.Account
                 ItemSpacing = new Thickness(0, 0, 0, 10)
             };
             UploadedImages.SetBinding(SfListView.ItemsSourceProperty, new Binding("Images"));
-            var imageTemplate = new DataTemplate();
-            ((IDataTemplate)imageTemplate).LoadTemplate = LoadUploadedImageTemplate;
-            UploadedImages.ItemTemplate = imageTemplate;
+            UploadedImages.ItemTemplate = new DataTemplate(LoadUploadedImageTemplate);
             layout.Children.Add(UploadedImages);
 
             var submitButton = new SfButton();

@@ -36,8 +36,7 @@ namespace RewardsApp.Views.Account
         {
             base.OnAppearing();
 
-            AuthResult authResult = await ViewModel.CheckAuthTicket();
-            switch (authResult)
+            switch (await ViewModel.CheckAuthTicket())
             {
                 case AuthResult.NoAuth:
                     await DisplayAlert(Language.CheckAuthNoAuthTitle, Language.CheckAuthNoAuthDesc, Language.GotIt);

@@ -74,17 +74,17 @@ namespace RewardsApp.Views.Account
 
             var whiteLabelTextColorSetter = new Setter { Property = Label.TextColorProperty, Value = new DynamicResource("Gray-White") };
 
-            var whiteLabelFont = new Style(typeof(Label))
+            var labelStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
                     whiteLabelTextColorSetter,
-                    new Setter { Property = Label.FontSizeProperty, Value = (double)Font.SystemFontOfSize(14d).FontSize },
+                    new Setter { Property = Label.FontSizeProperty, Value = Font.SystemFontOfSize(14d).FontSize },
                     new Setter { Property = Label.LineHeightProperty, Value = 1.25d },
                 }
             };
 
-            Add("LabelStyle", whiteLabelFont);
+            Add("LabelStyle", labelStyle);
 
             // Create our Entry Style
             var entryStyle = new Style(typeof(BorderlessEntry))
@@ -94,7 +94,7 @@ namespace RewardsApp.Views.Account
                     new Setter { Property = Entry.PlaceholderColorProperty, Value = entryPlaceholderColor },
                     new Setter { Property = Entry.BackgroundColorProperty, Value = Color.Transparent},
                     new Setter { Property = Entry.TextColorProperty, Value = new DynamicResource("Gray-White")},
-                    new Setter {Property = Entry.FontSizeProperty, Value = (double) Font.SystemFontOfSize(16).FontSize},
+                    new Setter {Property = Entry.FontSizeProperty, Value = Font.SystemFontOfSize(16).FontSize},
                     new Setter { Property = Entry.MarginProperty, Value = new Thickness(15, 0) },
                     new Setter {Property = Entry.HeightRequestProperty, Value = 40d},
                     new Setter { Property = Entry.VerticalOptionsProperty, Value = LayoutOptions.CenterAndExpand },
@@ -109,8 +109,8 @@ namespace RewardsApp.Views.Account
             var primaryGradientStop = new SfGradientStop { Offset = 1 };
             ((IDynamicResourceHandler)primaryGradientStop).SetDynamicResource(SfGradientStop.ColorProperty, "PrimaryGradient");
 
-            // Create our flat button style
-            var flatButtonStyle = new Style(typeof(Syncfusion.XForms.Buttons.SfButton))
+            // Create our button style
+            var sfButtonStyle = new Style(typeof(Syncfusion.XForms.Buttons.SfButton))
             {
                 Setters =
                 {
@@ -133,13 +133,13 @@ namespace RewardsApp.Views.Account
                         Value = GetStaticResource("Montserrat-SemiBold")
                     },
                     new Setter {Property = Syncfusion.XForms.Buttons.SfButton.BorderWidthProperty, Value = 0d},
-                    new Setter { Property = Syncfusion.XForms.Buttons.SfButton.FontSizeProperty, Value = (double) Font.SystemFontOfSize(16).FontSize},
+                    new Setter { Property = Syncfusion.XForms.Buttons.SfButton.FontSizeProperty, Value = Font.SystemFontOfSize(16).FontSize},
                     new Setter {Property = Syncfusion.XForms.Buttons.SfButton.HeightRequestProperty, Value = 40d},
                     new Setter {Property = Syncfusion.XForms.Border.SfBorder.CornerRadiusProperty, Value = new Thickness(4)},
                     new Setter {Property = Syncfusion.XForms.Buttons.SfButton.VerticalTextAlignmentProperty, Value = TextAlignment.Center}
                 }
             };
-            Add("SfButtonStyle", flatButtonStyle);
+            Add("SfButtonStyle", sfButtonStyle);
 
 
             // Create our flat button style
@@ -162,7 +162,7 @@ namespace RewardsApp.Views.Account
                         Property = Syncfusion.XForms.Buttons.SfButton.FontFamilyProperty,
                         Value = GetStaticResource("Montserrat-SemiBold")
                     },
-                    new Setter { Property = Syncfusion.XForms.Buttons.SfButton.FontSizeProperty, Value = (double) Font.SystemFontOfSize(14).FontSize},
+                    new Setter { Property = Syncfusion.XForms.Buttons.SfButton.FontSizeProperty, Value = Font.SystemFontOfSize(14).FontSize},
                     new Setter {Property = Syncfusion.XForms.Buttons.SfButton.VerticalTextAlignmentProperty, Value = TextAlignment.Center}
                 }
             };
@@ -232,7 +232,7 @@ namespace RewardsApp.Views.Account
             };
             Add("SfGradientViewStyle", sfGradientViewStyle);
 
-            var sfGradientViewStyle1 = new Style(typeof(SfGradientView))
+            var sfGradientStyle = new Style(typeof(SfGradientView))
             {
                 Setters =
                 {
@@ -267,7 +267,7 @@ namespace RewardsApp.Views.Account
                     }
                 }
             };
-            Add("SfGradientStyle", sfGradientViewStyle1);
+            Add("SfGradientStyle", sfGradientStyle);
 
 
             var headerLabelStyle = new Style(typeof(Label))
@@ -275,7 +275,7 @@ namespace RewardsApp.Views.Account
                 Setters =
                 {
                     new Setter { Property = Label.FontFamilyProperty, Value = GetStaticResource("Montserrat-Bold") },
-                    new Setter { Property = Label.FontSizeProperty, Value = (double) Font.SystemFontOfSize(14).FontSize },
+                    new Setter { Property = Label.FontSizeProperty, Value = Font.SystemFontOfSize(14).FontSize },
                     new Setter { Property = Label.LineHeightProperty, Value = 1.5d},
                     new Setter { Property = Label.TextColorProperty, Value = new DynamicResource("Gray-900")}
                 }
@@ -336,7 +336,7 @@ namespace RewardsApp.Views.Account
                 Setters =
                 {
                     new Setter { Property = Entry.FontFamilyProperty, Value = GetStaticResource("Montserrat-Regular") },
-                    new Setter {Property = Entry.FontSizeProperty, Value = (double) Font.SystemFontOfSize(16).FontSize},
+                    new Setter {Property = Entry.FontSizeProperty, Value = Font.SystemFontOfSize(16).FontSize},
                     new Setter { Property = Entry.TextColorProperty, Value = new DynamicResource("Gray-900")},
                     new Setter { Property = Entry.PlaceholderColorProperty, Value = new DynamicResource("Gray-700")}
                 }
@@ -349,7 +349,7 @@ namespace RewardsApp.Views.Account
                 Setters =
                 {
                     new Setter { Property = DatePicker.FontFamilyProperty, Value = GetStaticResource("Montserrat-Regular") },
-                    new Setter {Property = DatePicker.FontSizeProperty, Value = (double) Font.SystemFontOfSize(16).FontSize},
+                    new Setter {Property = DatePicker.FontSizeProperty, Value = Font.SystemFontOfSize(16).FontSize},
                     new Setter { Property = DatePicker.TextColorProperty, Value = new DynamicResource("Gray-700")}
                 }
             };
@@ -360,7 +360,7 @@ namespace RewardsApp.Views.Account
                 Setters =
                 {
                     new Setter { Property = Entry.FontFamilyProperty, Value = GetStaticResource("Montserrat-Regular") },
-                    new Setter {Property = Entry.FontSizeProperty, Value = (double) Font.SystemFontOfSize(16).FontSize},
+                    new Setter {Property = Entry.FontSizeProperty, Value = Font.SystemFontOfSize(16).FontSize},
                     new Setter { Property = Entry.TextColorProperty, Value = new DynamicResource("Gray-900")},
                     new Setter { Property = Entry.PlaceholderColorProperty, Value = new DynamicResource("Gray-700")},
                     new Setter { Property = Xamarin.Forms.View.MarginProperty, Value = new Thickness(12, 0)},

@@ -30,21 +30,21 @@ namespace RewardsApp.Views.Bounty
             resourceDictionary.Add("BooleanNegateConverter", new BooleanNegateConverter());
             resourceDictionary.Add("Transparent", Color.Transparent);
 
-            var style = new Style(typeof(Label));
-            style.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
-            style.Setters.Add(new Setter { Property = Label.HorizontalTextAlignmentProperty, Value = TextAlignment.Start });
-            style.Setters.Add(new Setter { Property = Label.LineHeightProperty, Value = Device.RuntimePlatform == Device.Android ? 1.25 : -1.0 });
-            style.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new DynamicResource("Gray-900") });
-            resourceDictionary.Add("LabelStyle", style);
+            var labelStyle = new Style(typeof(Label));
+            labelStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
+            labelStyle.Setters.Add(new Setter { Property = Label.HorizontalTextAlignmentProperty, Value = TextAlignment.Start });
+            labelStyle.Setters.Add(new Setter { Property = Label.LineHeightProperty, Value = Device.RuntimePlatform == Device.Android ? 1.25 : -1.0 });
+            labelStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new DynamicResource("Gray-900") });
+            resourceDictionary.Add("LabelStyle", labelStyle);
 
-            var style_1 = new Style(typeof(SfButton));
-            style_1.Setters.Add(new Setter { Property = SfButton.TextColorProperty, Value = new DynamicResource("Gray-White") });
-            style_1.Setters.Add(new Setter { Property = SfButton.FontFamilyProperty, Value = Application.Current.Resources["Montserrat-SemiBold"] });
-            style_1.Setters.Add(new Setter { Property = SfButton.FontSizeProperty, Value = 15.0 });
-            style_1.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 40.0 });
-            style_1.Setters.Add(new Setter { Property = SfBorder.CornerRadiusProperty, Value = new Thickness(4.0) });
-            style_1.Setters.Add(new Setter { Property = SfButton.BorderWidthProperty, Value = 0.0 });
-            style_1.Setters.Add(new Setter { Property = SfButton.VerticalTextAlignmentProperty, Value = TextAlignment.Center });
+            var gradientButtonStyle = new Style(typeof(SfButton));
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.TextColorProperty, Value = new DynamicResource("Gray-White") });
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.FontFamilyProperty, Value = Application.Current.Resources["Montserrat-SemiBold"] });
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.FontSizeProperty, Value = 15.0 });
+            gradientButtonStyle.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 40.0 });
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfBorder.CornerRadiusProperty, Value = new Thickness(4.0) });
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.BorderWidthProperty, Value = 0.0 });
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.VerticalTextAlignmentProperty, Value = TextAlignment.Center });
 
             var gradientBrush = new SfLinearGradientBrush();
             gradientBrush.SetValue(SfLinearGradientBrush.StartPointProperty, new Point(0, 0));
@@ -61,8 +61,8 @@ namespace RewardsApp.Views.Bounty
             ((IDynamicResourceHandler)gradientStopEnd).SetDynamicResource(SfGradientStop.ColorProperty, "Green");
             gradientStops.Add(gradientStopEnd);
 
-            style_1.Setters.Add(new Setter { Property = SfButton.BackgroundGradientProperty, Value = gradientBrush });
-            resourceDictionary.Add("SfGradientButtonStyle", style_1);
+            gradientButtonStyle.Setters.Add(new Setter { Property = SfButton.BackgroundGradientProperty, Value = gradientBrush });
+            resourceDictionary.Add("SfGradientButtonStyle", gradientButtonStyle);
 
             BackgroundColor = (Color)Application.Current.Resources["Gray-White"];
             SetBinding(Page.TitleProperty, new Binding("[Accepters]", source: Translator.Instance));
@@ -75,8 +75,7 @@ namespace RewardsApp.Views.Bounty
                 sfListView.StyleId = "ListView";
             ListView = sfListView;
 
-            var controlTemplate = CreateAcceptersTemplate();
-            SetValue(TemplatedPage.ControlTemplateProperty, controlTemplate);
+            SetValue(TemplatedPage.ControlTemplateProperty, CreateAcceptersTemplate());
 
             sfListView.SetValue(SfListView.OrientationProperty, Syncfusion.ListView.XForms.Orientation.Vertical);
             sfListView.SetValue(SfListView.AutoFitModeProperty, Syncfusion.ListView.XForms.AutoFitMode.DynamicHeight);
@@ -88,9 +87,7 @@ namespace RewardsApp.Views.Bounty
             sfListView.SetBinding(SfListView.IsBusyProperty, new Binding("IsBusy"));
             sfListView.SetValue(SfListView.ListViewCachingStrategyProperty, Syncfusion.ListView.XForms.ListViewCachingStrategy.RecycleTemplate);
 
-            var dataTemplate = new DataTemplate();
-            ((IDataTemplate)dataTemplate).LoadTemplate = CreateAccepterView;
-            sfListView.SetValue(SfListView.ItemTemplateProperty, dataTemplate);
+            sfListView.SetValue(SfListView.ItemTemplateProperty, new DataTemplate(CreateAccepterView));
 
             SetValue(ContentPage.ContentProperty, sfListView);
         }

@@ -47,8 +47,8 @@ namespace RewardsApp.Views.Bounty
                 PropertyName = "CommentTime",
                 KeySelector = (object obj) =>
                 {
-                    var group = (obj as BountyComment).CommentTime;
-                    return DateTime.Parse(group).Date;
+                    var commentTime = (obj as BountyComment).CommentTime;
+                    return DateTime.Parse(commentTime).Date;
                 }
             });
 

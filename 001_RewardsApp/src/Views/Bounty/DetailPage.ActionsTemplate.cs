@@ -97,7 +97,7 @@ namespace RewardsApp.Views.Bounty {
             }
 
             private static BindingBase CreateTemplateBinding(string path) {
-                return ((IMarkupExtension<BindingBase>)new TemplateBindingExtension { Path = path }).ProvideValue(null);
+                return new TemplateBinding(path);
             }
 
             private object FindStaticResource(string key) {

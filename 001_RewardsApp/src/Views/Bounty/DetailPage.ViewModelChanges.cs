@@ -59,15 +59,15 @@ namespace RewardsApp.Views.Bounty
                         // items from an earlier state never pile up.
                         this.ToolbarItems.Clear();
 
-                        var _bountyInfo = DetailViewModel.BountyInfo;
-                        var _userbounty = DetailViewModel.BountyPublisher;
-                        var _useridtoken = DetailViewModel.UserId;
+                        var bountyInfo = DetailViewModel.BountyInfo;
+                        var publisher = DetailViewModel.BountyPublisher;
+                        var userId = DetailViewModel.UserId;
 
-                        if (_bountyInfo != null)
+                        if (bountyInfo != null)
                         {
                             // A reported bounty shows only the warning icon. The comment and
                             // report actions below are never added for it.
-                            if (_bountyInfo.Reported == true)
+                            if (bountyInfo.Reported == true)
                             {
                                 {
                                     this.ToolbarItems.Add(new ToolbarItem
@@ -85,7 +85,7 @@ namespace RewardsApp.Views.Bounty
                             }
                             else
                             {
-                                switch (_bountyInfo.Status)
+                                switch (bountyInfo.Status)
                                 {
                                     // Created and completed bounties get no comment or report
                                     // actions. Every other status, including null, falls through
@@ -124,14 +124,14 @@ namespace RewardsApp.Views.Bounty
                                         {
                                             // If the user id is not a valid Guid, no report item
                                             // is added, so a user with no usable id never sees it.
-                                            if (Guid.TryParse(_useridtoken, out Guid _parsed))
+                                            if (Guid.TryParse(userId, out Guid userGuid))
                                             {
                                                 // Reporting is offered only when the signed-in user
                                                 // is not the publisher. A missing publisher counts
                                                 // as someone else, and a publisher with no Id
                                                 // compares as Guid.Empty, which a parsed user id can
                                                 // still match only if it is itself empty.
-                                                if (_userbounty == null || _userbounty.Id.GetValueOrDefault() != _parsed)
+                                                if (publisher == null || publisher.Id.GetValueOrDefault() != userGuid)
                                                 {
                                                     this.ToolbarItems.Add(new ToolbarItem
                                                     {

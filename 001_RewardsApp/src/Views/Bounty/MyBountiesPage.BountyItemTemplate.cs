@@ -44,77 +44,77 @@ namespace RewardsApp.Views.Bounty
                 // the span is set after adding, which sets a span of one.
                 Grid.SetRowSpan(frame, 3);
 
-                Label label = new Label();
-                label.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
-                label.TextColor = (Color)Application.Current.Resources["Gray-900"];
-                label.FontSize = 13;
-                label.FontAttributes = FontAttributes.Bold;
-                label.LineBreakMode = LineBreakMode.TailTruncation;
+                Label titleLabel = new Label();
+                titleLabel.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
+                titleLabel.TextColor = (Color)Application.Current.Resources["Gray-900"];
+                titleLabel.FontSize = 13;
+                titleLabel.FontAttributes = FontAttributes.Bold;
+                titleLabel.LineBreakMode = LineBreakMode.TailTruncation;
                 FormattedString titleString = new FormattedString();
-                Span span = new Span();
+                Span amountSpan = new Span();
                 // With an Amount of 50 this span reads "50￥".
-                span.SetBinding(Span.TextProperty, new Binding("Amount", stringFormat: "{0}￥"));
-                titleString.Spans.Add(span);
+                amountSpan.SetBinding(Span.TextProperty, new Binding("Amount", stringFormat: "{0}￥"));
+                titleString.Spans.Add(amountSpan);
                 Span spaceSpan = new Span();
                 spaceSpan.Text = " ";
                 titleString.Spans.Add(spaceSpan);
                 Span titleSpan = new Span();
                 titleSpan.SetBinding(Span.TextProperty, new Binding("Title"));
                 titleString.Spans.Add(titleSpan);
-                label.FormattedText = titleString;
+                titleLabel.FormattedText = titleString;
 
-                grid.Children.Add(label, 1, 0);
+                grid.Children.Add(titleLabel, 1, 0);
 
-                Label label2 = new Label();
-                label2.VerticalTextAlignment = TextAlignment.Center;
-                label2.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
-                label2.FontSize = 10;
+                Label acceptTimeLabel = new Label();
+                acceptTimeLabel.VerticalTextAlignment = TextAlignment.Center;
+                acceptTimeLabel.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
+                acceptTimeLabel.FontSize = 10;
                 // A dynamic resource, unlike the fixed Gray-900 on the title, follows later
                 // changes to the resource.
-                label2.SetDynamicResource(Label.TextColorProperty, "Gray-700");
+                acceptTimeLabel.SetDynamicResource(Label.TextColorProperty, "Gray-700");
                 FormattedString acceptString = new FormattedString();
-                Span span2 = new Span();
+                Span acceptCaptionSpan = new Span();
                 // The caption is bound to the Translator indexer rather than to the item, so it
                 // updates when the language changes while the time span still follows the item.
-                span2.SetBinding(Span.TextProperty, new Binding("[AcceptMoment]", source: Translator.Instance));
-                acceptString.Spans.Add(span2);
+                acceptCaptionSpan.SetBinding(Span.TextProperty, new Binding("[AcceptMoment]", source: Translator.Instance));
+                acceptString.Spans.Add(acceptCaptionSpan);
                 Span acceptTimeSpan = new Span();
                 acceptTimeSpan.SetBinding(Span.TextProperty, new Binding("AcceptTime", converter: (IValueConverter)root.Resources["TimeStringConverter"]));
                 acceptString.Spans.Add(acceptTimeSpan);
 
-                label2.FormattedText = acceptString;
+                acceptTimeLabel.FormattedText = acceptString;
 
-                grid.Children.Add(label2, 1, 1);
+                grid.Children.Add(acceptTimeLabel, 1, 1);
 
-                Label label3 = new Label();
-                label3.VerticalTextAlignment = TextAlignment.Center;
-                label3.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
-                label3.FontSize = 10;
-                label3.SetDynamicResource(Label.TextColorProperty, "Gray-700");
+                Label statusLabel = new Label();
+                statusLabel.VerticalTextAlignment = TextAlignment.Center;
+                statusLabel.FontFamily = (OnPlatform<string>)Application.Current.Resources["Montserrat-Medium"];
+                statusLabel.FontSize = 10;
+                statusLabel.SetDynamicResource(Label.TextColorProperty, "Gray-700");
                 FormattedString statusString = new FormattedString();
-                Span span3 = new Span();
+                Span statusCaptionSpan = new Span();
                 // The same pattern as the acceptance line: a localised caption, then the item's
                 // Status passed through BountyStatusConverter.
-                span3.SetBinding(Span.TextProperty, new Binding("[MyBountyStatus]", source: Translator.Instance));
-                statusString.Spans.Add(span3);
+                statusCaptionSpan.SetBinding(Span.TextProperty, new Binding("[MyBountyStatus]", source: Translator.Instance));
+                statusString.Spans.Add(statusCaptionSpan);
                 Span statusSpan = new Span();
                 statusSpan.SetBinding(Span.TextProperty, new Binding("Status", converter: (IValueConverter)root.Resources["BountyStatusConverter"]));
                 statusString.Spans.Add(statusSpan);
-                label3.FormattedText = statusString;
+                statusLabel.FormattedText = statusString;
 
-                grid.Children.Add(label3, 1, 2);
+                grid.Children.Add(statusLabel, 1, 2);
                 layout.Children.Add(grid);
 
                 // Added after the grid inside the outer stack, so the divider sits below each
                 // entry.
-                var secondSeperation = new BoxView
+                var separator = new BoxView
                 {
                     Color = Color.Gray,
                     HeightRequest = 1,
                     Opacity = 0.5,
                     HorizontalOptions = LayoutOptions.Fill
                 };
-                layout.Children.Add(secondSeperation);
+                layout.Children.Add(separator);
 
                 return layout;
             }

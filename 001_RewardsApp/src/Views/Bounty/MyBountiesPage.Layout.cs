@@ -67,7 +67,7 @@ namespace RewardsApp.Views.Bounty
                 Margin = new Thickness(10d, 5d),
                 EnableSwiping = false
             };
-            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, (int?)2);
+            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, 2);
 
             var indicator = new SelectionIndicatorSettings();
             ((IDynamicResourceHandler)indicator).SetDynamicResource(SelectionIndicatorSettings.ColorProperty, "PrimaryColor");

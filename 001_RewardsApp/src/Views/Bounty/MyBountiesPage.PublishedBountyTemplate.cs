@@ -48,7 +48,7 @@ namespace RewardsApp.Views.Bounty
                 titleSpan.SetBinding(Span.TextProperty, new Binding("Title"));
                 // Amount and title share one truncated line, so a long title is cut at the end
                 // while the amount stays visible.
-                Label label = new Label
+                Label titleLabel = new Label
                 {
                     FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     TextColor = (Color)FindResource("Gray-900"),
@@ -65,8 +65,8 @@ namespace RewardsApp.Views.Bounty
                         }
                     }
                 };
-                Grid.SetRow(label, 0);
-                Grid.SetColumn(label, 1);
+                Grid.SetRow(titleLabel, 0);
+                Grid.SetColumn(titleLabel, 1);
 
                 Span publishCaptionSpan = new Span();
                 // Caption strings are bound to the Translator indexer rather than set once, so
@@ -75,7 +75,7 @@ namespace RewardsApp.Views.Bounty
                 Span publishTimeSpan = new Span();
                 // PublishTime is shown through TimeStringConverter rather than as a raw value.
                 publishTimeSpan.SetBinding(Span.TextProperty, new Binding("PublishTime", converter: (IValueConverter)FindResource("TimeStringConverter")));
-                Label label2 = new Label
+                Label publishTimeLabel = new Label
                 {
                     VerticalTextAlignment = TextAlignment.Center,
                     FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
@@ -90,8 +90,8 @@ namespace RewardsApp.Views.Bounty
                         }
                     }
                 };
-                Grid.SetColumn(label2, 1);
-                Grid.SetRow(label2, 1);
+                Grid.SetColumn(publishTimeLabel, 1);
+                Grid.SetRow(publishTimeLabel, 1);
 
                 Span statusCaptionSpan = new Span();
                 statusCaptionSpan.SetBinding(Span.TextProperty, new Binding("[MyBountyStatus]", source: Translator.Instance));
@@ -99,7 +99,7 @@ namespace RewardsApp.Views.Bounty
                 // Status and AuditPass go through their own converters, so the row shows their
                 // converted text rather than the raw values.
                 statusSpan.SetBinding(Span.TextProperty, new Binding("Status", converter: (IValueConverter)FindResource("BountyStatusConverter")));
-                Label label3 = new Label
+                Label statusLabel = new Label
                 {
                     VerticalTextAlignment = TextAlignment.Center,
                     FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
@@ -114,14 +114,14 @@ namespace RewardsApp.Views.Bounty
                         }
                     }
                 };
-                Grid.SetColumn(label3, 1);
-                Grid.SetRow(label3, 2);
+                Grid.SetColumn(statusLabel, 1);
+                Grid.SetRow(statusLabel, 2);
 
                 Span auditCaptionSpan = new Span();
                 auditCaptionSpan.SetBinding(Span.TextProperty, new Binding("[MyBountyAuditStatus]", source: Translator.Instance));
                 Span auditSpan = new Span();
                 auditSpan.SetBinding(Span.TextProperty, new Binding("AuditPass", converter: (IValueConverter)FindResource("BountyAuditStatusConverter")));
-                Label label4 = new Label
+                Label auditLabel = new Label
                 {
                     FontFamily = (OnPlatform<string>)FindResource("Montserrat-Medium"),
                     FontSize = 10,
@@ -135,8 +135,8 @@ namespace RewardsApp.Views.Bounty
                         }
                     }
                 };
-                Grid.SetColumn(label4, 1);
-                Grid.SetRow(label4, 3);
+                Grid.SetColumn(auditLabel, 1);
+                Grid.SetRow(auditLabel, 3);
 
                 // All four rows size to their content and the text column takes the remaining
                 // width after the fixed bar column. The bottom margin is zero because the divider
@@ -160,12 +160,12 @@ namespace RewardsApp.Views.Bounty
                 // The frame is added first so any later child laid over the same cell draws above
                 // it.
                 grid.Children.Add(frame);
-                grid.Children.Add(label);
-                grid.Children.Add(label2);
-                grid.Children.Add(label3);
-                grid.Children.Add(label4);
+                grid.Children.Add(titleLabel);
+                grid.Children.Add(publishTimeLabel);
+                grid.Children.Add(statusLabel);
+                grid.Children.Add(auditLabel);
 
-                StackLayout stackLayout = new StackLayout
+                return new StackLayout
                 {
                     Children =
                     {
@@ -179,7 +179,6 @@ namespace RewardsApp.Views.Bounty
                         }
                     }
                 };
-                return stackLayout;
             }
 
             /// <summary>

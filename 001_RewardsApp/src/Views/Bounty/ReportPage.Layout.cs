@@ -69,9 +69,7 @@ namespace RewardsApp.Views.Bounty
             SetBinding(TitleProperty, new Binding("[Report]", source: Translator.Instance));
             SetDynamicResource(BackgroundColorProperty, "Gray-100");
 
-            var pageTemplate = new ControlTemplate();
-            ((IDataTemplate)pageTemplate).LoadTemplate = CreateReportTemplateContent;
-            ControlTemplate = pageTemplate;
+            ControlTemplate = new ControlTemplate(CreateReportTemplateContent);
 
             var formLayout = new StackLayout
             {

@@ -101,12 +101,11 @@ namespace RewardsApp.Views.Employee
             reportsTab.Content = new Grid { Padding = new Thickness(10), Children = { reportsList } };
             tabView.Items.Add(reportsTab);
 
-            var frame = new CustomShadowFrame
+            Content = new CustomShadowFrame
             {
                 Padding = new Thickness(10, 0),
                 Content = tabView
             };
-            Content = frame;
         }
 
         private object GetStaticResource(string key)
@@ -125,10 +124,10 @@ namespace RewardsApp.Views.Employee
             // The binding targets the translator's indexer, so titles follow a language change
             // without rebuilding the tab.
             tabItem.SetBinding(SfTabItem.TitleProperty, new Binding(titleKey, source: Translator.Instance));
-            ((IDynamicResourceHandler)tabItem).SetDynamicResource(SfTabItem.SelectionColorProperty, "PrimaryColor");
+            tabItem.SetDynamicResource(SfTabItem.SelectionColorProperty, "PrimaryColor");
             tabItem.TitleFontFamily = (OnPlatform<string>)GetStaticResource("Montserrat-Regular");
             tabItem.SetValue(SfTabItem.TitleFontSizeProperty, 14d);
-            ((IDynamicResourceHandler)tabItem).SetDynamicResource(SfTabItem.TitleFontColorProperty, "Gray-700");
+            tabItem.SetDynamicResource(SfTabItem.TitleFontColorProperty, "Gray-700");
         }
 
         private static void ConfigureListView(SfListView listView, string itemsPath, AutoFitMode autoFitMode)

@@ -353,7 +353,7 @@ namespace RewardsApp.Views.Employee
             {
                 // The button's BindingContext is the list row, which is how the order or report
                 // for the row is found.
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is OrderInfo orderInfo)
                     {
@@ -367,7 +367,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is OrderInfo orderInfo)
                     {
@@ -381,7 +381,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is OrderInfo orderInfo)
                     {
@@ -404,7 +404,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is ReportInfo reportInfo)
                     {
@@ -418,7 +418,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is ReportInfo reportInfo)
                     {
@@ -439,7 +439,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is ReportInfo reportInfo)
                     {
@@ -460,7 +460,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if (s as Syncfusion.XForms.Buttons.SfButton is Syncfusion.XForms.Buttons.SfButton button)
+                if (s is Syncfusion.XForms.Buttons.SfButton button)
                 {
                     if (button.BindingContext is ReportInfo reportInfo)
                     {
@@ -483,7 +483,7 @@ namespace RewardsApp.Views.Employee
             {
                 // Only taps on data records navigate. Taps on headers, footers and group rows are
                 // ignored.
-                if ((ev as ItemTappedEventArgs) is ItemTappedEventArgs eventArgs && eventArgs.ItemData is not null && eventArgs.ItemType == ItemType.Record)
+                if (ev is ItemTappedEventArgs eventArgs && eventArgs.ItemData is not null && eventArgs.ItemType == ItemType.Record)
                 {
                     var item = eventArgs.ItemData;
                     // The Id is read through reflection, because ItemData is untyped. The cast
@@ -502,7 +502,7 @@ namespace RewardsApp.Views.Employee
         {
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                if ((ev as ItemTappedEventArgs) is ItemTappedEventArgs eventArgs && eventArgs.ItemData is not null && eventArgs.ItemType == ItemType.Record)
+                if (ev is ItemTappedEventArgs eventArgs && eventArgs.ItemData is not null && eventArgs.ItemType == ItemType.Record)
                 {
                     var item = eventArgs.ItemData;
                     // The value is left untyped here, and its string form goes into the query.

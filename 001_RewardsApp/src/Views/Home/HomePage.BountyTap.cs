@@ -13,7 +13,7 @@ namespace RewardsApp.Views.Home
     {
         private static readonly IDependencyResolver resolver = DependencyResolver.Instance;
 
-        private async void btn_Clicked(object s, EventArgs args)
+        private async void BountyTapped(object s, EventArgs args)
         {
             // The sender is expected to be a Grid bound to a BountyInfo; any other sender or
             // binding yields null, and the tap is ignored.

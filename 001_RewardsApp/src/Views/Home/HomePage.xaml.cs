@@ -83,7 +83,7 @@ namespace RewardsApp.Views.Home
         }
         
         // Monitor the status of SignalR connection in different situation
-        // OnAppearing: Connect SingalR server and get messages
+        // OnAppearing: Connect SignalR server and get messages
         // OnDisappearing: Stop and dispose the SignalR connection
         protected override async void OnAppearing()
         {

@@ -11,7 +11,7 @@ using Syncfusion.ListView.XForms;
 namespace RewardsApp.Views.Notification
 {
     /// <summary>
-    /// It represents the e-commerce notification page.
+    /// It represents the notification page.
     /// </summary>
     public partial class NotificationPage : ContentPage
     {

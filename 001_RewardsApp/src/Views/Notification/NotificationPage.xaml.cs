@@ -36,7 +36,7 @@ namespace RewardsApp.Views.Notification
             // Height is in pixels, so dividing by density converts it to device-independent units;
             // the 250 leaves room for the rest of the page, e.g. 2400 px at density 3 gives 800 -
             // 250 = 550.
-            emptyLabel.HeightRequest = ((double)mainDisplayInfo.Height / mainDisplayInfo.Density) - 250;
+            emptyLabel.HeightRequest = (mainDisplayInfo.Height / mainDisplayInfo.Density) - 250;
 
 
             // AllowDataShaping keeps sorting, grouping and filtering applied as items are inserted

@@ -129,11 +129,11 @@ namespace RewardsApp.Views.Search
             // only acts on record rows, so taps on headers, footers or group rows do nothing.
             ClickHandler.SetClickAction(async (s, ev) =>
             {
-                var item = ev as ItemTappedEventArgs;
-                if (item is not null && item.ItemData is not null
-                    && item.ItemType == ItemType.Record)
+                var tapArgs = ev as ItemTappedEventArgs;
+                if (tapArgs is not null && tapArgs.ItemData is not null
+                    && tapArgs.ItemType == ItemType.Record)
                 {
-                    var data = item.ItemData;
+                    var data = tapArgs.ItemData;
                     // Reads Id by reflection, so any tapped record type works only if it has a
                     // public Id property of type Guid; otherwise GetProperty returns null or the
                     // unboxing cast throws.

@@ -107,12 +107,12 @@ namespace RewardsApp.Views.Trade
                             // removes duplicates.
                             await connection.StartAsync();
 
-                            List<string> list = new List<string>() { tradeId };
+                            List<string> groupNames = new List<string>() { tradeId };
                             // Joining the group named by the trade id is what routes this trade's
                             // TradeChatPosted messages to the client.
-                            await connection.InvokeAsync("RegisterGroups", list);
+                            await connection.InvokeAsync("RegisterGroups", groupNames);
                             // A reconnection gets a new connection id, which the server's groups do not hold.
-                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", list);
+                            connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", groupNames);
                         }
                         catch (Exception ex)
                         {

@@ -94,12 +94,12 @@ namespace RewardsApp.Views.Trade
 
                         await connection.StartAsync();
 
-                        List<string> updateItems = new List<string> { TradeId };
+                        List<string> groupNames = new List<string> { TradeId };
                         // Joining the group named by the trade id limits hub messages to this
                         // trade. A null TradeId still sends a one-element list holding null.
-                        await connection.InvokeAsync("RegisterGroups", updateItems);
+                        await connection.InvokeAsync("RegisterGroups", groupNames);
                         // A reconnection gets a new connection id, which the server's groups do not hold.
-                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", updateItems);
+                        connection.Reconnected += connectionId => connection.InvokeAsync("RegisterGroups", groupNames);
                     }
                     catch(Exception)
                     {
@@ -167,7 +167,7 @@ namespace RewardsApp.Views.Trade
                                 {
                                     IconImageSource = new FontImageSource
                                     {
-                                        FontFamily = Device.RuntimePlatform == "Android" ? "UIFontIcons.ttf#UIFontIcons" : "UIFontIcons",
+                                        FontFamily = Device.RuntimePlatform == Device.Android ? "UIFontIcons.ttf#UIFontIcons" : "UIFontIcons",
                                         Glyph = "\ue73b",
                                         Color = Color.White
                                     },
@@ -193,7 +193,7 @@ namespace RewardsApp.Views.Trade
                                 {
                                     IconImageSource = new FontImageSource
                                     {
-                                        FontFamily = Device.RuntimePlatform == "Android" ? "UIFontIcons.ttf#UIFontIcons" : "UIFontIcons",
+                                        FontFamily = Device.RuntimePlatform == Device.Android ? "UIFontIcons.ttf#UIFontIcons" : "UIFontIcons",
                                         Glyph = "\ue73b",
                                         Color = Color.White
                                     },
