@@ -230,12 +230,11 @@ namespace RewardsApp.ViewModels.Bounty
                             System.IO.Directory.CreateDirectory(imageCacheFolder);
                             bountyImages.ForEach(x =>
                             {
-                                var base64 = x.Content;
                                 // The prefix is 23 characters. For content of length 1023, the
                                 // 1000 characters after it are decoded. Content without exactly
                                 // this prefix does not decode, and the outer catch swallows it.
                                 var prefixLength = "data:image/jpeg;base64,".Length;
-                                var bitmap = SKBitmap.Decode(Convert.FromBase64String(base64.Substring(prefixLength)));
+                                var bitmap = SKBitmap.Decode(Convert.FromBase64String(x.Content.Substring(prefixLength)));
                                 var imageData = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 100);
                                 var scale = bitmap.Width / (double)bitmap.Height;
                                 BountyImages.Add(new { ImageSource = ImageSource.FromStream(() => imageData.AsStream()), Ratio = scale });
